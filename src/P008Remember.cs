@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class P008Remember : MonoBehaviour
+{
+
+    public void OnOutFinish()
+    {
+        gameObject.SetActive(false);
+    }
+}

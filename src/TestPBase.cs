@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TestPBase : PBase
+{
+
+    protected override PageNumber GetPageNum()
+    {
+        return PageNumber.None;
+    }
+
+}

@@ -456,7 +456,7 @@ public class Common
 
 	public static Dictionary<string, int> mSoundPlayedDic = new Dictionary<string, int>();
 
-	public static int PlaySoundEffect( string soundKey )
+	public static int PlaySoundEffect( string soundKey, float delay = -1 )
 	{
 		SoundTemplate st;
 		if( !SoundTemplate.Dic().TryGetValue( soundKey, out st ) )
@@ -464,7 +464,7 @@ public class Common
 			Debug.LogWarning( "not found SoundEffect key:" + soundKey );
 			return -1;
 		}
-		return PlaySoundEffect(soundKey, st.Delay, st.IsLoop, st.Volume, false, st);
+		return PlaySoundEffect(soundKey, delay < 0 ? st.Delay : delay, st.IsLoop, st.Volume, false, st);
 	}
 
 	private static Dictionary<string,int> s_soundIds = new Dictionary<string,int>();

@@ -85,7 +85,7 @@ public class StoreItem : DirtyObject
 		st = StoreTemplate.Tem(this.gameObject.name);
 		if (mPurchased != null)
 		{
-			go.SetSpriteNameByLang();
+			CandyUtils.SetSpriteNameByLang(go);
 		}
 
 		mButton = GetComponent<UIButton>();
@@ -140,7 +140,7 @@ public class StoreItem : DirtyObject
 		GameObject disCount = this.gameObject.FindGameObjectByName("discount");
 		if (disCount != null)
 		{
-			disCount.SetSpriteNameByLang();
+			CandyUtils.SetSpriteNameByLang(disCount);
 		}
         TargetStore.StoreItems.Add(this);
 	}

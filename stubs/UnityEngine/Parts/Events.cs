@@ -1,0 +1,65 @@
+// Stand-in for UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.UI (not the real library): delegates, pointer event data and handler interfaces; the host calls the handlers.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour
+    {
+        static EventSystem cur;
+        public static EventSystem current { get => cur ? cur : cur = Object.FindObjectOfType<EventSystem>(); set => cur = value; }
+    }
+    public class BaseInputModule : Behaviour { }
+    public class StandaloneInputModule : BaseInputModule { }
+    public class PhysicsRaycaster : Behaviour { public Camera eventCamera => GetComponent<Camera>(); }
+    public class Physics2DRaycaster : PhysicsRaycaster { }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public Vector3 worldPosition;
+        public float distance;
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+        public GameObject selectedObject;
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public int pointerId, clickCount;
+        public Vector2 position, delta, pressPosition;
+        public InputButton button;
+        public bool dragging, eligibleForClick;
+        public GameObject pointerPress, pointerDrag, pointerEnter;
+        public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
+        public Camera pressEventCamera, enterEventCamera;
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+}
+
+namespace UnityEngine.UI
+{
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+}

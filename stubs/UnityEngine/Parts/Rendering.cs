@@ -1,0 +1,300 @@
+// Stand-in for UnityEngine rendering types (not the real library): cameras with orthographic/perspective screen<->world maths, renderers holding fields, textures with real pixels.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+        public int cullingMask = -1;
+        public Color backgroundColor = Color.black;
+        public Rect rect = new Rect(0, 0, 1, 1);
+        public RenderTexture targetTexture;
+        float? aspectSet;
+        public float aspect { get => aspectSet ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); set => aspectSet = value; }
+        public void ResetAspect() => aspectSet = null;
+        public int pixelWidth => (int)(rect.width * (targetTexture ? targetTexture.width : Screen.width));
+        public int pixelHeight => (int)(rect.height * (targetTexture ? targetTexture.height : Screen.height));
+
+        public static Camera main
+        {
+            get
+            {
+                var all = allCameras;
+                foreach (var c in all) if (c.CompareTag("MainCamera")) return c;
+                return all.Length > 0 ? all[0] : null;
+            }
+        }
+        public static Camera[] allCameras =>
+            Array.FindAll(Object.FindObjectsOfType<Camera>(), c => c.enabled);
+        public static int allCamerasCount => allCameras.Length;
+
+        // half extents of the view at distance z along the camera's forward
+        Vector2 Half(float z)
+        {
+            float h = orthographic ? orthographicSize : Mathf.Abs(z) * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector2(h * aspect, h);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            var h = Half(v.z);
+            var local = new Vector3((v.x * 2 - 1) * h.x, (v.y * 2 - 1) * h.y, v.z);
+            return transform.position + transform.rotation * local;
+        }
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            var h = Half(local.z);
+            return new Vector3(h.x == 0 ? 0.5f : local.x / h.x * 0.5f + 0.5f, h.y == 0 ? 0.5f : local.y / h.y * 0.5f + 0.5f, local.z);
+        }
+        public Vector3 ScreenToViewportPoint(Vector3 s) =>
+            new Vector3((s.x - rect.x * Screen.width) / Mathf.Max(1, pixelWidth), (s.y - rect.y * Screen.height) / Mathf.Max(1, pixelHeight), s.z);
+        public Vector3 ViewportToScreenPoint(Vector3 v) =>
+            new Vector3(rect.x * Screen.width + v.x * pixelWidth, rect.y * Screen.height + v.y * pixelHeight, v.z);
+        public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
+        public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreenPoint(WorldToViewportPoint(p));
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public string sortingLayerName = "Default";
+        public int sortingOrder, sortingLayerID;
+        Material mat;
+        public Material material { get => mat ??= new Material((Shader)null); set => mat = value; }
+        public Material sharedMaterial { get => mat; set => mat = value; }
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+    }
+    public class MeshRenderer : Renderer { }
+
+    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX, flipY;
+        public SpriteDrawMode drawMode;
+        public Vector2 size = Vector2.one;
+    }
+
+    public class MeshFilter : Component
+    {
+        Mesh m;
+        public Mesh mesh { get => m ??= new Mesh(); set => m = value; }
+        public Mesh sharedMesh { get => m; set => m = value; }
+    }
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public Vector2[] uv = new Vector2[0];
+        public int[] triangles = new int[0];
+        public Color[] colors = new Color[0];
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
+        public Bounds bounds => new Bounds(new Vector3((rect.width / 2 - pivot.x) / pixelsPerUnit, (rect.height / 2 - pivot.y) / pixelsPerUnit),
+            new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit));
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
+            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture ? texture.name : "" };
+    }
+
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp }
+
+    public class Texture : Object
+    {
+        internal Color[] px;
+        internal int w, h;
+        public virtual int width { get => w; set => Resize(value, h); }
+        public virtual int height { get => h; set => Resize(w, value); }
+        public FilterMode filterMode = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode;
+        internal void Resize(int width, int height, Color? fill = null)
+        {
+            w = Math.Max(1, width); h = Math.Max(1, height);
+            px = new Color[w * h];
+            if (fill.HasValue) Array.Fill(px, fill.Value);
+        }
+        internal Color Pixel(int x, int y) => px[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
+        internal Color Sample(float u, float v)
+        {
+            float fx = u * w - 0.5f, fy = v * h - 0.5f;
+            int x = Mathf.FloorToInt(fx), y = Mathf.FloorToInt(fy);
+            float tx = fx - x, ty = fy - y;
+            return Color.Lerp(Color.Lerp(Pixel(x, y), Pixel(x + 1, y), tx), Color.Lerp(Pixel(x, y + 1), Pixel(x + 1, y + 1), tx), ty);
+        }
+    }
+
+    public class Texture2D : Texture
+    {
+        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+        Texture2D() => Resize(2, 2, Color.white); // blank placeholder for missing art
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { format = textureFormat; Resize(width, height); }
+
+        public Color GetPixel(int x, int y) => Pixel(x, y);
+        public Color GetPixelBilinear(float u, float v) => Sample(u, v);
+        public Color[] GetPixels() => (Color[])px.Clone();
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            var r = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = Pixel(x + i, y + j);
+            return r;
+        }
+        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = c; }
+        public void SetPixels(Color[] colors)
+        {
+            if (colors.Length != px.Length) throw new ArgumentException("Array size must be at least width*height");
+            Array.Copy(colors, px, px.Length);
+        }
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
+        }
+        public void Apply() { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
+        public bool Resize(int width, int height) { base.Resize(width, height); return true; }
+        public bool Resize(int width, int height, TextureFormat fmt, bool hasMipMap) { format = fmt; return Resize(width, height); }
+        // Copies from RenderTexture.active (or the screen, which is never drawn here: transparent black).
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
+        {
+            var rt = RenderTexture.active;
+            for (int j = 0; j < (int)source.height; j++)
+                for (int i = 0; i < (int)source.width; i++)
+                    SetPixel(destX + i, destY + j, rt ? rt.Pixel((int)source.x + i, (int)source.y + j) : Color.clear);
+        }
+        public byte[] EncodeToPNG() => Png.Encode(w, h, px);
+        public bool LoadImage(byte[] data)
+        {
+            var c = Png.Decode(data, out int nw, out int nh);
+            if (c == null) return false;
+            w = nw; h = nh; px = c;
+            return true;
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public static RenderTexture active;
+        public int depth;
+        public RenderTextureFormat format;
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default)
+        { Resize(width, height); this.depth = depth; this.format = format; }
+        public bool Create() => true;
+        public void Release() { }
+        public bool IsCreated() => true;
+    }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+        public static Shader Find(string name) => found.TryGetValue(name, out var s) ? s : found[name] = new Shader { name = name };
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public Shader shader;
+        public int renderQueue = 2000;
+        Material() { }
+        public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : ""; }
+        public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; name = source.name; props = new Dictionary<string, object>(source.props); }
+        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public void SetTexture(string n, Texture t) => props[n] = t;
+        public Texture GetTexture(string n) => props.TryGetValue(n, out var v) ? v as Texture : null;
+        public void SetColor(string n, Color c) => props[n] = c;
+        public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
+        public void SetFloat(string n, float f) => props[n] = f;
+        public float GetFloat(string n) => props.TryGetValue(n, out var v) && v is float f ? f : 0f;
+        public bool SetPass(int pass) { GL.material = this; return true; }
+    }
+
+    // Immediate-mode drawing into RenderTexture.active: quads are filled axis-aligned with the pass material's
+    // _MainTex times _Color; a shader whose name holds "Erase" lowers alpha instead of blending over.
+    public static class GL
+    {
+        public const int TRIANGLES = 4, QUADS = 7, LINES = 1;
+        internal static Material material;
+        static readonly List<(Vector3 p, Vector2 uv)> verts = new List<(Vector3, Vector2)>();
+        static Vector2 uv;
+        static int mode;
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+        public static void LoadOrtho() { }
+        public static void Begin(int m) { mode = m; verts.Clear(); }
+        public static void TexCoord2(float x, float y) => uv = new Vector2(x, y);
+        public static void Vertex3(float x, float y, float z) => verts.Add((new Vector3(x, y, z), uv));
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor)
+        {
+            if (clearColor && RenderTexture.active) Array.Fill(RenderTexture.active.px, backgroundColor);
+        }
+        public static void End()
+        {
+            var rt = RenderTexture.active;
+            if (mode == QUADS && rt && material != null)
+                for (int q = 0; q + 3 < verts.Count; q += 4) Quad(rt, verts.GetRange(q, 4));
+            verts.Clear();
+        }
+        static void Quad(RenderTexture rt, List<(Vector3 p, Vector2 uv)> v)
+        {
+            Vector2 lo = new Vector2(float.MaxValue, float.MaxValue), hi = -lo, uvLo = Vector2.zero, uvHi = Vector2.one;
+            foreach (var (p, t) in v)
+            {
+                if (p.x <= lo.x) { lo.x = p.x; uvLo.x = t.x; }
+                if (p.y <= lo.y) { lo.y = p.y; uvLo.y = t.y; }
+                if (p.x >= hi.x) { hi.x = p.x; uvHi.x = t.x; }
+                if (p.y >= hi.y) { hi.y = p.y; uvHi.y = t.y; }
+            }
+            var tex = material.mainTexture;
+            var tint = material.color;
+            bool erase = material.shader && material.shader.name.Contains("Erase");
+            int x0 = Math.Max(0, Mathf.CeilToInt(lo.x * rt.w - 0.5f)), x1 = Math.Min(rt.w - 1, Mathf.FloorToInt(hi.x * rt.w - 0.5f));
+            int y0 = Math.Max(0, Mathf.CeilToInt(lo.y * rt.h - 0.5f)), y1 = Math.Min(rt.h - 1, Mathf.FloorToInt(hi.y * rt.h - 0.5f));
+            for (int y = y0; y <= y1; y++)
+                for (int x = x0; x <= x1; x++)
+                {
+                    float u = Mathf.Lerp(uvLo.x, uvHi.x, Mathf.InverseLerp(lo.x, hi.x, (x + 0.5f) / rt.w));
+                    float t = Mathf.Lerp(uvLo.y, uvHi.y, Mathf.InverseLerp(lo.y, hi.y, (y + 0.5f) / rt.h));
+                    var src = (tex ? tex.Sample(u, t) : Color.white) * tint;
+                    ref var dst = ref rt.px[y * rt.w + x];
+                    if (erase) dst.a *= 1 - src.a;
+                    else
+                    {
+                        float a = src.a + dst.a * (1 - src.a);
+                        dst = a <= 0 ? Color.clear : new Color((src.r * src.a + dst.r * dst.a * (1 - src.a)) / a,
+                            (src.g * src.a + dst.g * dst.a * (1 - src.a)) / a, (src.b * src.a + dst.b * dst.a * (1 - src.a)) / a, a);
+                    }
+                }
+        }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public class SortingGroup : Behaviour
+    {
+        public string sortingLayerName = "Default";
+        public int sortingOrder, sortingLayerID;
+    }
+}
+
+namespace UnityEngine.U2D
+{
+    public class SpriteAtlas : Object { }
+    public static class SpriteAtlasManager
+    {
+        // Raised by the player when a late-bound atlas is needed; nothing renders here, so only the host may raise it.
+        public static event Action<string, Action<SpriteAtlas>> atlasRequested;
+        public static void RequestAtlas(string tag, Action<SpriteAtlas> callback) => atlasRequested?.Invoke(tag, callback);
+    }
+}

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Job 1 and 2: the start and the scene transitions, through the game's classes as the host joins them.
+public class StartTests
+{
+    static List<string> Start(string scene)
+    {
+        var lines = new List<string>();
+        StubEngine.Output = lines.Add;
+        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
+        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
+        GameHost.Boot(scene);
+        return lines;
+    }
+
+    [Fact]
+    public void SplashSetsUpTheSdkAndLoadsHomeAfterThreeSeconds()
+    {
+        var log = Start("Application");
+        Assert.Contains(log, l => l.StartsWith("[sdk] Start("));
+        Assert.Contains(log, l => l.Contains("titlesound"));
+        StubEngine.RunSeconds(2.5f);
+        Assert.Equal("Application", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, GameObject.Find("Libiigame").transform.localScale.y, 3);
+        Assert.Equal(-1f, GameObject.Find("Libiigame_1").transform.localScale.y, 3);
+        StubEngine.RunSeconds(1f);
+        Assert.Equal("P201_Home", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void LeavingTheAppSchedulesTheRemindersFromTheStringsTable()
+    {
+        var log = Start("Application");
+        GameHost.Exec("focus off");
+        string line = log.Find(l => l.StartsWith("[sdk] AddCommonLocalNotifications"));
+        Assert.Contains(StringsTemplate.Tem("notifi:nextday").text, line);
+        GameHost.Exec("focus on");
+        Assert.Contains(log, l => l.StartsWith("[sdk] ClearAllLocalNotifications"));
+    }
+
+    [Fact]
+    public void GotoSceneFadesThroughTheBlankSceneAndRecordsThePreviousPage()
+    {
+        var log = Start("P201_Home");
+        StubEngine.RunSeconds(1f);
+        LoadingScene.GotoScene("TestPBase", "LoadingFade01");
+        StubEngine.RunFrames(2);
+        Assert.True(LoadingScene.IsLoading);
+        Assert.Equal(PageNumber.P201, Singleton<GameManager>.Instance.PrevPageNumber);
+        StubEngine.RunSeconds(4f);
+        Assert.False(LoadingScene.IsLoading);
+        Assert.Equal("TestPBase", SceneManager.GetActiveScene().name);
+        Assert.True(log.FindIndex(l => l.Contains("load LoadingBlankScene")) < log.FindIndex(l => l.Contains("load TestPBase")));
+        Assert.Null(GameObject.Find("LoadingRoot"));
+    }
+}

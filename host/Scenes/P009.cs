@@ -1,0 +1,66 @@
+// Scene files of the run, boss and bubble mini-games (P009Run1, P010Run1, P011Bubble1, P012Bubble2): the objects
+// and serialized fields the scripts look up, with blank art; the level timelines come from Assets/Resources.
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void P009Run1()
+    {
+        Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+UI Root/LoadingWhite : UISprite{alpha=0}
+UI Root/ClickScreen : UISprite BoxCollider2D
+-UI Root/hand : UISprite
+-UI Root/FinishEffect : UISprite
+-UI Root/Slider : UISprite
+UI Root/Slider/progressbar/progressbar2 : UISprite{fillAmount=0}
+UI Root/Slider/progressbar/candyicon : UISprite
+-UI Root/Finish : UISprite
+Art/ItemsLayer : Transform
+Art/ItemsLayer/block : BoxCollider2D
+Art/ItemsLayer/block/sprite : SpriteRenderer
+-Art/ItemsLayer/block/outparticle : ParticleSystem
+Art/ItemsLayer/block/blocks : SpriteRenderer
+Art/bgFast/fast1 : SpriteRenderer
+Art/bgFast/fast2 : SpriteRenderer
+Art/bgSlow1/slow1_1 : SpriteRenderer
+Art/bgSlow1/slow1_2 : SpriteRenderer
+Art/bgSlow2/slow2_1 : SpriteRenderer
+Art/bgSlow2/slow2_2 : SpriteRenderer
+Art/number1 : SpriteRenderer
+Art/number2 : SpriteRenderer
+Art/comboPar/comboObj : SpriteRenderer
+-Art/speedLine : SpriteRenderer
+-Art/effect1 : Animator
+Art/effect1/particle : ParticleSystem
+-Art/effect2 : Animator
+Art/effect2/particle : ParticleSystem
+Art/candy : Animator SkeletonAnimator BoxCollider2D P009Candy
+Art/candy/p009_attack : ParticleSystem
+Art/candy/hintcircle : Animator
+-Art/candy/speedUp : SpriteRenderer
+Items/speedUp : BoxCollider2D
+Items/block : BoxCollider2D
+Items/block/sprite : SpriteRenderer
+-Items/block/outparticle : ParticleSystem
+Items/block/blocks : SpriteRenderer
+PBase : AudioSource ZWBackgroundMusic P009Run{moveItem=/Items/speedUp,/Items/block; Finish=/UI Root/Finish; Slider=/UI Root/Slider; runSpeed=0.1; mEffectSpeed1=1.2; mEffectSpeed2=1.5}");
+        GameObject.Find("Items").SetActive(false);
+        GameObject.Find("Art/ItemsLayer").transform.position = new Vector3(12, 0, 0);
+        GameObject.Find("Art/candy/hintcircle").transform.position = new Vector3(-2, 0, 0);
+        var run = GameObject.Find("PBase").GetComponent<P009Run>();
+        run.ta = new[] { Resources.Load<TextAsset>("P009Run1/song1"), Resources.Load<TextAsset>("P009Run1/song2") };
+        GameObject.Find("Art/candy").GetComponent<P009Candy>().number = Numbers();
+    }
+
+    // The pack lock these paid games show (its buttons; blank art).
+    static void Prefabs_RunBubbleLock() => Kit.Prefab("UI/GetFree/Prefabs/SceneLockPanel", @"
+SceneLockPanel : UIWidget
+SceneLockPanel/lock : UISprite UIButton BoxCollider2D
+SceneLockPanel/getfree : UISprite UIButton BoxCollider2D");
+
+    // The combo digits 0..9 (blank art).
+    static Sprite[] Numbers() => Enumerable.Range(0, 10).Select(i => Resources.Load<Sprite>("UI/P009Run1/Sprite/number/" + i)).ToArray();
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 13-15: the run, boss and bubble mini-games, reached from home as the game goes there.
+public class P009Tests
+{
+    static List<string> Start(PageNumber page, bool paid)
+    {
+        var lines = new List<string>();
+        StubEngine.Output = lines.Add;
+        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
+        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
+        GameHost.Boot("P201_Home");
+        if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
+        StubEngine.RunSeconds(1f);
+        LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(page), "Loading2");
+        StubEngine.RunSeconds(3f);
+        Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);
+        return lines;
+    }
+
+    [Fact]
+    public void P009RunFinishesOnceTheSongIsOverWhenThePackIsBought()
+    {
+        var log = Start(PageNumber.P009, true);
+        StubEngine.RunSeconds(4f);
+        GameHost.Exec("trigger Art/candy Art/ItemsLayer/block");
+        GameHost.Exec("tap UI Root/ClickScreen");
+        StubEngine.RunSeconds(3f);
+        Assert.False(Singleton<GameManager>.Instance.p009Tip);
+        Assert.Equal(0, GameObject.Find("Art/ItemsLayer").transform.childCount - CountDomove());
+        RunToFinishPage(15f);
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        Assert.Contains(log, l => l.Contains("play Common_win"));
+    }
+
+    // A played game ends on the finish page P021 (its builder lives with job 17, so it may be absent here).
+    static void RunToFinishPage(float seconds)
+    {
+        try { StubEngine.RunSeconds(seconds); }
+        catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { }
+    }
+
+    static int CountDomove()
+    {
+        int n = 0;
+        foreach (Transform t in GameObject.Find("Art/ItemsLayer").transform) if (t.name == "Domove") n++;
+        return n;
+    }
+}

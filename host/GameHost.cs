@@ -59,6 +59,12 @@ public static class GameHost
                 Trigger(Find(p[0]), Find(p[1]));
                 break;
             }
+            case "collide":
+            {
+                string[] p = arg.Split(' ');
+                Collide(Find(p[0]), Find(p[1]));
+                break;
+            }
             case "scene": SceneManager.LoadScene(arg); StubEngine.Step(); break;
             case "focus": StubEngine.SetFocus(arg != "off"); StubEngine.Step(); break;
             case "prefs":
@@ -104,6 +110,17 @@ public static class GameHost
     {
         a.SendMessage("OnTriggerEnter2D", b.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
         b.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+        StubEngine.Step();
+    }
+
+    // Two bodies meet (OnCollisionEnter2D on both, touching at the second one's position).
+    public static void Collide(GameObject a, GameObject b)
+    {
+        Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
+        var at = new ContactPoint2D { point = b.transform.position, collider = cb, otherCollider = ca };
+        a.SendMessage("OnCollisionEnter2D", new Collision2D { collider = cb, otherCollider = ca, contacts = new[] { at } }, SendMessageOptions.DontRequireReceiver);
+        at.collider = ca; at.otherCollider = cb;
+        b.SendMessage("OnCollisionEnter2D", new Collision2D { collider = ca, otherCollider = cb, contacts = new[] { at } }, SendMessageOptions.DontRequireReceiver);
         StubEngine.Step();
     }
 }

@@ -36,6 +36,34 @@ public class P009Tests
         Assert.Contains(log, l => l.Contains("play Common_win"));
     }
 
+    [Fact]
+    public void P010BossFallsAfterThreePartsSentBackAndAMissedPartHurtsTheCandy()
+    {
+        var log = Start(PageNumber.P010, true);
+        int hits = Singleton<GameManager>.Instance.P009HitTime;
+        WaitForPart();
+        StubEngine.RunSeconds(2f);
+        Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
+        for (int i = 0; i < 3; i++)
+        {
+            WaitForPart();
+            GameHost.Exec("trigger Art/candy items");
+            GameHost.Exec("tap UI Root/ClickScreen");
+            Assert.False(GameObject.Find("items").GetComponent<CircleCollider2D>().isTrigger);
+            GameHost.Exec("collide items Art/monkey/body");
+        }
+        Assert.Equal(3, log.FindAll(l => l.Contains("play p010_monkeyHit")).Count);
+        RunToFinishPage(3f);
+        Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    static void WaitForPart()
+    {
+        for (int i = 0; i < 200 && GameObject.Find("items") == null; i++) StubEngine.Step();
+        Assert.NotNull(GameObject.Find("items"));
+    }
+
     // A played game ends on the finish page P021 (its builder lives with job 17, so it may be absent here).
     static void RunToFinishPage(float seconds)
     {

@@ -55,6 +55,37 @@ PBase : AudioSource ZWBackgroundMusic P009Run{moveItem=/Items/speedUp,/Items/blo
         GameObject.Find("Art/candy").GetComponent<P009Candy>().number = Numbers();
     }
 
+    static void P010Run1()
+    {
+        Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+UI Root/ClickScreen : UISprite BoxCollider2D
+Art/number1 : SpriteRenderer
+Art/number2 : SpriteRenderer
+Art/comboPar/comboObj : SpriteRenderer
+-Art/effect1 : Animator
+Art/effect1/particle : ParticleSystem
+-Art/effect2 : Animator
+Art/effect2/particle : ParticleSystem
+Art/candy : Animator SkeletonAnimator BoxCollider2D P010Candy
+Art/candy/p009_attack : ParticleSystem
+Art/monkey : Animator
+Art/monkey/throwPoint : Transform
+Art/monkey/body : BoxCollider2D P010HurtBoss
+Art/monkey/p009_attack : ParticleSystem
+-Art/monkey/shieldFollower/ghostshield : SkeletonAnimation
+Items/items : Rigidbody2D CircleCollider2D{isTrigger=true}
+Items/items/fly1 : ParticleSystem
+Items/items/fly2 : ParticleSystem
+PBase : P010Run1{m_Item=/Items/items; m_ThrowPoint=/Art/monkey/throwPoint; m_Candy=/Art/candy; m_Monkey=/Art/monkey; m_MonkeyLife=3}");
+        GameObject.Find("Items").SetActive(false);
+        GameObject.Find("Art/monkey").transform.position = new Vector3(8, 0, 0);
+        GameObject.Find("Art/candy").transform.position = new Vector3(-4, 0, 0);
+        GameObject.Find("Art/monkey").GetComponent<Animator>().AddBehaviour(ScriptableObject.CreateInstance<DamageShield>());
+        GameObject.Find("Art/candy").GetComponent<P010Candy>().number = Numbers();
+    }
+
     // The pack lock these paid games show (its buttons; blank art).
     static void Prefabs_RunBubbleLock() => Kit.Prefab("UI/GetFree/Prefabs/SceneLockPanel", @"
 SceneLockPanel : UIWidget

@@ -81,7 +81,7 @@ public static class GameHost
 
     public static void Tap(GameObject go)
     {
-        var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition };
+        var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, pressEventCamera = Camera.main };
         UICamera.Tap(go);
         foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
@@ -93,7 +93,7 @@ public static class GameHost
 
     public static void Drag(GameObject go, Vector2 delta)
     {
-        var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, delta = delta };
+        var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, delta = delta, pressEventCamera = Camera.main };
         UICamera.Drag(go, delta);
         foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);

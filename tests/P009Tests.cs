@@ -58,6 +58,32 @@ public class P009Tests
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
 
+    [Fact]
+    public void P011ShotRedBallClearsTheTwoRedsAndFinishesButATooLowAimShootsNothing()
+    {
+        var log = Start(PageNumber.P011_1, true);
+        StubEngine.RunSeconds(3f);
+        Transform follower = GameObject.Find("Art/ballFollower").transform;
+        Assert.Equal(1, follower.childCount);
+        TouchAt(new Vector3(3, -0.2f, 0));
+        StubEngine.RunSeconds(0.5f);
+        Assert.Equal(1, follower.childCount);
+        GameObject shot = follower.GetChild(0).gameObject;
+        TouchAt(new Vector3(0, 4, 0));
+        StubEngine.RunSeconds(0.5f);
+        Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
+        GameHost.Trigger(shot, GameObject.Find("Art/bobbleNode").transform.GetChild(1).gameObject);
+        RunToFinishPage(6f);
+        Assert.Equal(3, log.FindAll(l => l.Contains("play p011_popOut")).Count);
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    static void TouchAt(Vector3 world)
+    {
+        StubEngine.PointerPosition = Camera.main.WorldToScreenPoint(world);
+        GameHost.Tap(GameObject.Find("touchEventArea"));
+    }
+
     static void WaitForPart()
     {
         for (int i = 0; i < 200 && GameObject.Find("items") == null; i++) StubEngine.Step();

@@ -86,6 +86,52 @@ PBase : P010Run1{m_Item=/Items/items; m_ThrowPoint=/Art/monkey/throwPoint; m_Can
         GameObject.Find("Art/candy").GetComponent<P010Candy>().number = Numbers();
     }
 
+    static void P011Bubble1() => Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+UI Root/tutorial/@p011_tutorial : UILabel
+-UI Root/start : UISprite
+-UI Root/finish : UISprite
+Main Camera : Camera{orthographic=true}
+Art/candy : SkeletonAnimation
+Art/shootPoint : Transform
+Art/ballFollower : Transform
+Art/bobbleNode : Transform
+Art/dots : Transform
+Art/left : BoxCollider2D
+Art/right : BoxCollider2D
+Art/top : BoxCollider2D
+Art/bottom : BoxCollider2D
+Art/line : Animator
+-Art/tutorial : Animator BoxCollider2D
+touchEventArea : BoxCollider2D TouchEventTrigger
+Pool : GameObjectPool{prefabs=dot}
+Pool/dot : SpriteRenderer
+PBase : P011_1{m_ShootPoint=/Art/shootPoint; m_BobbleNode=/Art/bobbleNode; m_DotsNode=/Art/dots; m_Candy=/Art/candy; m_BallFollower=/Art/ballFollower; m_UI_Start=/UI Root/start; m_UI_Finish=/UI Root/finish; m_Tutorial=/Art/tutorial}");
+
+    // The balls, their pop particles and the levels (rows of ball colours in Assets/Resources/Configs, top row first).
+    static void Prefabs_Bubble()
+    {
+        foreach (var tag in new[] { "red", "green", "yellow", "purple", "bomb", "top" })
+        {
+            Kit.Prefab("UI/P011Bubble1/Prefabs/" + tag, tag + " : SkeletonAnimation MeshRenderer CircleCollider2D Rigidbody2D P011Ball{tag=" + tag + "; status=INSERT}");
+            Kit.Prefab("Particles/p011_popDie" + char.ToUpper(tag[0]) + tag.Substring(1), "popDie : ParticleSystem");
+        }
+        string dir = System.IO.Path.Combine(StubEngine.ResourcesRoot, "Configs");
+        if (!System.IO.Directory.Exists(dir)) return;
+        foreach (var file in System.IO.Directory.GetFiles(dir, "*.txt"))
+        {
+            string[] lines = System.IO.File.ReadAllLines(file);
+            StubEngine.Prefabs["Configs/" + System.IO.Path.GetFileNameWithoutExtension(file)] = () =>
+            {
+                var level = ScriptableObject.CreateInstance<BallConfig>();
+                foreach (var line in lines.Where(l => l.Trim().Length > 0))
+                    level.config.row.Add(new BallConfig.Row { ballList = line.Split(',').Select(b => System.Enum.Parse<BallConfig.BallType>(b.Trim())).ToList() });
+                return level;
+            };
+        }
+    }
+
     // The pack lock these paid games show (its buttons; blank art).
     static void Prefabs_RunBubbleLock() => Kit.Prefab("UI/GetFree/Prefabs/SceneLockPanel", @"
 SceneLockPanel : UIWidget

@@ -78,6 +78,34 @@ public class P009Tests
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
 
+    [Fact]
+    public void P012MatchHitsTheBossAndClearingTheGridBeatsHim()
+    {
+        var log = Start(PageNumber.P012, true);
+        StubEngine.RunSeconds(2f);
+        GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
+        TouchAt(new Vector3(0, 4, 0));
+        Assert.Equal(P012Ball.BallStatus.SHOOT, shot.GetComponent<P012Ball>().status);
+        GameHost.Trigger(shot, GameObject.Find("Art/bobbleNode").transform.GetChild(1).gameObject);
+        Assert.Contains(log, l => l.Contains("boss@hit"));
+        RunToFinishPage(4f);
+        Assert.Contains(log, l => l.Contains("play p012_bossDefeat"));
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    [Fact]
+    public void P012BallPushedOntoAWarningLineFallsAndTheGameGoesOn()
+    {
+        var log = Start(PageNumber.P012, true);
+        StubEngine.RunSeconds(2f);
+        GameObject red = GameObject.Find("Art/bobbleNode").transform.GetChild(0).gameObject;
+        GameHost.Exec("trigger Art/lines/left Art/bobbleNode/red(Clone)");
+        Assert.Equal(P012Ball.BallStatus.FALL, red.GetComponent<P012Ball>().status);
+        Assert.Contains(log, l => l.Contains("line@leftLineCrush"));
+        StubEngine.RunSeconds(2f);
+        Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
     static void TouchAt(Vector3 world)
     {
         StubEngine.PointerPosition = Camera.main.WorldToScreenPoint(world);

@@ -109,12 +109,31 @@ Pool : GameObjectPool{prefabs=dot}
 Pool/dot : SpriteRenderer
 PBase : P011_1{m_ShootPoint=/Art/shootPoint; m_BobbleNode=/Art/bobbleNode; m_DotsNode=/Art/dots; m_Candy=/Art/candy; m_BallFollower=/Art/ballFollower; m_UI_Start=/UI Root/start; m_UI_Finish=/UI Root/finish; m_Tutorial=/Art/tutorial}");
 
+    static void P012Bubble2() => Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+Main Camera : Camera{orthographic=true}
+Art/boss : Animator
+Art/shootPoint : Transform
+Art/ballFollower : Transform
+Art/bobbleNode : Transform
+Art/fallNode : Transform
+Art/lines : Animator
+Art/lines/left : BoxCollider2D
+Art/lines/right : BoxCollider2D
+Art/lines/popTop : BoxCollider2D
+Art/lines/popBottom : BoxCollider2D
+Art/bottom : BoxCollider2D
+touchEventArea : BoxCollider2D TouchEventTrigger
+PBase : P012{m_ShootPoint=/Art/shootPoint; m_BobbleNode=/Art/bobbleNode; m_BallFollower=/Art/ballFollower; m_WarningLinesNode=/Art/lines; m_FallNode=/Art/fallNode; m_Boss=/Art/boss}");
+
     // The balls, their pop particles and the levels (rows of ball colours in Assets/Resources/Configs, top row first).
     static void Prefabs_Bubble()
     {
         foreach (var tag in new[] { "red", "green", "yellow", "purple", "bomb", "top" })
         {
             Kit.Prefab("UI/P011Bubble1/Prefabs/" + tag, tag + " : SkeletonAnimation MeshRenderer CircleCollider2D Rigidbody2D P011Ball{tag=" + tag + "; status=INSERT}");
+            Kit.Prefab("UI/P012Bubble2/Prefabs/" + tag, tag + " : SkeletonAnimation MeshRenderer CircleCollider2D Rigidbody2D P012Ball{tag=" + tag + "; status=INSERT}");
             Kit.Prefab("Particles/p011_popDie" + char.ToUpper(tag[0]) + tag.Substring(1), "popDie : ParticleSystem");
         }
         string dir = System.IO.Path.Combine(StubEngine.ResourcesRoot, "Configs");

@@ -33,7 +33,7 @@ namespace Cinemachine
 
         void LateUpdate()
         {
-            var cam = ActiveVirtualCamera;
+            var cam = ActiveVirtualCamera ?? FindObjectOfType<CinemachineVirtualCameraBase>(); // no shot named: the live virtual camera
             if (cam == null) return;
             transform.position = cam.transform.position;
             transform.rotation = cam.transform.rotation;

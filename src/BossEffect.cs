@@ -21,7 +21,7 @@ public class BossEffect : MonoBehaviour
 
     void OnEnable()
     {
-        Common.PlaySoundEffect("Common:bossin");
+        Common.PlaySoundEffect("Common:menu_in");
         Invoke("Finish", duration);
     }
 

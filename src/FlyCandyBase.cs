@@ -104,7 +104,7 @@ public class FlyCandyBase : MonoBehaviour
     public void FlyPoint()
     {
         mCandyAnimator.Play("FlyPoint");
-        Common.PlaySoundEffect("P001:p001_flypoint");
+        Common.PlaySoundEffect("Common:fly");
     }
 
     // 吃到加速：护盾期间加速且不会被撞

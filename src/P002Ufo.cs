@@ -19,6 +19,7 @@ public class P002Ufo : MonoBehaviour
     {
         GameObject go = Common.InstantiateDump("UI/P002Fly2/Prefabs/UfoBoss", GameObject.Find("Art"), true);
         go.name = "UfoBoss";
+        go.transform.localPosition = new Vector3(6, 0, 0);     // 在Candy右前方
         P002Ufo ufo = go.GetComponent<P002Ufo>();
         ufo.UfoType = Random.Range(1, 4);
         ufo.mUfoSk.skeleton.SetSkin("ufo" + ufo.UfoType);
@@ -59,13 +60,13 @@ public class P002Ufo : MonoBehaviour
         ball.transform.position = transform.position;
         ball.GetComponent<P002Bullet>().speed = bulletSpeed;
         pbase.mBulletList.Add(ball);
-        Common.PlaySoundEffect("P002:p002_fire");
+        Common.PlaySoundEffect("P002:p002_shoot");
     }
 
     void FlyAway()
     {
         transform.DOKill();
-        Common.PlaySoundEffect("P002:p002_ufoout");
+        Common.PlaySoundEffect("P001:p001_flyout");
         transform.DOLocalMove(transform.localPosition + new Vector3(15, 5, 0), 1.5f).OnComplete(() =>
         {
             pbase.ShowSuccessEffect();

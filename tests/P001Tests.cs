@@ -112,4 +112,28 @@ public class P001Tests
         Run("wait 0.5");
         Assert.True(GameObject.Find("Art/Game").GetComponent<NGUIEventDelegate>().enabled);
     }
+
+    // The house level bar (LevelUI over LevelTemplate): a flown heart counts toward the level; a full bar plays the level-up effect.
+    [Fact]
+    public void LevelUIFillsTheBarFromTheLevelTableAndShowsTheLevelUpWhenFull()
+    {
+        Start("P001Fly1", PageNumber.P001);
+        PlayerPrefs.SetInt("LevelUpNum", 3);
+        PlayerPrefs.SetInt("HeartNum", 7);
+        var ui = Kit.Build(@"
+LevelUILayer/levelboard/icon : UISprite
+LevelUILayer/levelboard/progress : UISprite
+LevelUILayer/levelboard/num : UILabel
+LevelUILayer/levelboard/star : UISprite
+LevelUILayer/P911_levelup : ParticleSystem
+LevelUILayer : Animator LevelUI").GetComponent<LevelUI>();
+        var bar = GameObject.Find("LevelUILayer/levelboard/progress").GetComponent<UISprite>();
+        Assert.Equal(0.75f, bar.fillAmount, 3);   // 3 of the 4 hearts from level 1 to 2
+        ui.AddHeart(Vector3.zero, 1);
+        StubEngine.RunSeconds(1.5f);
+        Assert.Equal(4, GameManager.Instance.GetLevelUpNum());
+        Assert.Equal("8", GameObject.Find("LevelUILayer/levelboard/num").GetComponent<UILabel>().text);
+        Assert.Equal(1f, bar.fillAmount, 3);
+        Assert.True(GameObject.Find("LevelUILayer/P911_levelup").GetComponent<ParticleSystem>().isPlaying);
+    }
 }

@@ -15,6 +15,7 @@ public class P009Tests
         GameHost.Boot("P201_Home");
         if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
         StubEngine.RunSeconds(1f);
+        Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(page), "Loading2");
         StubEngine.RunSeconds(3f);
         Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);

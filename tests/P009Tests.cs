@@ -132,4 +132,27 @@ public class P009Tests
         foreach (Transform t in GameObject.Find("Art/ItemsLayer").transform) if (t.name == "Domove") n++;
         return n;
     }
+
+    // The bubble grid's rules: three of a colour pop, two do not, and what then hangs from nothing falls.
+    [Fact]
+    public void PuzzleBobblePopsThreeOfAColourAndDropsWhatNoLongerHangs()
+    {
+        // Rows from the bottom: 0..2 (wide), 3..4 (narrow), 5..7 (wide, the top).
+        var pb = PuzzleBobble.Create(3, true);
+        string[] tags = { "yellow", "", "", "red", "", "", "", "" };
+        for (int i = 0; i < tags.Length; i++)
+            pb.AddOneStaticBallInfo(new PuzzleBobble.BallInfo { tag = tags[i], userData = tags[i] == "" ? null : "ball" + i, isTop = i >= 5 });
+        List<object> matched = null, fell = null;
+        PuzzleBobble.InsertDynamicBallInfoAction done = (p, tag, obj, m, f) => { matched = m; fell = f; };
+
+        pb.InsertDynamicBallInfo("red", "shot1", 1, done);
+        Assert.Empty(matched);
+        Assert.Empty(fell);
+        Assert.Equal("red", pb.ballInfosList[1].tag);
+
+        pb.InsertDynamicBallInfo("red", "shot2", 2, done);
+        Assert.Equal(new object[] { "shot2", "shot1", "ball3" }, matched.ToArray());
+        Assert.Equal(new object[] { "ball0" }, fell.ToArray());
+        Assert.All(pb.ballInfosList, b => Assert.True(string.IsNullOrEmpty(b.tag)));
+    }
 }

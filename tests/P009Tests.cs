@@ -25,6 +25,7 @@ public class P009Tests
     [Fact]
     public void P009RunFinishesOnceTheSongIsOverWhenThePackIsBought()
     {
+        Singleton<GameManager>.Instance.p009Tip = true;
         var log = Start(PageNumber.P009, true);
         StubEngine.RunSeconds(4f);
         GameHost.Exec("trigger Art/candy Art/ItemsLayer/block");
@@ -124,6 +125,30 @@ public class P009Tests
     {
         try { StubEngine.RunSeconds(seconds); }
         catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { }
+    }
+
+    // Played before, the run skips the tip; a speed-up item runs faster for four seconds, and a block met meanwhile
+    // is struck without a tap.
+    [Fact]
+    public void P009SpeedUpLastsFourSecondsAndStrikesBlocksByItself()
+    {
+        Singleton<GameManager>.Instance.p009Tip = false;
+        Start(PageNumber.P009, true);
+        StubEngine.RunSeconds(6f);
+        Assert.True(GameObject.Find("PBase").GetComponent<P009Run>().canMove);
+        var run = GameObject.Find("PBase").GetComponent<P009Run>();
+        float speed = run.runSpeed;
+        var candy = GameObject.Find("Art/candy");
+        var item = new GameObject("speedUp");
+        item.AddComponent<BoxCollider2D>();
+        GameHost.Trigger(candy, item);
+        Assert.Equal(speed + 0.1f, run.runSpeed, 4);
+        var block = Object.Instantiate(run.moveItem[1]);
+        block.SetActive(true);
+        GameHost.Trigger(candy, block);
+        Assert.Equal("Domove", block.name);
+        StubEngine.RunSeconds(4.1f);
+        Assert.Equal(speed, run.runSpeed, 4);
     }
 
     static int CountDomove()

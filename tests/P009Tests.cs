@@ -28,8 +28,11 @@ public class P009Tests
         Singleton<GameManager>.Instance.p009Tip = true;
         var log = Start(PageNumber.P009, true);
         StubEngine.RunSeconds(4f);
+        GameHost.Exec("tap UI Root/ClickScreen");
+        Assert.DoesNotContain(log, l => l.Contains("play p009_blockAttack"));
         GameHost.Exec("trigger Art/candy Art/ItemsLayer/block");
         GameHost.Exec("tap UI Root/ClickScreen");
+        Assert.Contains(log, l => l.Contains("play p009_blockAttack"));
         StubEngine.RunSeconds(3f);
         Assert.False(Singleton<GameManager>.Instance.p009Tip);
         Assert.Equal(0, GameObject.Find("Art/ItemsLayer").transform.childCount - CountDomove());

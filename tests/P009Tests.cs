@@ -15,6 +15,7 @@ public class P009Tests
         GameHost.Boot("P201_Home");
         if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
         StubEngine.RunSeconds(1f);
+        Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(page), "Loading2");
         StubEngine.RunSeconds(3f);
         Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);
@@ -24,10 +25,14 @@ public class P009Tests
     [Fact]
     public void P009RunFinishesOnceTheSongIsOverWhenThePackIsBought()
     {
+        Singleton<GameManager>.Instance.p009Tip = true;
         var log = Start(PageNumber.P009, true);
         StubEngine.RunSeconds(4f);
+        GameHost.Exec("tap UI Root/ClickScreen");
+        Assert.DoesNotContain(log, l => l.Contains("play p009_blockAttack"));
         GameHost.Exec("trigger Art/candy Art/ItemsLayer/block");
         GameHost.Exec("tap UI Root/ClickScreen");
+        Assert.Contains(log, l => l.Contains("play p009_blockAttack"));
         StubEngine.RunSeconds(3f);
         Assert.False(Singleton<GameManager>.Instance.p009Tip);
         Assert.Equal(0, GameObject.Find("Art/ItemsLayer").transform.childCount - CountDomove());
@@ -125,10 +130,57 @@ public class P009Tests
         catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { }
     }
 
+    // Played before, the run skips the tip; a speed-up item runs faster for four seconds, and a block met meanwhile
+    // is struck without a tap.
+    [Fact]
+    public void P009SpeedUpLastsFourSecondsAndStrikesBlocksByItself()
+    {
+        Singleton<GameManager>.Instance.p009Tip = false;
+        Start(PageNumber.P009, true);
+        StubEngine.RunSeconds(6f);
+        Assert.True(GameObject.Find("PBase").GetComponent<P009Run>().canMove);
+        var run = GameObject.Find("PBase").GetComponent<P009Run>();
+        float speed = run.runSpeed;
+        var candy = GameObject.Find("Art/candy");
+        var item = new GameObject("speedUp");
+        item.AddComponent<BoxCollider2D>();
+        GameHost.Trigger(candy, item);
+        Assert.Equal(speed + 0.1f, run.runSpeed, 4);
+        var block = Object.Instantiate(run.moveItem[1]);
+        block.SetActive(true);
+        GameHost.Trigger(candy, block);
+        Assert.Equal("Domove", block.name);
+        StubEngine.RunSeconds(4.1f);
+        Assert.Equal(speed, run.runSpeed, 4);
+    }
+
     static int CountDomove()
     {
         int n = 0;
         foreach (Transform t in GameObject.Find("Art/ItemsLayer").transform) if (t.name == "Domove") n++;
         return n;
+    }
+
+    // The bubble grid's rules: three of a colour pop, two do not, and what then hangs from nothing falls.
+    [Fact]
+    public void PuzzleBobblePopsThreeOfAColourAndDropsWhatNoLongerHangs()
+    {
+        // Rows from the bottom: 0..2 (wide), 3..4 (narrow), 5..7 (wide, the top).
+        var pb = PuzzleBobble.Create(3, true);
+        string[] tags = { "yellow", "", "", "red", "", "", "", "" };
+        for (int i = 0; i < tags.Length; i++)
+            pb.AddOneStaticBallInfo(new PuzzleBobble.BallInfo { tag = tags[i], userData = tags[i] == "" ? null : "ball" + i, isTop = i >= 5 });
+        List<object> matched = null, fell = null;
+        PuzzleBobble.InsertDynamicBallInfoAction done = (p, tag, obj, m, f) => { matched = m; fell = f; };
+
+        pb.InsertDynamicBallInfo("red", "shot1", 1, done);
+        Assert.Empty(matched);
+        Assert.Empty(fell);
+        Assert.Equal("red", pb.ballInfosList[1].tag);
+
+        pb.InsertDynamicBallInfo("red", "shot2", 2, done);
+        Assert.Equal(new object[] { "shot2", "shot1", "ball3" }, matched.ToArray());
+        Assert.Equal(new object[] { "ball0" }, fell.ToArray());
+        Assert.All(pb.ballInfosList, b => Assert.True(string.IsNullOrEmpty(b.tag)));
     }
 }

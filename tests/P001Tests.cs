@@ -6,13 +6,13 @@ using Xunit;
 // Jobs 8 and 9: the fly games P001 and P002, started and played through the host's script commands.
 public class P001Tests
 {
-    static List<string> Start(string scene, PageNumber page)
+    static List<string> Start(string scene, PageNumber page, bool learning = true)
     {
         var lines = new List<string>();
         StubEngine.Output = lines.Add;
         StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
         StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        GameManager.Instance.p001NeedLearning = true;
+        GameManager.Instance.p001NeedLearning = learning;
         GameManager.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         GameHost.Boot(scene);
         return lines;
@@ -47,6 +47,17 @@ public class P001Tests
         Run("wait 2.5");
         Assert.Contains(log, l => l.StartsWith("[sdk] UmengEvent(\"p001hitcount\", \"level"));
         Assert.Contains("[scene] load P021Finish (Additive)", log);
+    }
+
+    [Fact]
+    public void P001AfterTheFirstGameStartsFlyingWithoutTheLessons()
+    {
+        Start("P001Fly1", PageNumber.P001, false);
+        var fly = GameObject.Find("PBase").GetComponent<P001Fly>();
+        Run("wait 3");
+        Assert.Equal(P001Fly.P001GameStep.Fly, fly.mGameStep);
+        Assert.Null(GameObject.Find("UI Root/tips1Text"));
+        Assert.Equal(0f, fly.learningRoadLength);   // no lesson obstacles laid
     }
 
     [Fact]

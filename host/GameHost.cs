@@ -53,9 +53,16 @@ public static class GameHost
                 Drag(Find(arg.Substring(0, sp2)), new Vector2(float.Parse(arg.Substring(sp2 + 1, sp - sp2 - 1)), float.Parse(arg.Substring(sp + 1))));
                 break;
             }
+            case "hold":
+            {
+                int sp = arg.LastIndexOf(' '), sp2 = arg.LastIndexOf(' ', sp - 1);
+                Hold(Find(arg.Substring(0, sp2)), new Vector2(float.Parse(arg.Substring(sp2 + 1, sp - sp2 - 1)), float.Parse(arg.Substring(sp + 1))));
+                break;
+            }
+            case "release": Find(arg).SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); StubEngine.Step(); break;
             case "trigger":
             {
-                string[] p = arg.Split(' ');
+                string[] p = arg.Split(' ', 2);
                 Trigger(Find(p[0]), Find(p[1]));
                 break;
             }
@@ -96,6 +103,16 @@ public static class GameHost
         StubEngine.PointerPosition += (Vector3)delta;
         foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
         go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+        StubEngine.Step();
+    }
+
+    // Presses the object and moves the touch by delta without letting go (a "release" ends it).
+    public static void Hold(GameObject go, Vector2 delta)
+    {
+        UICamera.currentTouch.pressed = go;
+        UICamera.currentTouch.pos = (Vector2)(StubEngine.PointerPosition += (Vector3)delta);
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
         StubEngine.Step();
     }
 

@@ -75,13 +75,13 @@ PBase : P014Makepaper1");
     {
         Kit.Build(PageUI + @"
 UI Root/LoadingWhite : UISprite
--paperLayer : UIWidget
+-UI Root/paperLayer : UIWidget
 Art/wolf : SkeletonAnimation
 -Art/bg1 : SpriteRenderer
 -Art/bg2 : SpriteRenderer
 -Art/bg3 : SpriteRenderer
 finish : ParticleSystem
-PBase : P015Makepaper{BG=/Art/bg1,/Art/bg2,/Art/bg3; LoadingWhite=/UI Root/LoadingWhite; PaperLayer=/paperLayer}");
+PBase : P015Makepaper{BG=/Art/bg1,/Art/bg2,/Art/bg3; LoadingWhite=/UI Root/LoadingWhite; PaperLayer=/UI Root/paperLayer}");
         SnapshotButtons();
     }
 

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 16-18: the paper and photo pages, the finish page loaded over them and the costume page, through the host's scenes and commands.
+public class P014Tests
+{
+    static List<string> Start(string scene)
+    {
+        var lines = new List<string>();
+        StubEngine.Output = lines.Add;
+        StubEngine.DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
+        StubEngine.PrefsFile = Path.Combine(StubEngine.DataPath, "playerprefs.txt");
+        StubEngine.PointerPosition = Vector3.zero;
+        GameHost.Boot(scene);
+        return lines;
+    }
+
+    static void Run(params string[] script)
+    {
+        foreach (var line in script) GameHost.Exec(line);
+    }
+
+    // The P101 page is another job's scene: the end is its load.
+    static void RunToMain(List<string> log, float seconds)
+    {
+        try { StubEngine.RunSeconds(seconds); }
+        catch (ArgumentException e) when (e.Message == "no scene P101_Main") { LoadingScene.IsLoading = false; } // the loading broke off there
+        Assert.Contains("[scene] load P101_Main (Single)", log);
+    }
+
+    static bool Correct(int icon) => CandyUtils.FindGameObject("framePanel", "icon" + icon).FindGameObjectByName("correct").activeSelf;
+
+    static string Paper(string name) => Path.Combine(StubEngine.DataPath, name + ".png");
+
+    [Fact]
+    public void P015WaitsForTheSnapshotThenFinishesOnP021WhichKeepsThePhotoForThePaper()
+    {
+        var log = Start("P015Makepaper");
+        Run("wait 6", "tap UI Root/GameMenu/camera", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
+        Assert.DoesNotContain(log, l => l.Contains("load P021Finish"));
+        Run("tap UI Root/Snapshot/Buttons/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
+        Assert.Contains("[scene] load P021Finish (Additive)", log);
+        Assert.Equal("P015Makepaper", SceneManager.GetActiveScene().name);
+        Assert.True(GameObject.Find("FinishUiRoot/Screen_Center/heart1").activeSelf);
+        Run("tap FinishUiRoot/Screen_Center/Paper", "wait 1.5");
+        Assert.True(File.Exists(Paper("PaperTexture1")) && File.Exists(Paper("PaperTexture21")));
+        Run("tap FinishUiRoot/Screen_TopRight/NextBtn/Next");
+        RunToMain(log, 8);
+        Assert.Equal(1, PlayerPrefs.GetInt("firstFinishGame"));
+    }
+
+    [Fact]
+    public void P014PutsADroppedPhotoOnThePaperScaledAndSendsAMissBack()
+    {
+        var log = Start("P201_Home");
+        var gm = Singleton<GameManager>.Instance;
+        var photo = new Texture2D(600, 338);
+        var pixels = photo.GetPixels();
+        for (int i = 0; i < pixels.Length; i++) pixels[i] = i % 600 < 300 ? Color.red : Color.blue;
+        photo.SetPixels(pixels);
+        gm.lastSnapShotNoWatermark = photo;
+        gm.SaveTextureToPaper();
+        LoadingScene.GotoScene(gm.GetSceneName(PageNumber.P014), "Loading2");
+        StubEngine.RunSeconds(5);
+        Assert.Equal("P014Makepaper1", SceneManager.GetActiveScene().name);
+
+        Run("hold UI Root/photos/ph1/PaperTexture1 300 300", "release UI Root/TouchPar/PaperTexture1", "wait 1");
+        Assert.Equal("ph1", GameObject.Find("PaperTexture1").transform.parent.name);
+        Assert.False(File.Exists(Paper("PaperTexture6")));
+
+        Run("hold UI Root/photos/ph1/PaperTexture1 367 75", "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture1",
+            "release UI Root/TouchPar/PaperTexture1", "wait 1");
+        Assert.NotNull(GameObject.Find("paper/now/type0/pos/PaperTexture6"));
+        Assert.False(File.Exists(Paper("PaperTexture1")));
+        Texture2D kept = CandyUtils.GetTextureFrom("PaperTexture6");
+        Assert.Equal(300, kept.width);
+        Assert.Equal(168, kept.height);
+        Assert.Equal(Color.red, kept.GetPixel(10, 80));
+        Assert.Equal(Color.blue, kept.GetPixel(290, 80));
+
+        Run("tap paper/now/type0/pos/PaperTexture6", "wait 1");
+        Assert.True(GameObject.Find("UI Root/photoLayer").activeSelf);
+        Run("tap UI Root/photoLayer/SnapshotBg/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
+        Assert.Contains("[scene] load P021Finish (Additive)", log);
+    }
+
+    [Fact]
+    public void P031WearsTheChosenClothIgnoresTheOneWornAndGoesBackToMain()
+    {
+        var log = Start("P031Costume");
+        Run("wait 1.5", "tap framePanel/frameLayer/cloth", "wait 1.5");
+        Assert.True(Correct(1));
+        Assert.Equal("cloth3", GameObject.Find("framePanel/frameLayer/frameLeft/icons/icon3").GetComponent<UISprite>().spriteName);
+        Run("tap framePanel/frameLayer/frameLeft/icons/icon1");
+        Assert.DoesNotContain(log, l => l.Contains("candy trigger happy"));
+        Run("tap framePanel/frameLayer/frameLeft/icons/icon3");
+        Assert.Equal(3, PlayerPrefs.GetInt("candy_clothNo"));
+        Assert.Equal("cloth3", GameObject.Find("bgPanel/candy/cloth").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(Correct(3));
+        Assert.False(Correct(1));
+        Run("tap UI Root/NextBtn/Next");
+        RunToMain(log, 6);
+    }
+
+    [Fact]
+    public void PaintingDrawsTheBrushIntoItsCanvasAndErasesIt()
+    {
+        Start("P201_Home");
+        var go = new GameObject("canvas");
+        go.SetActive(false);
+        var painting = go.AddComponent<Painting>();
+        var brush = new Texture2D(4, 4);
+        brush.SetPixels(Array.ConvertAll(new Color[16], c => Color.white));
+        painting.brushMaterial = new Material(Shader.Find("Painting/BrushDraw")) { mainTexture = brush };
+        painting.brushColor = Color.red;
+        painting.drawByCode = true;
+        go.SetActive(true);
+        painting.Draw(new Vector3(0, 0, 0));
+        var rt = painting.GetRenderTexture();
+        var read = new Texture2D(100, 100);
+        RenderTexture.active = rt;
+        read.ReadPixels(new Rect(0, 0, 100, 100), 0, 0);
+        Assert.Equal(Color.red, read.GetPixel(50, 50));
+        Assert.Equal(Color.clear, read.GetPixel(10, 10));
+        painting.SetMode(Painting.Mode.ERASE);
+        painting.Draw(new Vector3(0, 0, 0));
+        read.ReadPixels(new Rect(0, 0, 100, 100), 0, 0);
+        RenderTexture.active = null;
+        Assert.Equal(0f, read.GetPixel(50, 50).a);
+    }
+}

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-// The photo paper page: the newest photos (PaperTexture1..5) wait on the side and are dragged onto the paper (P014Paper) or the trash (PhotoTouch).
+// The photo paper page: the newest photos wait on the side and are dragged onto the paper (P014Paper) or the trash (PhotoTouch).
 public class P014Makepaper1 : PBase
 {
     private const int PHOTO_COUNT = 5;
@@ -34,18 +34,19 @@ public class P014Makepaper1 : PBase
     protected override void SuperStart()
     {
         base.SuperStart();
-        // The photos: ph1..ph5 hold PaperTexture1..5; a tap shows its copy at +20.
+        // The photos: ph1..ph5 hold the copies PaperTexture21..25; one put on the paper takes its copy along (PhotoTouch).
         for (int i = 1; i <= PHOTO_COUNT; i++)
         {
-            Texture2D tex = CandyUtils.GetTextureFrom("PaperTexture" + i);
+            string name = "PaperTexture" + (i + 20);
+            Texture2D tex = CandyUtils.GetTextureFrom(name);
             if (tex == null) continue;
             GameObject photo = Instantiate(Resources.Load<GameObject>("UI/P014Makepaper/Prefabs/Empty"));
             photo.transform.SetParent(mPhotoLayer.GetChild(i - 1), false);
             photo.GetComponent<UI2DSprite>().sprite2D = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-            photo.name = "PaperTexture" + i;
+            photo.name = name;
             photo.AddComponent<PhotoTouch>().texture2d = tex;
             photo.AddComponent<NGUIEventDelegate>();
-            photo.GetComponent<PhotoTouch>().g_SaveClickName = "PaperTexture" + (i + 20);
+            photo.GetComponent<PhotoTouch>().g_SaveClickName = name;
         }
         StopTip();
         GShowAds();

@@ -68,14 +68,15 @@ public class P014Tests
         StubEngine.RunSeconds(5);
         Assert.Equal("P014Makepaper1", SceneManager.GetActiveScene().name);
 
-        Run("hold UI Root/photos/ph1/PaperTexture1 300 300", "release UI Root/TouchPar/PaperTexture1", "wait 1");
-        Assert.Equal("ph1", GameObject.Find("PaperTexture1").transform.parent.name);
+        Run("hold UI Root/photos/ph1/PaperTexture21 300 300", "release UI Root/TouchPar/PaperTexture21", "wait 1");
+        Assert.Equal("ph1", GameObject.Find("PaperTexture21").transform.parent.name);
         Assert.False(File.Exists(Paper("PaperTexture6")));
 
-        Run("hold UI Root/photos/ph1/PaperTexture1 367 75", "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture1",
-            "release UI Root/TouchPar/PaperTexture1", "wait 1");
+        Run("hold UI Root/photos/ph1/PaperTexture21 367 75", "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture21",
+            "release UI Root/TouchPar/PaperTexture21", "wait 1");
         Assert.NotNull(GameObject.Find("paper/now/type0/pos/PaperTexture6"));
-        Assert.False(File.Exists(Paper("PaperTexture1")));
+        Assert.False(File.Exists(Paper("PaperTexture21")));
+        Assert.Equal(600, CandyUtils.GetTextureFrom("PaperTexture26").width);
         Texture2D kept = CandyUtils.GetTextureFrom("PaperTexture6");
         Assert.Equal(300, kept.width);
         Assert.Equal(168, kept.height);
@@ -83,7 +84,7 @@ public class P014Tests
         Assert.Equal(Color.blue, kept.GetPixel(290, 80));
 
         Run("tap paper/now/type0/pos/PaperTexture6", "wait 1");
-        Assert.True(GameObject.Find("UI Root/photoLayer").activeSelf);
+        Assert.Equal(600, GameObject.Find("UI Root/photoLayer/SnapshotBg/SnapshotTexture").GetComponent<UITexture>().mainTexture.width);
         Run("tap UI Root/photoLayer/SnapshotBg/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
         Assert.Contains("[scene] load P021Finish (Additive)", log);
     }

@@ -91,7 +91,4 @@ Art : PlayableDirector
 PBase : P002Finish");
         Timeline("Art", "intro", "candy");
     }
-
-    // The photo finish page is its own job; the fly games only need it to load.
-    static void P021Finish() => Kit.Build("P021Finish");
 }

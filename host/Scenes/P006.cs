@@ -1,0 +1,92 @@
+// Scene files of the find games P007Find1 / P008Find2 and the test scene TestNpc: the objects and
+// serialized fields the scripts look up, blank art, and the clip events their animations would send.
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Playables;
+
+public static partial class Scenes
+{
+    static void P007Find1()
+    {
+        string items = "";
+        for (int i = 1; i <= 12; i++) items += $"UI Root/itemLayer/pos{i} : UISprite BoxCollider2D\n";
+        Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+" + items + @"
+UI Root/dragOutItemLayer
+-UI Root/FindItemBoard : Animator BoxCollider2D{size=2,2} P007FindItemBoard
+UI Root/FindItemBoard/findItem : UISprite
+-UI Root/FindItemBoard/correct
+UI Root/FindItemBoard/correctsmall_UI : ParticleSystem
+-UI Root/StartEffect
+UI Root/hand : UISprite FingerMoveTip
+Art : PlayableDirector
+Art/Camera : Camera
+PBase : P007Find");
+        Timeline("Art", "P007Intro");
+        // The board's clips: coming in and each change of the wanted item end by telling the board.
+        Clips.On(GameObject.Find("UI Root").transform.Find("FindItemBoard").gameObject, "FindItemBoard@In",
+            ("FindItemBoard@In", 0f, "StartChange"), ("FindItemBoard@In", 1f, "ChangeFinish"),
+            ("FindItemBoard@ChangeAni", 0f, "StartChange"), ("FindItemBoard@ChangeAni", 1f, "ChangeFinish"));
+    }
+
+    static void TestNpc() => Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+UI Root/changeNpc : UISprite BoxCollider2D
+UI Root/changeCloth : UISprite BoxCollider2D
+UI Root/Panel : UIPanel
+PBase : TestNpc");
+
+    static void Prefabs_Find()
+    {
+        foreach (var p in new[] { "finish", "Finish", "correctsmall", "correctsmall_UI", "p008_changeface1",
+            "p008_fade1", "p008_fade2", "p008_fade3", "p008_fadeout1", "p008_fadeout2", "p008_fadeout3" })
+            Kit.Prefab("Particles/" + p, p + " : ParticleSystem");
+        for (int i = 1; i <= 7; i++)
+        {
+            string name = NpcBase.GetModelNameStr((NpcBase.ModelName)i);
+            Kit.Prefab("Spine/npc/Perfabs/" + name, name + " : SkeletonAnimation NpcBase NpcModel\n" + name + "/shadow : SpriteRenderer");
+        }
+    }
+}
+
+// Plays the part of an Animator's clips: an entry state when the object is shown, and the events
+// (messages) each state's clip sends at its time.
+public class Clips : StateMachineBehaviour
+{
+    string mEntry;
+    readonly List<(string state, float time, string message)> mEvents = new List<(string, float, string)>();
+
+    public static void On(GameObject go, string entry, params (string state, float time, string message)[] events)
+    {
+        var clips = CreateInstance<Clips>();
+        clips.mEntry = entry;
+        clips.mEvents.AddRange(events);
+        go.GetComponent<Animator>().AddBehaviour(clips);
+        go.AddComponent<ClipsEntry>().clips = clips;
+    }
+
+    public void Enter(Animator animator) { if (mEntry != null) animator.Play(mEntry); }
+
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        foreach (var e in mEvents)
+        {
+            if (!stateInfo.IsName(e.state)) continue;
+            string message = e.message;
+            DOTween.Sequence().AppendInterval(e.time).AppendCallback(() =>
+            {
+                if (animator) animator.gameObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            });
+        }
+    }
+}
+
+public class ClipsEntry : MonoBehaviour
+{
+    public Clips clips;
+    void OnEnable() { if (clips) clips.Enter(GetComponent<Animator>()); }
+}

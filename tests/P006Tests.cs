@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 10-12 and 23: the find games and the test scenes, started from home the way the game goes there.
+public class P006Tests
+{
+    static List<string> Start(string scene)
+    {
+        var lines = new List<string>();
+        StubEngine.Output = lines.Add;
+        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
+        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
+        GameHost.Boot(scene);
+        return lines;
+    }
+
+    // Home → P007 through the loading screen, as a chosen game goes.
+    static List<string> FromHome(PageNumber page)
+    {
+        var log = Start("P201_Home");
+        StubEngine.RunSeconds(1f);
+        Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
+        Singleton<GameManager>.Instance.PlayOrFinishGame();
+        StubEngine.RunSeconds(4f);
+        Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);
+        return log;
+    }
+
+    static string P007Wanted()
+    {
+        string want = GameObject.Find("UI Root/FindItemBoard/findItem").GetComponent<UISprite>().spriteName;
+        return Enumerable.Range(1, 12).Select(i => "UI Root/itemLayer/pos" + i)
+            .First(p => GameObject.Find(p) && GameObject.Find(p).GetComponent<UISprite>().spriteName == want);
+    }
+
+    [Fact]
+    public void P007DraggingTheFiveWantedItemsOntoTheBoardFinishesTheGame()
+    {
+        var log = FromHome(PageNumber.P007);
+        StubEngine.RunSeconds(3f);
+        var find = GameObject.Find("PBase").GetComponent<P007Find>();
+        string wrong = Enumerable.Range(1, 12).Select(i => "UI Root/itemLayer/pos" + i).First(p => p != P007Wanted());
+        GameHost.Exec("drag " + wrong + " 667 375");
+        StubEngine.RunSeconds(2f);
+        Assert.Equal(0, find.findCount);
+        Assert.Contains(log, l => l.Contains("p007_2"));
+        Assert.Equal("itemLayer", GameObject.Find(wrong).transform.parent.name);
+        for (int i = 1; i <= 5; i++)
+        {
+            GameHost.Exec("drag " + P007Wanted() + " 0 0");
+            try { StubEngine.RunSeconds(3f); }
+            catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { } // the finish page is job 17's
+        }
+        Assert.Equal(5, find.findCount);
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        Assert.Contains(log, l => l.Contains("CheckIsFinishTimelineFinish Finish"));
+    }
+}

@@ -58,4 +58,42 @@ public class P006Tests
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
         Assert.Contains(log, l => l.Contains("CheckIsFinishTimelineFinish Finish"));
     }
+
+    static string P008RightBoy(List<string> log) =>
+        "Art/boy" + (int.Parse(log.FindLast(l => l.Contains("theRightBoyNo:")).Split(':').Last()) + 1);
+
+    [Fact]
+    public void P008TappingTheRememberedBoyFiveTimesFinishesAndAWrongBoyCostsNoItem()
+    {
+        var log = FromHome(PageNumber.P008);
+        StubEngine.RunSeconds(2f);
+        string right = P008RightBoy(log);
+        GameHost.Exec("tap " + (right == "Art/boy1" ? "Art/boy2" : "Art/boy1"));
+        StubEngine.RunSeconds(12f);
+        Assert.Contains(log, l => l.Contains("false boy"));
+        Assert.Contains(log, l => l.Contains("Monster_laugh"));
+        Assert.False(GameObject.Find("UI Root/item1").transform.Find("correct").gameObject.activeSelf);
+        for (int i = 1; i <= 5; i++)
+        {
+            GameHost.Exec("tap " + P008RightBoy(log));
+            try { StubEngine.RunSeconds(12f); }
+            catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { } // the finish page is job 17's
+            Assert.True(GameObject.Find("UI Root/item" + i + "/correct").activeSelf);
+        }
+        Assert.Contains(log, l => l.Contains("game finish"));
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    [Fact]
+    public void TestNpcShowsAModelAndChangesItsClothes()
+    {
+        Start("TestNpc");
+        GameHost.Exec("tap UI Root/changeNpc");
+        var model = GameObject.Find("UI Root/Panel").transform.GetChild(0).GetComponent<NpcModel>();
+        Assert.Equal(Vector3.one * 100, model.transform.localScale);
+        GameHost.Exec("tap UI Root/changeCloth");
+        var slots = model.GetComponent<NpcBase>().mSlotFiles;
+        Assert.Equal("change/cloth/cloth" + model.mClothNo, slots["cloth"]);
+        Assert.StartsWith("change/eye/eye", slots["eye"]);
+    }
 }

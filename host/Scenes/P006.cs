@@ -32,6 +32,47 @@ PBase : P007Find");
             ("FindItemBoard@ChangeAni", 0f, "StartChange"), ("FindItemBoard@ChangeAni", 1f, "ChangeFinish"));
     }
 
+    static void P008Find2()
+    {
+        string boys = "";
+        foreach (var b in new[] { "boy1", "boy2", "boy3", "boyRight" })
+            boys += $@"
+Art/{b} : SkeletonAnimation NpcBase P008Boy
+Art/{b}/particlePos
+Art/{b}/headPos
+Art/{b}/shadow : SpriteRenderer
+-Art/{b}/remember : SpriteRenderer Animator P008Remember";
+        string items = "";
+        for (int i = 1; i <= 5; i++) items += $"UI Root/item{i} : UISprite\n-UI Root/item{i}/correct : UISprite\n";
+        Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+" + items + @"
+UI Root/face/eye : UISprite
+UI Root/face/hair : UISprite
+UI Root/face/mouth : UISprite
+UI Root/face/nose : UISprite
+UI Root/dragOutItemLayer
+UI Root/BossInEffect : BossEffect
+UI Root/BossInEffect/boss1 : UISprite
+UI Root/BossInEffect/boss2 : UISprite
+UI Root/BossInEffect/boss3 : UISprite
+UI Root/bubble : UISprite BubbleTip
+-UI Root/SuccessEffect
+Art : PlayableDirector{playOnAwake=false}
+Art/Camera : Camera
+-Art/mud : SkeletonAnimation
+Art/p008_bossturn : ParticleSystem
+Art/candy : SkeletonAnimation
+Art/candy/headPos" + boys + @"
+PBase : P008Find");
+        Timeline("Art", "P008Intro");
+        // The intro timeline's last signal, and the "remember" bubbles' out clip.
+        GameObject.Find("Art").AddComponent<TimelineEnd>().message = "IntroTimelineFinish";
+        foreach (var r in GameObject.Find("Art").GetComponentsInChildren<P008Remember>(true))
+            Clips.On(r.gameObject, null, ("remember@Out", 1f, "OnOutFinish"));
+    }
+
     static void TestNpc() => Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
@@ -89,4 +130,15 @@ public class ClipsEntry : MonoBehaviour
 {
     public Clips clips;
     void OnEnable() { if (clips) clips.Enter(GetComponent<Animator>()); }
+}
+
+// A timeline's closing signal: sends the message to the page when the director has played to its end.
+public class TimelineEnd : MonoBehaviour
+{
+    public string message;
+
+    void Awake()
+    {
+        GetComponent<PlayableDirector>().stopped += d => GameObject.Find("PBase").SendMessage(message);
+    }
 }

@@ -96,4 +96,16 @@ public class P006Tests
         Assert.Equal("change/cloth/cloth" + model.mClothNo, slots["cloth"]);
         Assert.StartsWith("change/eye/eye", slots["eye"]);
     }
+
+    [Fact]
+    public void P006WaitsLockedWhileTheCleanPackIsUnpaid()
+    {
+        var log = FromHome(PageNumber.P006);
+        StubEngine.RunSeconds(12f);
+        Assert.Contains(log, l => l.StartsWith("[sdk] IsInAppPurchased(\"lb20180518sccleanpack2\""));
+        Assert.True(GameObject.Find("PBase").GetComponent<P006>().IsGameLock());
+        Assert.True(GameObject.Find("UI Root/bar").activeSelf);
+        Assert.Contains(log, l => l.StartsWith("[log] PathConfig:"));
+        Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
 }

@@ -73,6 +73,51 @@ PBase : P008Find");
             Clips.On(r.gameObject, null, ("remember@Out", 1f, "OnOutFinish"));
     }
 
+    static void P006Clean2()
+    {
+        GameObject page = Kit.Build(@"
+UI Root : UIRoot
+UI Root/Camera : Camera UICamera
+-UI Root/bar : Animator
+UI Root/bar/bar : UITexture
+UI Root/bar/healthdown : ParticleSystem
+-UI Root/bossIn : UISprite
+-UI Root/success : UISprite
+Art
+Art/Camera : Camera
+candyPosition
+candyPosition/candy : SkeletonAnimation
+candyOutPosition
+-finger : SpriteRenderer
+PBase : P006{m_CandyPosition=/candyPosition; m_UI_Bar=/UI Root/bar; m_UI_BossIn=/UI Root/bossIn; m_UI_Success=/UI Root/success; m_FingerSprite=/finger; m_MonsterBodysOriginalIndexList=2,1,0}");
+        // The snake's escape paths over the 5 x 3 grid (grid indexes, head first).
+        GameObject.Find("PBase").GetComponent<P006>().m_PathConfig = new List<P006.PathInfo>
+        {
+            new P006.PathInfo { path = new List<int> { 7, 6, 5 } },
+            new P006.PathInfo { path = new List<int> { 12, 11, 10 } },
+        };
+    }
+
+    static void Prefabs_P006()
+    {
+        Kit.Prefab("UI/P005Clean1/Prefabs/house", "house\nhouse/trash2a : SpriteRenderer\nhouse/junkNode");
+        Kit.Prefab("UI/P005Clean1/Prefabs/junksBlank", "junksBlank : SpriteRenderer BoxCollider2D");
+        Kit.Prefab("UI/P005Clean1/Prefabs/line", "line : SpriteRenderer");
+        Kit.Prefab("Particles/p005_correctsmall", "p005_correctsmall : ParticleSystem");
+        foreach (var part in new[] { "snakeHead", "snakeBody" })
+            Kit.Prefab("UI/P006Clean2/Prefabs/" + part, $@"
+{part} : SortingGroup BoxCollider2D
+{part}/node/body1 : SkeletonAnimation
+{part}/node/body2 : SkeletonAnimation
+{part}/node/body3 : SkeletonAnimation
+{part}/shadownode/shadow1 : SpriteRenderer
+{part}/shadownode/shadow2 : SpriteRenderer
+{part}/shadownode/shadow3 : SpriteRenderer
+{part}/p005_line : ParticleSystem
+{part}/p006_hit : ParticleSystem
+{part}/p006_out : ParticleSystem");
+    }
+
     static void TestNpc() => Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera

@@ -14,7 +14,6 @@ public class P014Tests
         StubEngine.Output = lines.Add;
         StubEngine.DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
         StubEngine.PrefsFile = Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        StubEngine.PointerPosition = Vector3.zero;
         GameHost.Boot(scene);
         return lines;
     }
@@ -40,6 +39,7 @@ public class P014Tests
     public void P015WaitsForTheSnapshotThenFinishesOnP021WhichKeepsThePhotoForThePaper()
     {
         var log = Start("P015Makepaper");
+        Singleton<GameManager>.Instance.TempHeartNum = 0; // a first finish: one heart
         Run("wait 6", "tap UI Root/GameMenu/camera", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
         Assert.DoesNotContain(log, l => l.Contains("load P021Finish"));
         Run("tap UI Root/Snapshot/Buttons/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");

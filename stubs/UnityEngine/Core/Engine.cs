@@ -79,7 +79,7 @@ namespace UnityEngine
             Resources.cache.Clear(); PlayerPrefs.loaded = null;
             SceneManager.ClearHandlers();
             Ticked = null;
-            Time.ResetClock(); Input.EndFrame(); Random.InitState(seed);
+            Time.ResetClock(); Input.EndFrame(); Random.InitState(seed); PointerPosition = Vector3.zero;
             Resetting?.Invoke();
         }
 

@@ -86,6 +86,7 @@ PBase : P002Fly");
         Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
+UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Art : PlayableDirector
 PBase : P002Finish");

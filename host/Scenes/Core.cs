@@ -49,7 +49,7 @@ PBase : P201Scene");
         Kit.Prefab("UI/GeneralUI/Prefabs/HomeToolbar", @"
 HomeToolbar : HomeToolbar{mForParentBtn=forParent; mInfoBtn=info; mStoreBtn=store; mMusicBtn=sound}
 HomeToolbar/forParent : UISprite BoxCollider2D
-HomeToolbar/forParent/@forparent : UILabel
+HomeToolbar/forParent/@ui:forParent : UILabel
 HomeToolbar/info : UISprite BoxCollider2D
 HomeToolbar/store : UISprite BoxCollider2D
 HomeToolbar/sound : UISprite BoxCollider2D

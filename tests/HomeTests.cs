@@ -50,11 +50,15 @@ public class HomeTests
     public void TheInfoDialogOpensInTheDeviceLanguageAndCloses()
     {
         Start(SystemLanguage.ChineseSimplified);
+        Assert.Equal("name_cn", GameObject.Find("frontLayer/name").GetComponent<UISprite>().spriteName);
+        Assert.NotNull(GameObject.Find("frontLayer/logo/logo@cn"));
+        Assert.Null(GameObject.Find("frontLayer/logo/logo@en"));
         Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
         Assert.Equal("title_cn", GameObject.Find("UI Root/InfoDialog(Clone)/title").GetComponent<UISprite>().spriteName);
         Run("tap UI Root/InfoDialog(Clone)/ButtonClose", "wait 2");
         Assert.Null(GameObject.Find("UI Root/InfoDialog(Clone)"));
         Start();
+        Assert.NotNull(GameObject.Find("frontLayer/logo/logo@en"));
         Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
         Assert.Equal("title", GameObject.Find("UI Root/InfoDialog(Clone)/title").GetComponent<UISprite>().spriteName);
     }
@@ -68,6 +72,16 @@ public class HomeTests
         Assert.True(WJSound2D.Mute);
         Start(dataPath: StubEngine.DataPath);
         Assert.True(WJSound2D.Mute);
+    }
+
+    [Fact]
+    public void StartLeavesHomeThroughTheLoadingForTheMainPage()
+    {
+        var log = Start();
+        Run("tap frontLayer/start", "wait 5");
+        Assert.Equal("P101_Main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Contains("[scene] load Loading2 (Additive)", log);
+        Assert.Equal(PageNumber.P201, Singleton<GameManager>.Instance.PrevPageNumber);
     }
 
     [Fact]

@@ -40,6 +40,10 @@ title : SkeletonAnimation
 Art : PlayableDirector
 frontLayer/start : UISprite BoxCollider2D
 frontLayer/p201_start : ParticleSystem
+frontLayer/name : UISprite{spriteName=name} CandyLocalize
+frontLayer/logo : SwitchObjectByLanguage
+frontLayer/logo/logo@cn : UISprite
+frontLayer/logo/logo@en : UISprite
 PBase : P201Scene");
         Timeline("Art", "titleState", "title_active", "titleState_cn", "title_active_cn");
     }

@@ -27,7 +27,7 @@ public static class WJUtils
     {
         StubEngine.Resetting += () =>
         {
-            lastClick.Clear(); lastShot = null;
+            lastClick.Clear(); lastShot = null; purchased.Clear();
             OnGetFreeRewardVideoClose = null; OnHuaWeiGiftCodeSuccessed = null;
         };
     }

@@ -7,19 +7,9 @@ public class HomeTests
 {
     static List<string> Start(SystemLanguage language = SystemLanguage.English, string dataPath = null)
     {
-        var lines = new List<string>();
-        StubEngine.Output = lines.Add;
-        StubEngine.Language = language;
-        StubEngine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        GameHost.Boot("P201_Home");
+        var lines = StartTests.Start("P201_Home", dataPath, language);
         GameHost.Exec("wait 3");
         return lines;
-    }
-
-    static void Run(params string[] script)
-    {
-        foreach (var line in script) GameHost.Exec(line);
     }
 
     const string Clean = "UI Root/Store(Clone)/Scroll View/Clean";
@@ -28,7 +18,7 @@ public class HomeTests
     public void BuyingInTheStoreStaysLockedUntilTheStoreAnswersPaid()
     {
         var log = Start();
-        Run("tap UI Root/HomeToolbar(Clone)/store", "wait 2", "tap " + Clean, "wait 1");
+        StartTests.Run("tap UI Root/HomeToolbar(Clone)/store", "wait 2", "tap " + Clean, "wait 1");
         Assert.Contains(log, l => l.StartsWith("[sdk] InAppPurchase(9002, \"lb20180518sccleanpack2\""));
         Assert.False(Common.IsPurchased("Clean"));
         Assert.False(GameObject.Find(Clean).transform.Find("Purchased").gameObject.activeSelf);
@@ -38,7 +28,7 @@ public class HomeTests
         try
         {
             GameObject.Find("UI Root/Store(Clone)").GetComponent<Store>().OnNotifyIapCallback(Store.PURCHASED_TAG, iap);
-            Run("frames 2");
+            StartTests.Run("frames 2");
             Assert.True(Common.IsPurchased("Clean"));
             Assert.True(GameObject.Find(Clean + "/Purchased").activeSelf);
             Assert.False(GameObject.Find("UI Root/Store(Clone)/Scroll View/Run").transform.Find("Purchased").gameObject.activeSelf);
@@ -53,13 +43,13 @@ public class HomeTests
         Assert.Equal("name_cn", GameObject.Find("frontLayer/name").GetComponent<UISprite>().spriteName);
         Assert.NotNull(GameObject.Find("frontLayer/logo/logo@cn"));
         Assert.Null(GameObject.Find("frontLayer/logo/logo@en"));
-        Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
+        StartTests.Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
         Assert.Equal("title_cn", GameObject.Find("UI Root/InfoDialog(Clone)/title").GetComponent<UISprite>().spriteName);
-        Run("tap UI Root/InfoDialog(Clone)/ButtonClose", "wait 2");
+        StartTests.Run("tap UI Root/InfoDialog(Clone)/ButtonClose", "wait 2");
         Assert.Null(GameObject.Find("UI Root/InfoDialog(Clone)"));
         Start();
         Assert.NotNull(GameObject.Find("frontLayer/logo/logo@en"));
-        Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
+        StartTests.Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
         Assert.Equal("title", GameObject.Find("UI Root/InfoDialog(Clone)/title").GetComponent<UISprite>().spriteName);
     }
 
@@ -68,7 +58,7 @@ public class HomeTests
     {
         Start();
         Assert.False(WJSound2D.Mute);
-        Run("tap UI Root/HomeToolbar(Clone)/sound");
+        StartTests.Run("tap UI Root/HomeToolbar(Clone)/sound");
         Assert.True(WJSound2D.Mute);
         Start(dataPath: StubEngine.DataPath);
         Assert.True(WJSound2D.Mute);
@@ -78,7 +68,7 @@ public class HomeTests
     public void StartLeavesHomeThroughTheLoadingForTheMainPage()
     {
         var log = Start();
-        Run("tap frontLayer/start", "wait 5");
+        StartTests.Run("tap frontLayer/start", "wait 5");
         Assert.Equal("P101_Main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Contains("[scene] load Loading2 (Additive)", log);
         Assert.Equal(PageNumber.P201, Singleton<GameManager>.Instance.PrevPageNumber);

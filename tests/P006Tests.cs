@@ -7,20 +7,10 @@ using Xunit;
 // Jobs 10-12 and 23: the find games and the test scenes, started from home the way the game goes there.
 public class P006Tests
 {
-    static List<string> Start(string scene)
-    {
-        var lines = new List<string>();
-        StubEngine.Output = lines.Add;
-        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        GameHost.Boot(scene);
-        return lines;
-    }
-
     // Home → P007 through the loading screen, as a chosen game goes.
     static List<string> FromHome(PageNumber page)
     {
-        var log = Start("P201_Home");
+        var log = StartTests.Start("P201_Home");
         StubEngine.RunSeconds(1f);
         Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         Singleton<GameManager>.Instance.PlayOrFinishGame();
@@ -51,8 +41,7 @@ public class P006Tests
         for (int i = 1; i <= 5; i++)
         {
             GameHost.Exec("drag " + P007Wanted() + " 0 0");
-            try { StubEngine.RunSeconds(3f); }
-            catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { } // the finish page is job 17's
+            StubEngine.RunSeconds(3f);
         }
         Assert.Equal(5, find.findCount);
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
@@ -76,8 +65,7 @@ public class P006Tests
         for (int i = 1; i <= 5; i++)
         {
             GameHost.Exec("tap " + P008RightBoy(log));
-            try { StubEngine.RunSeconds(12f); }
-            catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { } // the finish page is job 17's
+            StubEngine.RunSeconds(12f);
             Assert.True(GameObject.Find("UI Root/item" + i + "/correct").activeSelf);
         }
         Assert.Contains(log, l => l.Contains("game finish"));
@@ -87,7 +75,7 @@ public class P006Tests
     [Fact]
     public void TestNpcShowsAModelAndChangesItsClothes()
     {
-        Start("TestNpc");
+        StartTests.Start("TestNpc");
         GameHost.Exec("tap UI Root/changeNpc");
         var model = GameObject.Find("UI Root/Panel").transform.GetChild(0).GetComponent<NpcModel>();
         Assert.Equal(Vector3.one * 100, model.transform.localScale);

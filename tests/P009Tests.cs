@@ -8,11 +8,7 @@ public class P009Tests
 {
     static List<string> Start(PageNumber page, bool paid)
     {
-        var lines = new List<string>();
-        StubEngine.Output = lines.Add;
-        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        GameHost.Boot("P201_Home");
+        var lines = StartTests.Start("P201_Home");
         if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
         StubEngine.RunSeconds(1f);
         Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
@@ -126,8 +122,7 @@ public class P009Tests
     // A played game ends on the finish page P021 (its builder lives with job 17, so it may be absent here).
     static void RunToFinishPage(float seconds)
     {
-        try { StubEngine.RunSeconds(seconds); }
-        catch (System.ArgumentException e) when (e.Message == "no scene P021Finish") { }
+        StubEngine.RunSeconds(seconds);
     }
 
     // Played before, the run skips the tip; a speed-up item runs faster for four seconds, and a block met meanwhile

@@ -8,26 +8,9 @@ using Xunit;
 // Jobs 16-18: the paper and photo pages, the finish page loaded over them and the costume page, through the host's scenes and commands.
 public class P014Tests
 {
-    static List<string> Start(string scene)
-    {
-        var lines = new List<string>();
-        StubEngine.Output = lines.Add;
-        StubEngine.DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
-        StubEngine.PrefsFile = Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        GameHost.Boot(scene);
-        return lines;
-    }
-
-    static void Run(params string[] script)
-    {
-        foreach (var line in script) GameHost.Exec(line);
-    }
-
-    // The P101 page is another job's scene: the end is its load.
     static void RunToMain(List<string> log, float seconds)
     {
-        try { StubEngine.RunSeconds(seconds); }
-        catch (ArgumentException e) when (e.Message == "no scene P101_Main") { LoadingScene.IsLoading = false; } // the loading broke off there
+        StubEngine.RunSeconds(seconds);
         Assert.Contains("[scene] load P101_Main (Single)", log);
     }
 
@@ -38,17 +21,17 @@ public class P014Tests
     [Fact]
     public void P015WaitsForTheSnapshotThenFinishesOnP021WhichKeepsThePhotoForThePaper()
     {
-        var log = Start("P015Makepaper");
+        var log = StartTests.Start("P015Makepaper");
         Singleton<GameManager>.Instance.TempHeartNum = 0; // a first finish: one heart
-        Run("wait 6", "tap UI Root/GameMenu/camera", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
+        StartTests.Run("wait 6", "tap UI Root/GameMenu/camera", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
         Assert.DoesNotContain(log, l => l.Contains("load P021Finish"));
-        Run("tap UI Root/Snapshot/Buttons/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
+        StartTests.Run("tap UI Root/Snapshot/Buttons/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
         Assert.Contains("[scene] load P021Finish (Additive)", log);
         Assert.Equal("P015Makepaper", SceneManager.GetActiveScene().name);
         Assert.True(GameObject.Find("FinishUiRoot/Screen_Center/heart1").activeSelf);
-        Run("tap FinishUiRoot/Screen_Center/Paper", "wait 1.5");
+        StartTests.Run("tap FinishUiRoot/Screen_Center/Paper", "wait 1.5");
         Assert.True(File.Exists(Paper("PaperTexture1")) && File.Exists(Paper("PaperTexture21")));
-        Run("tap FinishUiRoot/Screen_TopRight/NextBtn/Next");
+        StartTests.Run("tap FinishUiRoot/Screen_TopRight/NextBtn/Next");
         RunToMain(log, 8);
         Assert.Equal(1, PlayerPrefs.GetInt("firstFinishGame"));
     }
@@ -56,7 +39,7 @@ public class P014Tests
     [Fact]
     public void P014PutsADroppedPhotoOnThePaperScaledAndSendsAMissBack()
     {
-        var log = Start("P201_Home");
+        var log = StartTests.Start("P201_Home");
         var gm = Singleton<GameManager>.Instance;
         var photo = new Texture2D(600, 338);
         var pixels = photo.GetPixels();
@@ -68,11 +51,11 @@ public class P014Tests
         StubEngine.RunSeconds(5);
         Assert.Equal("P014Makepaper1", SceneManager.GetActiveScene().name);
 
-        Run("hold UI Root/photos/ph1/PaperTexture21 300 300", "release UI Root/TouchPar/PaperTexture21", "wait 1");
+        StartTests.Run("hold UI Root/photos/ph1/PaperTexture21 300 300", "release UI Root/TouchPar/PaperTexture21", "wait 1");
         Assert.Equal("ph1", GameObject.Find("PaperTexture21").transform.parent.name);
         Assert.False(File.Exists(Paper("PaperTexture6")));
 
-        Run("hold UI Root/photos/ph1/PaperTexture21 367 75", "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture21",
+        StartTests.Run("hold UI Root/photos/ph1/PaperTexture21 367 75", "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture21",
             "release UI Root/TouchPar/PaperTexture21", "wait 1");
         Assert.NotNull(GameObject.Find("paper/now/type0/pos/PaperTexture6"));
         Assert.False(File.Exists(Paper("PaperTexture21")));
@@ -83,34 +66,34 @@ public class P014Tests
         Assert.Equal(Color.red, kept.GetPixel(10, 80));
         Assert.Equal(Color.blue, kept.GetPixel(290, 80));
 
-        Run("tap paper/now/type0/pos/PaperTexture6", "wait 1");
+        StartTests.Run("tap paper/now/type0/pos/PaperTexture6", "wait 1");
         Assert.Equal(600, GameObject.Find("UI Root/photoLayer/SnapshotBg/SnapshotTexture").GetComponent<UITexture>().mainTexture.width);
-        Run("tap UI Root/photoLayer/SnapshotBg/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
+        StartTests.Run("tap UI Root/photoLayer/SnapshotBg/ButtonClose", "wait 1", "tap UI Root/NextBtn/Next", "wait 2");
         Assert.Contains("[scene] load P021Finish (Additive)", log);
     }
 
     [Fact]
     public void P031WearsTheChosenClothIgnoresTheOneWornAndGoesBackToMain()
     {
-        var log = Start("P031Costume");
-        Run("wait 1.5", "tap framePanel/frameLayer/cloth", "wait 1.5");
+        var log = StartTests.Start("P031Costume");
+        StartTests.Run("wait 1.5", "tap framePanel/frameLayer/cloth", "wait 1.5");
         Assert.True(Correct(1));
         Assert.Equal("cloth3", GameObject.Find("framePanel/frameLayer/frameLeft/icons/icon3").GetComponent<UISprite>().spriteName);
-        Run("tap framePanel/frameLayer/frameLeft/icons/icon1");
+        StartTests.Run("tap framePanel/frameLayer/frameLeft/icons/icon1");
         Assert.DoesNotContain(log, l => l.Contains("candy trigger happy"));
-        Run("tap framePanel/frameLayer/frameLeft/icons/icon3");
+        StartTests.Run("tap framePanel/frameLayer/frameLeft/icons/icon3");
         Assert.Equal(3, PlayerPrefs.GetInt("candy_clothNo"));
         Assert.Equal("cloth3", GameObject.Find("bgPanel/candy/cloth").GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(Correct(3));
         Assert.False(Correct(1));
-        Run("tap UI Root/NextBtn/Next");
+        StartTests.Run("tap UI Root/NextBtn/Next");
         RunToMain(log, 6);
     }
 
     [Fact]
     public void PaintingDrawsTheBrushIntoItsCanvasAndErasesIt()
     {
-        Start("P201_Home");
+        StartTests.Start("P201_Home");
         var go = new GameObject("canvas");
         go.SetActive(false);
         var painting = go.AddComponent<Painting>();

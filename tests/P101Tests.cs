@@ -7,43 +7,28 @@ using Xunit;
 // with the intro cutscene on the Cinemachine track, through the host's scenes and commands.
 public class P101Tests
 {
-    static List<string> Start(string scene, string dataPath = null)
-    {
-        var lines = new List<string>();
-        StubEngine.Output = lines.Add;
-        StubEngine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        GameHost.Boot(scene);
-        return lines;
-    }
-
-    static void Run(params string[] script)
-    {
-        foreach (var line in script) GameHost.Exec(line);
-    }
-
     const string Board = "UI Root/DecoUILayer/DecoBoard(Clone)/";
 
     [Fact]
     public void AChosenDecorationIsSavedAndTheRoomShowsItAfterARestart()
     {
-        var log = Start("P101_Main");
+        var log = StartTests.Start("P101_Main");
         Singleton<GameManager>.Instance.SetHeartNum(4);
-        Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_phone", "wait 1", "tap " + Board + "item2", "wait 1");
+        StartTests.Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_phone", "wait 1", "tap " + Board + "item2", "wait 1");
         Assert.Equal(1, Singleton<GameManager>.Instance.GetHeartNum());
         Assert.Equal("phone2", GameObject.Find("Art/phone").GetComponent<UISprite>().spriteName);
         Assert.Contains(log, l => l == "[cam] Camera vcam_phone");
         string data = StubEngine.DataPath;
-        Start("P101_Main", data);
+        StartTests.Start("P101_Main", data);
         Assert.Equal("phone2", GameObject.Find("Art/phone").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
     public void ADecorationDearerThanTheHeartsStaysLockedAndUnchosen()
     {
-        Start("P101_Main");
+        StartTests.Start("P101_Main");
         Singleton<GameManager>.Instance.SetHeartNum(2);
-        Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_phone", "wait 1", "tap " + Board + "item2", "wait 1");
+        StartTests.Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_phone", "wait 1", "tap " + Board + "item2", "wait 1");
         Assert.Equal(2, Singleton<GameManager>.Instance.GetHeartNum());
         Assert.True(GameObject.Find(Board + "item2/lock").activeSelf);
         Assert.Equal(1, P101DecoBoard.GetDecoLevel("phone"));
@@ -52,8 +37,8 @@ public class P101Tests
     [Fact]
     public void ThePhoneStartsTheNextGameThroughTheLoading()
     {
-        var log = Start("P101_Main");
-        Run("wait 3", "tap Art/phone", "wait 5");
+        var log = StartTests.Start("P101_Main");
+        StartTests.Run("wait 3", "tap Art/phone", "wait 5");
         Assert.Equal("P001Fly1", SceneManager.GetActiveScene().name);
         Assert.Contains("[scene] load Loading2 (Additive)", log);
         Assert.Equal(PageNumber.P101, Singleton<GameManager>.Instance.PrevPageNumber);

@@ -6,14 +6,21 @@ using Xunit;
 // Job 1 and 2: the start and the scene transitions, through the game's classes as the host joins them.
 public class StartTests
 {
-    static List<string> Start(string scene)
+    // Starts the game on a scene as the host does, with fresh saved data (or the data of an earlier start).
+    internal static List<string> Start(string scene, string dataPath = null, SystemLanguage language = SystemLanguage.English)
     {
         var lines = new List<string>();
         StubEngine.Output = lines.Add;
-        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
+        StubEngine.Language = language;
+        StubEngine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
         StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
         GameHost.Boot(scene);
         return lines;
+    }
+
+    internal static void Run(params string[] script)
+    {
+        foreach (var line in script) GameHost.Exec(line);
     }
 
     [Fact]

@@ -8,9 +8,10 @@ using Xunit;
 public class P006Tests
 {
     // Home → P007 through the loading screen, as a chosen game goes.
-    static List<string> FromHome(PageNumber page)
+    static List<string> FromHome(PageNumber page, bool paid = false)
     {
         var log = StartTests.Start("P201_Home");
+        if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
         StubEngine.RunSeconds(1f);
         Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         Singleton<GameManager>.Instance.PlayOrFinishGame();
@@ -86,7 +87,7 @@ public class P006Tests
     }
 
     [Fact]
-    public void P006WaitsLockedWhileTheCleanPackIsUnpaid()
+    public void P006WaitsLockedAndRefusesStrokesWhileTheCleanPackIsUnpaid()
     {
         var log = FromHome(PageNumber.P006);
         StubEngine.RunSeconds(12f);
@@ -94,6 +95,56 @@ public class P006Tests
         Assert.True(GameObject.Find("PBase").GetComponent<P006>().IsGameLock());
         Assert.True(GameObject.Find("UI Root/bar").activeSelf);
         Assert.Contains(log, l => l.StartsWith("[log] PathConfig:"));
+        StrokeTheSnake(log, 1);
+        Assert.DoesNotContain(log, l => l == "[log] Finished");
+        Assert.Empty(JalroTec.GetChildrenByName(GameObject.Find("mainHouse/junkNode").transform, "line"));
         Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    // Waits until the snake has crawled to its next place (the page asks for the stroke), then strokes it head to tail.
+    static void StrokeTheSnake(List<string> log, int round, int tailSteps = 2)
+    {
+        for (int i = 0; i < 900 && log.Count(l => l.Contains("p006_vo03")) < round; i++) StubEngine.Step();
+        var head = GameObject.Find("mainHouse/junkNode/snakeHead(Clone)");
+        var cam = Camera.main;
+        Vector3 tail = GameObject.Find("mainHouse/junkNode").transform.GetChild(15 + tailSteps).position;
+        Vector2 delta = cam.WorldToScreenPoint(tail) - cam.WorldToScreenPoint(head.transform.position);
+        GameHost.Exec($"drag mainHouse/junkNode/snakeHead(Clone) {delta.x} {delta.y}");
+    }
+
+    [Fact]
+    public void P006StrokingTheSnakeFiveTimesFromHeadToTailFinishesTheGame()
+    {
+        var log = FromHome(PageNumber.P006, true);
+        for (int round = 1; round <= 5; round++)
+        {
+            StrokeTheSnake(log, round);
+            Assert.Equal(round, log.Count(l => l == "[log] Finished"));
+            StubEngine.RunSeconds(1f);
+            Assert.Equal(5 - round, GameObject.Find("PBase").GetComponent<P006>().m_HitCount);
+        }
+        StubEngine.RunSeconds(12f);
+        Assert.Contains(log, l => l == "[log] GameFinish");
+        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    // Half a stroke draws its line but hits nothing; a new touch on the head takes it back; the snake then crawls
+    // away and a line left is wiped.
+    [Fact]
+    public void P006AStrokeThatStopsHalfwayHitsNothingAndTheSnakeMovesOn()
+    {
+        var log = FromHome(PageNumber.P006, true);
+        StrokeTheSnake(log, 1, 1);
+        var junk = GameObject.Find("mainHouse/junkNode").transform;
+        Assert.DoesNotContain(log, l => l == "[log] Finished");
+        Assert.Single(JalroTec.GetChildrenByName(junk, "line"));
+        GameHost.Exec("tap mainHouse/junkNode/snakeHead(Clone)");
+        StubEngine.Step();
+        Assert.Empty(JalroTec.GetChildrenByName(junk, "line"));
+        StrokeTheSnake(log, 1, 1);
+        StubEngine.RunSeconds(16f);
+        Assert.Equal(2, log.Count(l => l.StartsWith("[log] PathConfig:")));
+        Assert.Empty(JalroTec.GetChildrenByName(junk, "line"));
+        Assert.Equal(5, GameObject.Find("PBase").GetComponent<P006>().m_HitCount);
     }
 }

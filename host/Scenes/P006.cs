@@ -100,7 +100,12 @@ PBase : P006{m_CandyPosition=/candyPosition; m_UI_Bar=/UI Root/bar; m_UI_BossIn=
     {
         Kit.Prefab("UI/P005Clean1/Prefabs/house", "house\nhouse/trash2a : SpriteRenderer\nhouse/junkNode");
         Kit.Prefab("UI/P005Clean1/Prefabs/junksBlank", "junksBlank : SpriteRenderer BoxCollider2D");
-        Kit.Prefab("UI/P005Clean1/Prefabs/line", "line : SpriteRenderer");
+        StubEngine.Prefabs["UI/P005Clean1/Prefabs/line"] = () =>
+        {
+            GameObject line = Kit.Build("line : SpriteRenderer");
+            line.GetComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.one / 2);
+            return line;
+        };
         Kit.Prefab("Particles/p005_correctsmall", "p005_correctsmall : ParticleSystem");
         foreach (var part in new[] { "snakeHead", "snakeBody" })
             Kit.Prefab("UI/P006Clean2/Prefabs/" + part, $@"

@@ -73,6 +73,27 @@ public class P006Tests
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
 
+    // The "which boy?" bubble: grows in, wobbles, shrinks away, comes back after its rest, and a tap on a boy hides it.
+    [Fact]
+    public void P008BubbleTipWobblesHidesAndReturnsUntilABoyIsTapped()
+    {
+        var log = FromHome(PageNumber.P008);
+        var bubble = GameObject.Find("UI Root").transform.Find("bubble");
+        for (int i = 0; i < 300 && !bubble.gameObject.activeSelf; i++) StubEngine.Step();
+        StubEngine.RunSeconds(0.3f);
+        Assert.Equal(1f, bubble.localScale.x, 2);
+        Assert.NotEqual(0f, bubble.localEulerAngles.z, 1);
+        StubEngine.RunSeconds(2.6f);
+        Assert.False(bubble.gameObject.activeSelf);
+        StubEngine.RunSeconds(3.1f);
+        Assert.True(bubble.gameObject.activeSelf);
+        GameHost.Exec("tap " + P008RightBoy(log));
+        Assert.False(bubble.gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, bubble.eulerAngles);
+        StubEngine.RunSeconds(4f);
+        Assert.False(bubble.gameObject.activeSelf);
+    }
+
     [Fact]
     public void TestNpcShowsAModelAndChangesItsClothes()
     {
@@ -112,6 +133,7 @@ public class P006Tests
         GameHost.Exec($"drag mainHouse/junkNode/snakeHead(Clone) {delta.x} {delta.y}");
     }
 
+    // Each stroke's sparkle effect destroys itself once played.
     [Fact]
     public void P006StrokingTheSnakeFiveTimesFromHeadToTailFinishesTheGame()
     {
@@ -120,8 +142,11 @@ public class P006Tests
         {
             StrokeTheSnake(log, round);
             Assert.Equal(round, log.Count(l => l == "[log] Finished"));
+            Assert.NotNull(GameObject.Find("Art/p005_correctsmall(Clone)"));
             StubEngine.RunSeconds(1f);
             Assert.Equal(5 - round, GameObject.Find("PBase").GetComponent<P006>().m_HitCount);
+            StubEngine.RunSeconds(1.6f);
+            Assert.Null(GameObject.Find("Art/p005_correctsmall(Clone)"));
         }
         StubEngine.RunSeconds(12f);
         Assert.Contains(log, l => l == "[log] GameFinish");

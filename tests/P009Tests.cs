@@ -79,6 +79,30 @@ public class P009Tests
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
 
+    // While the finger aims, each move redraws the dotted path with the pool's recycled dots; an aim too low
+    // puts them all back.
+    [Fact]
+    public void P011AimingReusesThePooledDotsAndATooLowAimHidesThem()
+    {
+        Start(PageNumber.P011_1, true);
+        StubEngine.RunSeconds(3f);
+        Transform pool = GameObject.Find("Pool").transform, dots = GameObject.Find("Art/dots").transform;
+        var touch = GameObject.Find("touchEventArea").GetComponent<TouchEventTrigger>();
+        var data = new UnityEngine.EventSystems.PointerEventData(null) { position = Camera.main.WorldToScreenPoint(new Vector3(0, 3, 0)), pressEventCamera = Camera.main };
+        touch.OnPointerDown(data);
+        int shown = dots.childCount;
+        Assert.True(shown > 0);
+        data.position = Camera.main.WorldToScreenPoint(new Vector3(0, 4, 0));
+        touch.OnDrag(data);
+        Assert.Equal(shown, dots.childCount);
+        Assert.Equal(1, pool.childCount);
+        data.position = Camera.main.WorldToScreenPoint(new Vector3(3, -0.2f, 0));
+        touch.OnDrag(data);
+        Assert.Equal(0, dots.childCount);
+        Assert.Equal(shown + 1, pool.childCount);
+        Assert.All(pool.GetComponentsInChildren<SpriteRenderer>(true), d => Assert.Equal(d.name == "dot", d.gameObject.activeSelf));
+    }
+
     [Fact]
     public void P012MatchHitsTheBossAndClearingTheGridBeatsHim()
     {

@@ -43,4 +43,18 @@ public class P101Tests
         Assert.Contains("[scene] load Loading2 (Additive)", log);
         Assert.Equal(PageNumber.P101, Singleton<GameManager>.Instance.PrevPageNumber);
     }
+
+    // The intro's camera track names each shot by its camera, and the brain follows the room, then the phone.
+    [Fact]
+    public void TheIntroCutsceneShowsTheRoomThenThePhone()
+    {
+        var log = StartTests.Start("P101_Main");
+        GameObject.Find("Art/vcam_phone").transform.position = new Vector3(2, 1, -10);
+        StubEngine.RunSeconds(6f);
+        var timeline = (UnityEngine.Timeline.TimelineAsset)GameObject.Find("Art").GetComponent<UnityEngine.Playables.PlayableDirector>().playableAsset;
+        var track = (Cinemachine.Timeline.CinemachineTrack)System.Linq.Enumerable.First(timeline.GetOutputTracks());
+        Assert.Equal(new[] { "vcam_room", "vcam_phone" }, System.Linq.Enumerable.Select(track.GetClips(), c => c.displayName));
+        Assert.True(log.IndexOf("[cam] Camera vcam_room") < log.IndexOf("[cam] Camera vcam_phone"));
+        Assert.Equal(GameObject.Find("Art/vcam_phone").transform.position, GameObject.Find("UI Root/Camera").transform.position);
+    }
 }

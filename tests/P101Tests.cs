@@ -57,4 +57,19 @@ public class P101Tests
         Assert.True(log.IndexOf("[cam] Camera vcam_room") < log.IndexOf("[cam] Camera vcam_phone"));
         Assert.Equal(GameObject.Find("Art/vcam_phone").transform.position, GameObject.Find("UI Root/Camera").transform.position);
     }
+
+    // A game started from the training page ends back there, and its icon sends a heart to the level bar.
+    [Fact]
+    public void ATrainingGameEndsBackOnTheTrainingPageWithAHeart()
+    {
+        StartTests.Start("P102_Training");
+        Singleton<GameManager>.Instance.SetHeartNum(0);
+        StartTests.Run("wait 3", "tap UI Root/Scroll View/gameIcon/gameIcon01", "wait 6");
+        Assert.Equal("P001Fly1", SceneManager.GetActiveScene().name);
+        GameObject.Find("PBase").GetComponent<PBase>().FinishGame();
+        StubEngine.RunSeconds(8f);
+        Assert.Equal("P102_Training", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Singleton<GameManager>.Instance.GetHeartNum());
+        Assert.Equal(GameManager.GameStatus.Delete, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
 }

@@ -6,9 +6,10 @@ using Xunit;
 // Jobs 13-15: the run, boss and bubble mini-games, reached from home as the game goes there.
 public class P009Tests
 {
-    static List<string> Start(PageNumber page, bool paid)
+    static List<string> Start(PageNumber page, bool paid, bool tipSeen = false)
     {
         var lines = StartTests.Start("P201_Home");
+        if (tipSeen) Singleton<GameManager>.Instance.p009Tip = false;
         if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
         StubEngine.RunSeconds(1f);
         Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
@@ -21,7 +22,6 @@ public class P009Tests
     [Fact]
     public void P009RunFinishesOnceTheSongIsOverWhenThePackIsBought()
     {
-        Singleton<GameManager>.Instance.p009Tip = true;
         var log = Start(PageNumber.P009, true);
         StubEngine.RunSeconds(4f);
         GameHost.Exec("tap UI Root/ClickScreen");
@@ -154,8 +154,7 @@ public class P009Tests
     [Fact]
     public void P009SpeedUpLastsFourSecondsAndStrikesBlocksByItself()
     {
-        Singleton<GameManager>.Instance.p009Tip = false;
-        Start(PageNumber.P009, true);
+        Start(PageNumber.P009, true, true);
         StubEngine.RunSeconds(6f);
         Assert.True(GameObject.Find("PBase").GetComponent<P009Run>().canMove);
         var run = GameObject.Find("PBase").GetComponent<P009Run>();

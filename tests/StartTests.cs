@@ -14,6 +14,8 @@ public class StartTests
         StubEngine.Language = language;
         StubEngine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
         StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
+        // A new start of the app: no game manager left over from an earlier test.
+        typeof(Singleton<GameManager>).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         GameHost.Boot(scene);
         return lines;
     }

@@ -34,14 +34,23 @@ public class P006Tests
         StubEngine.RunSeconds(3f);
         var find = GameObject.Find("PBase").GetComponent<P007Find>();
         string wrong = Enumerable.Range(1, 12).Select(i => "UI Root/itemLayer/pos" + i).First(p => p != P007Wanted());
+        GameObject.Find("UI Root/FindItemBoard/findItem").transform.position = new Vector3(1, 0.5f, 0);
         GameHost.Exec("drag " + wrong + " 667 375");
         StubEngine.RunSeconds(2f);
         Assert.Equal(0, find.findCount);
         Assert.Contains(log, l => l.Contains("p007_2"));
         Assert.Equal("itemLayer", GameObject.Find(wrong).transform.parent.name);
+        // After the miss the hand shows the way from the wanted item to the board, until the next touch.
+        var hand = GameObject.Find("UI Root/hand").GetComponent<FingerMoveTip>();
+        Assert.Equal(GameObject.Find(P007Wanted()).transform.position, hand.startPos);
+        Vector3 board = GameObject.Find("UI Root/FindItemBoard/findItem").transform.position;
+        bool shown = false;
+        for (int i = 0; i < 150; i++, StubEngine.Step()) shown |= (hand.transform.position - board).magnitude < 0.01f && hand.GetComponent<UISprite>().alpha > 0.8f;
+        Assert.True(shown);
         for (int i = 1; i <= 5; i++)
         {
             GameHost.Exec("drag " + P007Wanted() + " 0 0");
+            Assert.Equal(0f, hand.GetComponent<UISprite>().alpha);
             StubEngine.RunSeconds(3f);
         }
         Assert.Equal(5, find.findCount);

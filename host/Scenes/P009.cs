@@ -10,7 +10,7 @@ public static partial class Scenes
         Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
-UI Root/LoadingWhite : UISprite{alpha=0}
+UI Root/LoadingWhite : UISprite{color=1,1,1,0}
 UI Root/ClickScreen : UISprite BoxCollider2D
 -UI Root/hand : UISprite
 -UI Root/FinishEffect : UISprite

@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class UIRect : MonoBehaviour
 {
-    public float alpha = 1f;
+    public virtual float alpha { get; set; } = 1f;
     public void ParentHasChanged() { }
 }
 
@@ -15,6 +15,7 @@ public class UIWidget : UIRect
 {
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
     public Color color = Color.white;
+    public override float alpha { get => color.a; set => color.a = value; } // a widget's alpha is its colour's
     public int depth;
     public int width = 100, height = 100;
     public Pivot pivot = Pivot.Center;

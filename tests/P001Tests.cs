@@ -6,17 +6,11 @@ using Xunit;
 // Jobs 8 and 9: the fly games P001 and P002, started and played through the host's script commands.
 public class P001Tests
 {
-    static List<string> Start(string scene, PageNumber page, bool learning = true)
+    static List<string> Start(string scene, PageNumber page, bool learning = true) => StartTests.Start(scene, before: () =>
     {
-        var lines = new List<string>();
-        StubEngine.Output = lines.Add;
-        StubEngine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-        StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
         GameManager.Instance.p001NeedLearning = learning;
         GameManager.Instance.SetGameInfo(page, GameManager.GameType.Battle);
-        GameHost.Boot(scene);
-        return lines;
-    }
+    });
 
     static void Run(params string[] script) { foreach (var line in script) GameHost.Exec(line); }
 
@@ -32,7 +26,13 @@ public class P001Tests
         Assert.Equal("P001Fly1", SceneManager.GetActiveScene().name);
         var fly = GameObject.Find("PBase").GetComponent<P001Fly>();
         Assert.False(GameManager.Instance.p001NeedLearning);
-        Run("wait 3", "tap Art/Game");
+        Run("wait 3");
+        var circle = GameObject.Find("UI Root/circleTip").GetComponent<UISprite>(); // the first lesson's turning hint
+        bool turned = false;
+        for (int i = 0; i < 30; i++, StubEngine.Step()) turned |= circle.alpha > 0.8f && circle.transform.localEulerAngles.z != 0;
+        Assert.True(turned);
+        Run("tap Art/Game");
+        Assert.Equal(0f, circle.alpha);
         Assert.Equal(P001Fly.P001GameStep.Learning2, fly.mGameStep);
         Run("wait 4");
         Assert.True(GameObject.Find("UI Root/tips2Text").activeSelf);

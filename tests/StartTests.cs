@@ -7,7 +7,8 @@ using Xunit;
 public class StartTests
 {
     // Starts the game on a scene as the host does, with fresh saved data (or the data of an earlier start).
-    internal static List<string> Start(string scene, string dataPath = null, SystemLanguage language = SystemLanguage.English)
+    // "before" sets what the new game manager holds before the first scene wakes.
+    internal static List<string> Start(string scene, string dataPath = null, SystemLanguage language = SystemLanguage.English, System.Action before = null)
     {
         var lines = new List<string>();
         StubEngine.Output = lines.Add;
@@ -16,6 +17,7 @@ public class StartTests
         StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
         // A new start of the app: no game manager left over from an earlier test.
         typeof(Singleton<GameManager>).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        before?.Invoke();
         GameHost.Boot(scene);
         return lines;
     }

@@ -12,7 +12,7 @@ public class P001Tests
         GameManager.Instance.SetGameInfo(page, GameManager.GameType.Battle);
     });
 
-    static void Run(params string[] script) { foreach (var line in script) GameHost.Exec(line); }
+    static void Run(params string[] script) => StartTests.Run(script);
 
     static float CandyX => GameObject.Find("Art/candyLayer").transform.position.x;
 

@@ -11,7 +11,7 @@ public class P006Tests
     static List<string> FromHome(PageNumber page, bool paid = false)
     {
         var log = StartTests.Start("P201_Home");
-        if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
+        if (paid) StartTests.Pay(page);
         StubEngine.RunSeconds(1f);
         Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         Singleton<GameManager>.Instance.PlayOrFinishGame();

@@ -10,7 +10,7 @@ public class P009Tests
     {
         var lines = StartTests.Start("P201_Home");
         if (tipSeen) Singleton<GameManager>.Instance.p009Tip = false;
-        if (paid) WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
+        if (paid) StartTests.Pay(page);
         StubEngine.RunSeconds(1f);
         Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
         LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(page), "Loading2");

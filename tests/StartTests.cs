@@ -22,6 +22,10 @@ public class StartTests
         return lines;
     }
 
+    // The test plays the paying store: the page's pack is bought (test code only).
+    internal static void Pay(PageNumber page) =>
+        WJUtils.SetInAppPurchased(StoreTemplate.Tem(Singleton<GameManager>.Instance.GetLockKey(page)).IapId, true);
+
     internal static void Run(params string[] script)
     {
         foreach (var line in script) GameHost.Exec(line);

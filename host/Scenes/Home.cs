@@ -17,6 +17,7 @@ Store/Scroll View/{key} : UISprite UIButton BoxCollider2D StoreItem
 Store/Scroll View/{key}/Price : UILabel
 -Store/Scroll View/{key}/Purchased : UISprite{{spriteName=purchased}}";
         Kit.Prefab("UI/P202Store/prefabs/Store", spec);
+        Kit.Prefab("Particles/store_flash", "store_flash : ParticleSystem Renderer");
 
         StubEngine.Prefabs["UI/InfoDialog/Prefabs/InfoDialog"] = () =>
         {

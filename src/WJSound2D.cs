@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // Plays sound effects and background music through AudioSources on one hidden object kept across scenes.
 public static class WJSound2D
@@ -29,13 +30,7 @@ public static class WJSound2D
         {
             PlayerPrefs.SetInt(MUTE_KEY, value ? 1 : 0);
             PlayerPrefs.Save();
-            if (sRoot)
-            {
-                foreach (AudioSource source in sRoot.GetComponents<AudioSource>())
-                {
-                    source.mute = value;
-                }
-            }
+            MuteAll(value);
             if (OnMuteCallback != null)
             {
                 OnMuteCallback(value);
@@ -202,12 +197,22 @@ public static class WJSound2D
         return created;
     }
 
+    // Every source follows the saved mute, a page's own too: those there now, and those of each scene loaded later.
+    private static void MuteAll(bool mute)
+    {
+        foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
+        {
+            source.mute = mute;
+        }
+    }
+
     private static GameObject Root()
     {
         if (!sRoot)
         {
             sRoot = new GameObject("WJSound2D");
             Object.DontDestroyOnLoad(sRoot);
+            SceneManager.sceneLoaded += (scene, mode) => MuteAll(Mute);
             sSources.Clear();
             sEffects.Clear();
             sMusic = null;

@@ -64,6 +64,66 @@ public class HomeTests
         Assert.True(WJSound2D.Mute);
     }
 
+    // With sound off saved, a new start's paid P009 run plays its song on the page's own source, muted.
+    [Fact]
+    public void SavedSoundOffMutesThePagesOwnSong()
+    {
+        Start();
+        StartTests.Run("tap UI Root/HomeToolbar(Clone)/sound");
+        var log = Start(dataPath: StubEngine.DataPath);
+        // A new app: no song name kept from an earlier test's run, which would leave this page's source without its clip.
+        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
+        StartTests.Pay(PageNumber.P009);
+        Singleton<GameManager>.Instance.p009Tip = false;
+        Singleton<GameManager>.Instance.SetGameInfo(PageNumber.P009, GameManager.GameType.Battle);
+        LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(PageNumber.P009), "Loading2");
+        StartTests.Run("wait 10");
+        var song = GameObject.Find("PBase").GetComponent<AudioSource>();
+        Assert.Contains("[audio] play " + song.clip.name, log);
+        Assert.True(song.mute);
+    }
+
+    // The message box, the survey and the get-free panel open from home's prefabs through their own classes, and close.
+    [Fact]
+    public void MessageBoxSurveyAndGetFreePanelOpenAndClose()
+    {
+        var log = Start();
+        var answers = new List<MessageBox.Result>();
+        foreach (var button in new[] { "Yes", "No" })
+        {
+            MessageBox.PopopYesNo("sure?", answers.Add);
+            StartTests.Run("wait 1");
+            Assert.Equal("sure?", GameObject.Find("UI Root/MessageBox(Clone)/Description").GetComponent<UILabel>().text);
+            StartTests.Run("tap UI Root/MessageBox(Clone)/" + button, "wait 1");
+            Assert.Null(GameObject.Find("UI Root/MessageBox(Clone)"));
+        }
+        Assert.Equal(new[] { MessageBox.Result.Yes, MessageBox.Result.No }, answers);
+
+        int closed = 0;
+        LBPlayerSurvey.ShowGender(() => closed++);
+        StartTests.Run("wait 1", "tap UI Root/Screen_Center/genderDialog/girl", "wait 1");
+        Assert.Null(GameObject.Find("UI Root/Screen_Center/genderDialog"));
+        LBPlayerSurvey.ShowAge(() => closed++);
+        const string Age = "UI Root/Screen_Center/ageDialog/";
+        StartTests.Run("wait 1", "tap " + Age + "ok");
+        Assert.Contains(log, l => l.StartsWith("[sdk] ShowMessageBox(\"" + StringsTemplate.Tem("survey:ageHint").text));
+        StartTests.Run("tap " + Age + "num0", "tap " + Age + "num1", "tap " + Age + "num2", "tap " + Age + "num3");
+        Assert.Equal("12", GameObject.Find(Age + "ageLabel").GetComponent<UILabel>().text);
+        StartTests.Run("tap " + Age + "ok", "wait 1");
+        Assert.Contains(log, l => l.StartsWith("[sdk] UmengEvent(\"ageEN\", \"12\""));
+        Assert.Null(GameObject.Find("UI Root/Screen_Center/ageDialog"));
+        Assert.Equal(2, closed);
+
+        // The strings table has no "getfree:<pack>" row that the panel reads (src/ResolutionTemplate.cs): given here.
+        StringsTemplate.Dic()["getfree:Clean"] = new StringsTemplate { key = "getfree:Clean", text = "Clean pack" };
+        GetFreePanel.Popup("Clean");
+        StartTests.Run("wait 1");
+        Assert.Equal("0/20", GameObject.Find("UI Root/GetFreePanel(Clone)/Times").GetComponent<UILabel>().text);
+        StartTests.Run("tap UI Root/GetFreePanel(Clone)/Close", "wait 1");
+        Assert.Null(GameObject.Find("UI Root/GetFreePanel(Clone)"));
+        Assert.DoesNotContain(log, l => l.StartsWith("[error]"));
+    }
+
     [Fact]
     public void StartLeavesHomeThroughTheLoadingForTheMainPage()
     {

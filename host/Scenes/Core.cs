@@ -36,6 +36,7 @@ LoadingRoot/Widget : UIWidget");
         Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
+UI Root/Screen_Center : UIWidget
 title : SkeletonAnimation
 Art : PlayableDirector
 frontLayer/start : UISprite BoxCollider2D

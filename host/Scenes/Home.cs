@@ -1,4 +1,4 @@
-// Prefab files of the store and the info dialog that home and the locked pages open, with blank art.
+// Prefab files of the store, the info dialog and the other popups that home and the locked pages open, with blank art.
 using UnityEngine;
 
 public static partial class Scenes
@@ -34,5 +34,38 @@ InfoDialog/ButtonRate : UISprite UIButton BoxCollider2D");
                 b.onClick.Add(new EventDelegate(dialog.GetComponent<InfoDialog>(), "OnButtonClick"));
             return dialog;
         };
+    }
+
+    static void Prefabs_Popups()
+    {
+        Kit.Prefab("UI/GeneralUI/Prefabs/MessageBox", @"
+MessageBox : UIPanel
+MessageBox/Description : UILabel
+MessageBox/Yes : UISprite BoxCollider2D
+MessageBox/No : UISprite BoxCollider2D
+MessageBox/Ok : UISprite BoxCollider2D");
+
+        Kit.Prefab("UI/Survey/Perfabs/gender_survey", @"
+gender_survey : UIPanel LBPlayerSurvey
+gender_survey/girl : UISprite BoxCollider2D
+gender_survey/boy : UISprite BoxCollider2D");
+        string age = @"
+age_survey_green : UIPanel LBPlayerSurvey
+age_survey_green/ageLabel : UILabel
+age_survey_green/ok : UISprite BoxCollider2D
+age_survey_green/age_delete : UISprite BoxCollider2D";
+        for (int i = 0; i <= 9; i++) age += $"\nage_survey_green/num{i} : UISprite BoxCollider2D";
+        Kit.Prefab("UI/Survey/Perfabs/age_survey_green", age);
+
+        Kit.Prefab("UI/GetFree/Prefabs/GetFreePanel", @"
+GetFreePanel : UIPanel
+GetFreePanel/title : UISprite
+GetFreePanel/ContentLbl : UILabel
+GetFreePanel/Times : UILabel
+GetFreePanel/schedule : UISprite
+GetFreePanel/BtnConnect : UISprite
+GetFreePanel/BtnGet : UISprite UIButton BoxCollider2D
+GetFreePanel/BtnWatch : UISprite UIButton BoxCollider2D
+GetFreePanel/Close : UISprite UIButton BoxCollider2D");
     }
 }

@@ -289,6 +289,14 @@ public class P031Costume : PBase
         Common.PlaySoundEffect("Common:click_normal");
     }
 
+    // The frame's reopen clip has ended: its icons show the type switched to.
+    public void OnReopenFinish()
+    {
+        currentType = tempCurrentType;
+        ChangeIconSprite(currentType);
+        SetCorrect();
+    }
+
     void OnIconClick(NGUIEventDelegate sender)
     {
         if (!CandyUtils.CheckItemLock(sender.gameObject))

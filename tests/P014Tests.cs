@@ -90,6 +90,28 @@ public class P014Tests
         RunToMain(log, 6);
     }
 
+    // With the frame open, another type's button reopens it on that type's icons; Random wears free parts.
+    [Fact]
+    public void P031SwitchesTypeWithTheFrameOpenAndRandomWearsFreeParts()
+    {
+        StartTests.Start("P031Costume");
+        StartTests.Run("wait 1.5", "tap framePanel/frameLayer/cloth", "wait 1.5", "tap framePanel/frameLayer/hat", "wait 1.5");
+        Assert.Equal("hat3", GameObject.Find("framePanel/frameLayer/frameLeft/icons/icon3").GetComponent<UISprite>().spriteName);
+        Assert.True(Correct(1));
+        StartTests.Run("tap framePanel/frameLayer/frameLeft/icons/icon3");
+        Assert.Equal(3, PlayerPrefs.GetInt("candy_hatNo"));
+        Assert.Equal("hat3", GameObject.Find("bgPanel/candy/hat").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(Correct(3));
+        Assert.False(PlayerPrefs.HasKey("candy_clothNo"));
+        StartTests.Run("tap UI Root/Screen_TopLeft/Random");
+        foreach (var type in new[] { "cloth", "item", "head" })
+        {
+            int no = PlayerPrefs.GetInt("candy_" + type + "No");
+            Assert.Equal(CandyUtils.LockType.NONE, CandyUtils.GetLockType($"31:candy_{type}:{no}"));
+        }
+        Assert.Equal("cloth" + PlayerPrefs.GetInt("candy_clothNo"), GameObject.Find("bgPanel/candy/cloth").GetComponent<SpriteRenderer>().sprite.name);
+    }
+
     [Fact]
     public void PaintingDrawsTheBrushIntoItsCanvasAndErasesIt()
     {

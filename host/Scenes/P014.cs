@@ -146,6 +146,10 @@ bgPanel/candy/head : SpriteRenderer
 bgPanel/candy/happyParticle : ParticleSystem
 PBase : P031Costume");
         SnapshotButtons();
+        GameObject.Find("UI Root/Screen_TopLeft/Random").GetComponent<UIButton>().onClick.Add(new EventDelegate(GameObject.Find("PBase").GetComponent<P031Costume>(), "RandomChangeCloth"));
+        var frame = GameObject.Find("framePanel/frameLayer/frameLeft");
+        frame.AddComponent<FrameReopen>();
+        Clips.On(frame, null, ("frameLeft@reopen", 1f, "OnReopenFinish"));
         GameObject.Find("bgPanel/candy").GetComponent<Animator>().Play("idle");
     }
 }
@@ -178,4 +182,18 @@ public class AnimationEvents : StateMachineBehaviour
             StubEngine.Ticked += tick;
         }
     }
+}
+
+// The costume frame's controller: the "reopen" trigger plays its clip, whose end event goes on to the page's script.
+public class FrameReopen : MonoBehaviour
+{
+    void Update()
+    {
+        var animator = GetComponent<Animator>();
+        if (!animator.GetBool("reopen")) return;
+        animator.ResetTrigger("reopen");
+        animator.Play("frameLeft@reopen");
+    }
+
+    void OnReopenFinish() => GameObject.Find("PBase").SendMessage("OnReopenFinish");
 }

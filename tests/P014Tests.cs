@@ -90,6 +90,20 @@ public class P014Tests
         RunToMain(log, 6);
     }
 
+    // A photo kept from the snapshot popup's Paper button is a side photo on P014; put on its paper there, P015's paper shows it too.
+    [Fact]
+    public void APhotoKeptFromTheSnapshotPopupShowsOnP014sPaperAndOnP015s()
+    {
+        StartTests.Start("P015Makepaper");
+        StartTests.Run("wait 6", "tap UI Root/GameMenu/camera", "wait 1", "tap UI Root/Snapshot/Buttons/ButtonPaper", "wait 1.5");
+        StartTests.Run("scene P014Makepaper1", "wait 1", "hold UI Root/photos/ph1/PaperTexture21 667 375",
+            "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture21", "release UI Root/TouchPar/PaperTexture21", "wait 1");
+        Assert.NotNull(GameObject.Find("paper/now/type0/pos/PaperTexture6"));
+        StartTests.Run("scene P015Makepaper", "wait 6");
+        var photo = GameObject.Find("UI Root/paperLayer/paper/now/type0/pos").GetComponentInChildren<UI2DSprite>();
+        Assert.Equal(CandyUtils.GetTextureFrom("PaperTexture6").GetPixels(), photo.sprite2D.texture.GetPixels());
+    }
+
     // With the frame open, another type's button reopens it on that type's icons; Random wears free parts.
     [Fact]
     public void P031SwitchesTypeWithTheFrameOpenAndRandomWearsFreeParts()

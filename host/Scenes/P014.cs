@@ -17,20 +17,41 @@ UI Root/SnapshotWaterMark : UIWidget
 -UI Root/Snapshot : UIPanel LBSnapshot
 UI Root/Snapshot/SnapshotTexture : UITexture
 UI Root/Snapshot/Buttons : Snapshot
+UI Root/Snapshot/Buttons/ButtonPaper : UISprite UIButton BoxCollider2D
+UI Root/Snapshot/Buttons/ButtonPhotos : UISprite UIButton BoxCollider2D
+UI Root/Snapshot/Buttons/ButtonShare : UISprite UIButton BoxCollider2D
+UI Root/Snapshot/Buttons/ButtonEmail : UISprite UIButton BoxCollider2D
 UI Root/Snapshot/Buttons/ButtonClose : UISprite UIButton BoxCollider2D
 ";
 
-    static void P014Makepaper1()
+    // The paper (P014Paper) at a path: three types of five places, each with its frame.
+    static string Paper(string at)
     {
         var paper = "";
         for (int t = 0; t < 3; t++)
         {
-            paper += $"-paper/now/type{t} : UIWidget\n";
+            paper += $"-{at}/now/type{t} : UIWidget\n";
             for (int j = 1; j <= 5; j++)
-                paper += $"paper/now/type{t}/pos{j} : UIPanel BoxCollider2D\npaper/now/type{t}/pos{j}/frame : UISprite\n";
+                paper += $"{at}/now/type{t}/pos{j} : UIPanel BoxCollider2D\n{at}/now/type{t}/pos{j}/frame : UISprite\n";
         }
-        Kit.Build(PageUI + paper + @"
-paper : P014Paper
+        return paper + at + " : P014Paper\n";
+    }
+
+    // The places of a paper are all named "pos" (their order is the photo's number); the page is laid out in world units.
+    static void PaperPlaces(Transform paper)
+    {
+        for (int t = 0; t < 3; t++)
+            for (int j = 1; j <= 5; j++)
+            {
+                var pos = paper.Find("now").GetChild(t).GetChild(j - 1);
+                pos.name = "pos";
+                pos.position = new Vector3(1.5f * (j - 1), 0, 0);
+            }
+    }
+
+    static void P014Makepaper1()
+    {
+        Kit.Build(PageUI + Paper("paper") + @"
 UI Root/trash : UISprite BoxCollider2D
 UI Root/TouchPar : UIWidget
 UI Root/correctsmall : ParticleSystem
@@ -51,14 +72,8 @@ UI Root/photoLayer/ButtonEmail/@snapshot:email : UILabel
 UI Root/photoLayer/ButtonPhotos : UISprite UIButton BoxCollider2D
 UI Root/photoLayer/ButtonPhotos/@snapshot:photos : UILabel
 PBase : P014Makepaper1");
-        // The places of a paper are all named "pos" (their order is the photo's number); the page is laid out in world units.
-        for (int t = 0; t < 3; t++)
-            for (int j = 1; j <= 5; j++)
-            {
-                var pos = GameObject.Find("paper/now").transform.GetChild(t).GetChild(j - 1);
-                pos.name = "pos";
-                pos.position = new Vector3(1.5f * (j - 1), 0, 0);
-            }
+        PaperPlaces(GameObject.Find("paper").transform);
+        SnapshotButtons();
         for (int i = 1; i <= 5; i++) GameObject.Find("UI Root/photos/ph" + i).transform.position = new Vector3(-7, 4 - 1.5f * i, 0);
         GameObject.Find("UI Root/trash").transform.position = new Vector3(7, -3, 0);
     }
@@ -76,12 +91,14 @@ PBase : P014Makepaper1");
         Kit.Build(PageUI + @"
 UI Root/LoadingWhite : UISprite
 -UI Root/paperLayer : UIWidget
+" + Paper("UI Root/paperLayer/paper") + @"
 Art/wolf : SkeletonAnimation
 -Art/bg1 : SpriteRenderer
 -Art/bg2 : SpriteRenderer
 -Art/bg3 : SpriteRenderer
 finish : ParticleSystem
 PBase : P015Makepaper{BG=/Art/bg1,/Art/bg2,/Art/bg3; LoadingWhite=/UI Root/LoadingWhite; PaperLayer=/UI Root/paperLayer}");
+        PaperPlaces(GameObject.Find("UI Root").transform.Find("paperLayer/paper"));
         SnapshotButtons();
     }
 

@@ -49,6 +49,25 @@ public class P001Tests
         Assert.Contains("[scene] load P021Finish (Additive)", log);
     }
 
+    // A game other than the paper pages ends on P021 too: its clip coming in slides the game's Next in; Next saves the heart and goes back.
+    [Fact]
+    public void P001EndsOnTheFinishPageWhoseNextSlidesInSavesTheHeartAndGoesBack()
+    {
+        Start("P001Fly1", PageNumber.P001, false);
+        var fly = GameObject.Find("PBase").GetComponent<P001Fly>();
+        Run("wait 3");
+        for (int i = 0; i < 8 && fly.mGameStep == P001Fly.P001GameStep.Fly; i++) Run("tap Art/Game", "wait 1");
+        Run("wait 2.5", "tap Art/Game");
+        while (!GameObject.Find("FinishUiRoot")) StubEngine.Step();
+        var next = GameObject.Find("FinishUiRoot/Screen_TopRight/NextBtn").transform;
+        Assert.Equal(200f, next.localPosition.y, 1);
+        Run("wait 1.5");
+        Assert.Equal(0f, next.localPosition.y, 1);
+        Run("tap FinishUiRoot/Screen_TopRight/NextBtn/Next", "wait 8");
+        Assert.Equal(1, GameManager.Instance.GetHeartNum());
+        Assert.Equal("P101_Main", SceneManager.GetActiveScene().name);
+    }
+
     [Fact]
     public void P001AfterTheFirstGameStartsFlyingWithoutTheLessons()
     {

@@ -19,6 +19,8 @@ UI Root/circleTip : UISprite FingerCircleTip
 -UI Root/tips1Text : UILabel
 -UI Root/tips2Text : UILabel
 UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Art/Camera : Camera CinemachineBrain ParallaxScroll
 Art/bg : SpriteRenderer
 -Art/bgMask : Animator SpriteRenderer

@@ -139,6 +139,8 @@ FinishUiRoot/LevelUILayer/levelboard/P911_levelup : ParticleSystem");
         // The clips' animation events: the level board's AniIn/AniOut call back when they end.
         var levelUI = GameObject.Find("FinishUiRoot/LevelUILayer").GetComponent<Animator>();
         levelUI.AddBehaviour(AnimationEvents.Make(("AniIn", "AniInFinish"), ("AniOut", "AniOutFinish")));
+        // The page's own clip comes in first and ends by sliding the game's Next in.
+        Clips.On(GameObject.Find("FinishUiRoot"), "UI Root@FinishIn", ("UI Root@FinishIn", 1f, "OnAniInFinish"));
     }
 
     static void P031Costume()

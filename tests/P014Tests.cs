@@ -90,6 +90,42 @@ public class P014Tests
         RunToMain(log, 6);
     }
 
+    // A photo kept from the snapshot popup's Paper button is a side photo on P014; put on its paper there, P015's paper shows it too.
+    [Fact]
+    public void APhotoKeptFromTheSnapshotPopupShowsOnP014sPaperAndOnP015s()
+    {
+        StartTests.Start("P015Makepaper");
+        StartTests.Run("wait 6", "tap UI Root/GameMenu/camera", "wait 1", "tap UI Root/Snapshot/Buttons/ButtonPaper", "wait 1.5");
+        StartTests.Run("scene P014Makepaper1", "wait 1", "hold UI Root/photos/ph1/PaperTexture21 667 375",
+            "trigger paper/now/type0/pos UI Root/TouchPar/PaperTexture21", "release UI Root/TouchPar/PaperTexture21", "wait 1");
+        Assert.NotNull(GameObject.Find("paper/now/type0/pos/PaperTexture6"));
+        StartTests.Run("scene P015Makepaper", "wait 6");
+        var photo = GameObject.Find("UI Root/paperLayer/paper/now/type0/pos").GetComponentInChildren<UI2DSprite>();
+        Assert.Equal(CandyUtils.GetTextureFrom("PaperTexture6").GetPixels(), photo.sprite2D.texture.GetPixels());
+    }
+
+    // With the frame open, another type's button reopens it on that type's icons; Random wears free parts.
+    [Fact]
+    public void P031SwitchesTypeWithTheFrameOpenAndRandomWearsFreeParts()
+    {
+        StartTests.Start("P031Costume");
+        StartTests.Run("wait 1.5", "tap framePanel/frameLayer/cloth", "wait 1.5", "tap framePanel/frameLayer/hat", "wait 1.5");
+        Assert.Equal("hat3", GameObject.Find("framePanel/frameLayer/frameLeft/icons/icon3").GetComponent<UISprite>().spriteName);
+        Assert.True(Correct(1));
+        StartTests.Run("tap framePanel/frameLayer/frameLeft/icons/icon3");
+        Assert.Equal(3, PlayerPrefs.GetInt("candy_hatNo"));
+        Assert.Equal("hat3", GameObject.Find("bgPanel/candy/hat").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(Correct(3));
+        Assert.False(PlayerPrefs.HasKey("candy_clothNo"));
+        StartTests.Run("tap UI Root/Screen_TopLeft/Random");
+        foreach (var type in new[] { "cloth", "item", "head" })
+        {
+            int no = PlayerPrefs.GetInt("candy_" + type + "No");
+            Assert.Equal(CandyUtils.LockType.NONE, CandyUtils.GetLockType($"31:candy_{type}:{no}"));
+        }
+        Assert.Equal("cloth" + PlayerPrefs.GetInt("candy_clothNo"), GameObject.Find("bgPanel/candy/cloth").GetComponent<SpriteRenderer>().sprite.name);
+    }
+
     [Fact]
     public void PaintingDrawsTheBrushIntoItsCanvasAndErasesIt()
     {

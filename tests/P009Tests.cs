@@ -8,7 +8,9 @@ public class P009Tests
 {
     static List<string> Start(PageNumber page, bool paid, bool tipSeen = false)
     {
-        var lines = StartTests.Start("P201_Home");
+        // A new start of the app: no song remembered as the last one played.
+        var lines = StartTests.Start("P201_Home", before: () => typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, string.Empty));
         if (tipSeen) Singleton<GameManager>.Instance.p009Tip = false;
         if (paid) StartTests.Pay(page);
         StubEngine.RunSeconds(1f);
@@ -170,6 +172,28 @@ public class P009Tests
         Assert.Equal("Domove", block.name);
         StubEngine.RunSeconds(4.1f);
         Assert.Equal(speed, run.runSpeed, 4);
+    }
+
+    // Played before and paid, the run plays song 1: its blocks and speed-up reach the hit circle on the song's beats,
+    // and the run ends as the 13 s song does.
+    [Fact]
+    public void P009RunPlaysItsSongsBlocksToTheEnd()
+    {
+        var log = Start(PageNumber.P009, true, true);
+        for (int i = 0; i < 200 && !log.Exists(l => l.Contains("play p009_song1")); i++) StubEngine.Step();
+        float start = Time.time;
+        Transform items = GameObject.Find("Art/ItemsLayer").transform, circle = GameObject.Find("Art/candy/hintcircle").transform;
+        var beats = new List<string>();
+        while (GameObject.Find("UI Root/FinishEffect") == null && Time.time < start + 20)
+        {
+            var before = new Dictionary<Transform, float>();
+            foreach (Transform t in items) before[t] = t.position.x;
+            StubEngine.Step();
+            foreach (var kv in before)
+                if (kv.Value > circle.position.x && kv.Key.position.x <= circle.position.x) beats.Add(kv.Key.name[0] + (Time.time - start).ToString("0.0"));
+        }
+        Assert.Equal(new[] { "b3.0", "b5.0", "b6.5", "s8.0", "b10.0", "b11.5" }, beats);
+        Assert.Equal(13f, Time.time - start, 0.1f);
     }
 
     static int CountDomove()

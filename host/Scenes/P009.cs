@@ -53,6 +53,9 @@ PBase : AudioSource ZWBackgroundMusic P009Run{moveItem=/Items/speedUp,/Items/blo
         var run = GameObject.Find("PBase").GetComponent<P009Run>();
         run.ta = new[] { Resources.Load<TextAsset>("P009Run1/song1"), Resources.Load<TextAsset>("P009Run1/song2") };
         GameObject.Find("Art/candy").GetComponent<P009Candy>().number = Numbers();
+        // The songs (blank audio) last as long as their music: a little past their last beat.
+        foreach (var (song, length) in new[] { ("p009_song1", 13f), ("p009_song2", 13.5f) })
+            Resources.Load<AudioClip>("Audio/" + TORVILOR.SettingReader.ScriptableObject.Language + "/" + song).length = length;
     }
 
     static void P010Run1()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop (not the real library): StubEngine frame driver, lifecycle by reflection, coroutines, Invoke, Destroy queue.
+// Stand-in for the Unity player loop (not the real library): StubEngine frame driver, FixedUpdate at fixed steps, lifecycle by reflection, coroutines, Invoke, Destroy queue.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,7 +51,7 @@ namespace UnityEngine
                     mb.started = true;
                     if (Core.Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
                 }
-            Core.CallAll("FixedUpdate");
+            while (Time.NextFixedStep()) Core.CallAll("FixedUpdate");
             Core.CallAll("Update");
             Core.RunCoroutines(false);
             Core.RunInvokes();

@@ -9,12 +9,15 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; private set; }
-        public static float deltaTime { get; private set; }
+        static float frameTime, frameDelta;
+        static bool inFixed;
+        // Inside FixedUpdate the clock is the fixed one, as in the engine.
+        public static float time => inFixed ? fixedTime : frameTime;
+        public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedTime => time;
+        public static float fixedTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -22,9 +25,16 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = step; unscaledTime += step; realtimeSinceStartup += step;
-            deltaTime = step * timeScale; time += deltaTime;
+            frameDelta = step * timeScale; frameTime += frameDelta;
         }
-        internal static void ResetClock() { time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
+        // Enters the next fixed step due by the frame's time, or leaves the fixed clock when none is due.
+        internal static bool NextFixedStep()
+        {
+            inFixed = fixedTime + fixedDeltaTime <= frameTime + 1e-5f;
+            if (inFixed) fixedTime += fixedDeltaTime;
+            return inFixed;
+        }
+        internal static void ResetClock() { frameTime = frameDelta = fixedTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; inFixed = false; }
     }
 
     public static class Random

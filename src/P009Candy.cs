@@ -392,6 +392,7 @@ public class P009Candy : MonoBehaviour {
             //尽量保证可以完美打击
             if (attackTrans != null)
             {
+                hurtcandy();
                 attackTrans1 = attackTrans;
                 attackTrans = collision.transform;
             }

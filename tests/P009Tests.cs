@@ -196,6 +196,26 @@ public class P009Tests
         Assert.Equal(13f, Time.time - start, 0.1f);
     }
 
+    // A block let by unstruck hurts the candy when the next one comes: she counts the hit, is dizzy and slows down
+    // for two seconds.
+    [Fact]
+    public void P009BlockPassedByUnstruckDizziesTheCandy()
+    {
+        var log = Start(PageNumber.P009, true, true);
+        StubEngine.RunSeconds(6f);
+        var run = GameObject.Find("PBase").GetComponent<P009Run>();
+        int hits = Singleton<GameManager>.Instance.P009HitTime;
+        float speed = run.runSpeed;
+        GameHost.Trigger(GameObject.Find("Art/candy"), GameObject.Find("Art/ItemsLayer").transform.GetChild(0).gameObject);
+        StubEngine.RunSeconds(1.5f);
+        GameHost.Trigger(GameObject.Find("Art/candy"), GameObject.Find("Art/ItemsLayer").transform.GetChild(1).gameObject);
+        Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
+        Assert.Contains(log, l => l.Contains("candy aniDizzy"));
+        Assert.Equal(speed - 0.035f, run.runSpeed, 4);
+        StubEngine.RunSeconds(2.1f);
+        Assert.Equal(speed, run.runSpeed, 4);
+    }
+
     static int CountDomove()
     {
         int n = 0;

@@ -78,6 +78,7 @@ public class P010Candy : MonoBehaviour {
     {
         Common.PlaySoundEffect("P010:p010_partAttack");
         attackParticles.GetComponent<ParticleSystem>().Play();
+        g_attackTrans.DOKill();
         g_attackTrans.position = attackParticles.transform.position;
         g_attackTrans.GetComponent<Rigidbody2D>().velocity = new Vector2(30, Random.Range(0, 3));
         g_attackTrans.GetComponent<CircleCollider2D>().isTrigger = false;

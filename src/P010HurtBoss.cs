@@ -21,5 +21,6 @@ public class P010HurtBoss : MonoBehaviour {
         m_attackObj.transform.position = pos;
         m_attackAni.Play();
         p010Run.HurtMonkey();
+        Destroy(collision.gameObject);
     }
 }

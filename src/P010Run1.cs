@@ -58,6 +58,7 @@ public class P010Run1 : PBase
     }
 
     // The part flies to the candy; if she has not sent it back by then (its collider is still a trigger), it hits her.
+    // Sent back, it leaves this flight (P010Candy kills it) and breaks on the boss (P010HurtBoss).
     void ThrowItem()
     {
         GameObject item = Instantiate(m_Item, m_ThrowPoint.position, Quaternion.identity);

@@ -47,15 +47,20 @@ public class P009Tests
         WaitForPart();
         StubEngine.RunSeconds(2f);
         Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
+        // Each part sent back leaves its flight to the candy (it outlasts it) and breaks on the boss, hurting him once.
         for (int i = 0; i < 3; i++)
         {
             WaitForPart();
+            GameObject part = GameObject.Find("items");
             GameHost.Exec("trigger Art/candy items");
             GameHost.Exec("tap UI Root/ClickScreen");
-            Assert.False(GameObject.Find("items").GetComponent<CircleCollider2D>().isTrigger);
-            GameHost.Exec("collide items Art/monkey/body");
+            Assert.False(part.GetComponent<CircleCollider2D>().isTrigger);
+            StubEngine.RunSeconds(1.5f);
+            Assert.True(part != null);
+            GameHost.Collide(part, GameObject.Find("Art/monkey/body"));
+            Assert.True(part == null);
+            Assert.Equal(i + 1, log.FindAll(l => l.Contains("play p010_monkeyHit")).Count);
         }
-        Assert.Equal(3, log.FindAll(l => l.Contains("play p010_monkeyHit")).Count);
         RunToFinishPage(3f);
         Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);

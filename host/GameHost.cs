@@ -19,6 +19,7 @@ public static class GameHost
         foreach (var m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
             if (m.Name.StartsWith("Prefabs")) m.Invoke(null, null);
         StubEngine.SceneBuilder = BuildScene;
+        StubEngine.SceneInBuild = name => typeof(Scenes).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public) != null;
         SceneManager.LoadScene(scene);
         StubEngine.Step();
     }
@@ -86,8 +87,16 @@ public static class GameHost
     // Object paths may use spaces ("UI Root/..."), so a path is found as written.
     public static GameObject Find(string path) => GameObject.Find(path) ?? throw new ArgumentException("no active object " + path);
 
+    // As on the device, a tap does not reach an object whose colliders are all off.
     public static void Tap(GameObject go)
     {
+        var colliders = go.GetComponents<Collider2D>();
+        if (colliders.Length > 0 && !Array.Exists(colliders, c => c.enabled))
+        {
+            StubEngine.Print("[tap] " + go.name + " not reached: its collider is off");
+            StubEngine.Step();
+            return;
+        }
         var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, pressEventCamera = Camera.main };
         UICamera.Tap(go);
         foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);

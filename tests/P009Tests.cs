@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,9 +9,11 @@ public class P009Tests
 {
     static List<string> Start(PageNumber page, bool paid, bool tipSeen = false)
     {
-        // A new start of the app: no song remembered as the last one played.
-        var lines = StartTests.Start("P201_Home", before: () => typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName",
-            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, string.Empty));
+        // A new start of the app: no song remembered as the last one played, no first play (P011) in memory.
+        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", Hidden).SetValue(null, string.Empty);
+        var lines = StartTests.Start("P201_Home");
+        ((System.Collections.Hashtable)typeof(DataManager).GetField("m_GlobleData", Hidden).GetValue(DataManager.instance)).Clear();
         if (tipSeen) Singleton<GameManager>.Instance.p009Tip = false;
         if (paid) StartTests.Pay(page);
         StubEngine.RunSeconds(1f);
@@ -71,6 +74,8 @@ public class P009Tests
     {
         var log = Start(PageNumber.P011_1, true);
         StubEngine.RunSeconds(3f);
+        GameHost.Exec("tap Art/tutorial");
+        StubEngine.RunSeconds(1f);
         Transform follower = GameObject.Find("Art/ballFollower").transform;
         Assert.Equal(1, follower.childCount);
         TouchAt(new Vector3(3, -0.2f, 0));
@@ -84,6 +89,31 @@ public class P009Tests
         RunToFinishPage(6f);
         Assert.Equal(3, log.FindAll(l => l.Contains("play p011_popOut")).Count);
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    // A first paid play shows the tutorial and takes no shot until it is tapped away; then an aim low to the right
+    // draws its path to the right wall and back.
+    [Fact]
+    public void P011FirstPaidPlayStartsAfterTheTutorialTapAndAnAngledAimBouncesOffAWall()
+    {
+        Start(PageNumber.P011_1, true);
+        StubEngine.RunSeconds(3f);
+        GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
+        TouchAt(new Vector3(0, 4, 0));
+        StubEngine.RunSeconds(0.5f);
+        Assert.Equal(P011Ball.BallStatus.NOT_SHOOT, shot.GetComponent<P011Ball>().status);
+        GameHost.Exec("tap Art/tutorial");
+        StubEngine.RunSeconds(1f);
+        Assert.Null(GameObject.Find("Art/tutorial"));
+        var data = new UnityEngine.EventSystems.PointerEventData(null) { position = Camera.main.WorldToScreenPoint(new Vector3(5, 1.5f, 0)), pressEventCamera = Camera.main };
+        GameObject.Find("touchEventArea").GetComponent<TouchEventTrigger>().OnPointerDown(data);
+        var xs = new List<float>();
+        foreach (Transform dot in GameObject.Find("Art/dots").transform) xs.Add(dot.position.x);
+        Assert.InRange(xs.Max(), 5f, 5.5f);
+        Assert.True(xs[xs.Count - 1] < 4f);
+        TouchAt(new Vector3(0, 4, 0));
+        StubEngine.RunSeconds(0.5f);
+        Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
     }
 
     // While the finger aims, each move redraws the dotted path with the pool's recycled dots; an aim too low

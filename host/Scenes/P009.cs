@@ -12,6 +12,8 @@ UI Root : UIRoot
 UI Root/Camera : Camera UICamera
 UI Root/LoadingWhite : UISprite{color=1,1,1,0}
 UI Root/ClickScreen : UISprite BoxCollider2D
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 -UI Root/hand : UISprite
 -UI Root/FinishEffect : UISprite
 -UI Root/Slider : UISprite
@@ -64,6 +66,8 @@ PBase : AudioSource ZWBackgroundMusic P009Run{moveItem=/Items/speedUp,/Items/blo
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
 UI Root/ClickScreen : UISprite BoxCollider2D
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Art/number1 : SpriteRenderer
 Art/number2 : SpriteRenderer
 Art/comboPar/comboObj : SpriteRenderer
@@ -89,10 +93,14 @@ PBase : P010Run1{m_Item=/Items/items; m_ThrowPoint=/Art/monkey/throwPoint; m_Can
         GameObject.Find("Art/candy").GetComponent<P010Candy>().number = Numbers();
     }
 
-    static void P011Bubble1() => Kit.Build(@"
+    static void P011Bubble1()
+    {
+        Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
-UI Root/tutorial/@p011_tutorial : UILabel
+UI Root/tutorial/@gamep011:hint : UILabel
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 -UI Root/start : UISprite
 -UI Root/finish : UISprite
 Main Camera : Camera{orthographic=true}
@@ -101,20 +109,29 @@ Art/shootPoint : Transform
 Art/ballFollower : Transform
 Art/bobbleNode : Transform
 Art/dots : Transform
-Art/left : BoxCollider2D
-Art/right : BoxCollider2D
-Art/top : BoxCollider2D
+Art/left : BoxCollider2D{size=1,24}
+Art/right : BoxCollider2D{size=1,24}
+Art/top : BoxCollider2D{size=14,1}
 Art/bottom : BoxCollider2D
 Art/line : Animator
--Art/tutorial : Animator BoxCollider2D
+-Art/tutorial : Animator BoxCollider2D UIButton
 touchEventArea : BoxCollider2D TouchEventTrigger
 Pool : GameObjectPool{prefabs=dot}
 Pool/dot : SpriteRenderer
 PBase : P011_1{m_ShootPoint=/Art/shootPoint; m_BobbleNode=/Art/bobbleNode; m_DotsNode=/Art/dots; m_Candy=/Art/candy; m_BallFollower=/Art/ballFollower; m_UI_Start=/UI Root/start; m_UI_Finish=/UI Root/finish; m_Tutorial=/Art/tutorial}");
+        // The walls stand around the grid (11 balls wide about x=0); a tap on the tutorial hides it.
+        GameObject.Find("Art/left").transform.position = new Vector3(-6, 6, 0);
+        GameObject.Find("Art/right").transform.position = new Vector3(6, 6, 0);
+        GameObject.Find("Art/top").transform.position = new Vector3(0, 12, 0);
+        var game = GameObject.Find("PBase").GetComponent<P011_1>();
+        game.m_Tutorial.GetComponent<UIButton>().onClick.Add(new EventDelegate(game, "HideHint"));
+    }
 
     static void P012Bubble2() => Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Main Camera : Camera{orthographic=true}
 Art/boss : Animator
 Art/shootPoint : Transform

@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         public static float FrameStep = 1f / 30;
         public static Action<string> SceneBuilder;
+        public static Func<string, bool> SceneInBuild; // a scene not in the build is refused with an error line
         public static Dictionary<string, Func<Object>> Prefabs = new Dictionary<string, Func<Object>>();
         public static SystemLanguage Language = SystemLanguage.English;
         public static int ScreenWidth = 1334, ScreenHeight = 750;

@@ -123,6 +123,11 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
+            if (StubEngine.SceneInBuild != null && !StubEngine.SceneInBuild(sceneName))
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+                return null;
+            }
             var op = new AsyncOperation { sceneName = sceneName, mode = mode };
             Core.pendingOps.Add(op);
             return op;

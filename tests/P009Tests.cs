@@ -69,10 +69,14 @@ public class P009Tests
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
 
+    // The level's top row holds a pair of each colour, and under each pair hang balls of other colours: the shot,
+    // met left below its colour's pair, pops the three and what hung on them falls; the game goes on.
     [Fact]
-    public void P011ShotRedBallClearsTheTwoRedsAndFinishesButATooLowAimShootsNothing()
+    public void P011ShotPopsAGroupAndTheBallsHangingOnItFallButATooLowAimShootsNothing()
     {
+        StubEngine.Seed = 2; // a start whose first ball is a colour, not a bomb
         var log = Start(PageNumber.P011_1, true);
+        StubEngine.Seed = 1;
         StubEngine.RunSeconds(3f);
         GameHost.Exec("tap Art/tutorial");
         StubEngine.RunSeconds(1f);
@@ -85,10 +89,23 @@ public class P009Tests
         TouchAt(new Vector3(0, 4, 0));
         StubEngine.RunSeconds(0.5f);
         Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
-        GameHost.Trigger(shot, GameObject.Find("Art/bobbleNode").transform.GetChild(1).gameObject);
-        RunToFinishPage(6f);
+        ShootBelowPair(shot, shot.GetComponent<P011Ball>().tag, b => b.GetComponent<P011Ball>().tag);
+        var balls = GameObject.Find("Art/bobbleNode").GetComponentsInChildren<P011Ball>();
+        Assert.Equal(3, balls.Count(b => b.status == P011Ball.BallStatus.DESTROY));
+        Assert.InRange(balls.Count(b => b.status == P011Ball.BallStatus.FALL), 2, 3);
+        StubEngine.RunSeconds(2f);
         Assert.Equal(3, log.FindAll(l => l.Contains("play p011_popOut")).Count);
-        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        Assert.Equal(1, follower.childCount);
+        Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    // The shot meets the top row's left ball of its colour from the left below (the host moves no bodies).
+    static void ShootBelowPair(GameObject shot, string tag, System.Func<GameObject, string> tagOf)
+    {
+        var target = GameObject.Find("Art/bobbleNode").GetComponentsInChildren<Transform>().Where(t => t.parent.name == "bobbleNode" && t.gameObject != shot && tagOf(t.gameObject) == tag)
+            .OrderByDescending(t => System.Math.Round(t.position.y, 1)).ThenBy(t => t.position.x).First();
+        shot.transform.position = target.position + new Vector3(-0.4f, -0.9f, 0);
+        GameHost.Trigger(shot, target.gameObject);
     }
 
     // A first paid play shows the tutorial and takes no shot until it is tapped away; then an aim low to the right
@@ -140,19 +157,20 @@ public class P009Tests
         Assert.All(pool.GetComponentsInChildren<SpriteRenderer>(true), d => Assert.Equal(d.name == "dot", d.gameObject.activeSelf));
     }
 
+    // A match hits the boss, and the next round's ball comes while balls are left.
     [Fact]
-    public void P012MatchHitsTheBossAndClearingTheGridBeatsHim()
+    public void P012MatchHitsTheBossAndTheNextRoundBegins()
     {
         var log = Start(PageNumber.P012, true);
         StubEngine.RunSeconds(2f);
         GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
         TouchAt(new Vector3(0, 4, 0));
         Assert.Equal(P012Ball.BallStatus.SHOOT, shot.GetComponent<P012Ball>().status);
-        GameHost.Trigger(shot, GameObject.Find("Art/bobbleNode").transform.GetChild(1).gameObject);
+        ShootBelowPair(shot, shot.GetComponent<P012Ball>().tag, b => b.GetComponent<P012Ball>().tag);
         Assert.Contains(log, l => l.Contains("boss@hit"));
-        RunToFinishPage(4f);
-        Assert.Contains(log, l => l.Contains("play p012_bossDefeat"));
-        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        StubEngine.RunSeconds(1f);
+        Assert.Equal(1, GameObject.Find("Art/ballFollower").transform.childCount);
+        Assert.DoesNotContain(log, l => l.Contains("play p012_bossDefeat"));
     }
 
     [Fact]
@@ -160,9 +178,9 @@ public class P009Tests
     {
         var log = Start(PageNumber.P012, true);
         StubEngine.RunSeconds(2f);
-        GameObject red = GameObject.Find("Art/bobbleNode").transform.GetChild(0).gameObject;
-        GameHost.Exec("trigger Art/lines/left Art/bobbleNode/red(Clone)");
-        Assert.Equal(P012Ball.BallStatus.FALL, red.GetComponent<P012Ball>().status);
+        GameObject ball = GameObject.Find("Art/bobbleNode").transform.GetChild(0).gameObject;
+        GameHost.Trigger(GameObject.Find("Art/lines/left"), ball);
+        Assert.Equal(P012Ball.BallStatus.FALL, ball.GetComponent<P012Ball>().status);
         Assert.Contains(log, l => l.Contains("line@leftLineCrush"));
         StubEngine.RunSeconds(2f);
         Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);

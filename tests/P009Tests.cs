@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,7 +9,11 @@ public class P009Tests
 {
     static List<string> Start(PageNumber page, bool paid, bool tipSeen = false)
     {
+        // A new start of the app: no song remembered as the last one played, no first play (P011) in memory.
+        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", Hidden).SetValue(null, string.Empty);
         var lines = StartTests.Start("P201_Home");
+        ((System.Collections.Hashtable)typeof(DataManager).GetField("m_GlobleData", Hidden).GetValue(DataManager.instance)).Clear();
         if (tipSeen) Singleton<GameManager>.Instance.p009Tip = false;
         if (paid) StartTests.Pay(page);
         StubEngine.RunSeconds(1f);
@@ -45,25 +50,36 @@ public class P009Tests
         WaitForPart();
         StubEngine.RunSeconds(2f);
         Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
+        // Each part sent back leaves its flight to the candy (it outlasts it) and breaks on the boss, hurting him once.
         for (int i = 0; i < 3; i++)
         {
             WaitForPart();
+            GameObject part = GameObject.Find("items");
             GameHost.Exec("trigger Art/candy items");
             GameHost.Exec("tap UI Root/ClickScreen");
-            Assert.False(GameObject.Find("items").GetComponent<CircleCollider2D>().isTrigger);
-            GameHost.Exec("collide items Art/monkey/body");
+            Assert.False(part.GetComponent<CircleCollider2D>().isTrigger);
+            StubEngine.RunSeconds(1.5f);
+            Assert.True(part != null);
+            GameHost.Collide(part, GameObject.Find("Art/monkey/body"));
+            Assert.True(part == null);
+            Assert.Equal(i + 1, log.FindAll(l => l.Contains("play p010_monkeyHit")).Count);
         }
-        Assert.Equal(3, log.FindAll(l => l.Contains("play p010_monkeyHit")).Count);
         RunToFinishPage(3f);
         Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
 
+    // The level's top row holds a pair of each colour, and under each pair hang balls of other colours: the shot,
+    // met left below its colour's pair, pops the three and what hung on them falls; the game goes on.
     [Fact]
-    public void P011ShotRedBallClearsTheTwoRedsAndFinishesButATooLowAimShootsNothing()
+    public void P011ShotPopsAGroupAndTheBallsHangingOnItFallButATooLowAimShootsNothing()
     {
+        StubEngine.Seed = 2; // a start whose first ball is a colour, not a bomb
         var log = Start(PageNumber.P011_1, true);
+        StubEngine.Seed = 1;
         StubEngine.RunSeconds(3f);
+        GameHost.Exec("tap Art/tutorial");
+        StubEngine.RunSeconds(1f);
         Transform follower = GameObject.Find("Art/ballFollower").transform;
         Assert.Equal(1, follower.childCount);
         TouchAt(new Vector3(3, -0.2f, 0));
@@ -73,10 +89,48 @@ public class P009Tests
         TouchAt(new Vector3(0, 4, 0));
         StubEngine.RunSeconds(0.5f);
         Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
-        GameHost.Trigger(shot, GameObject.Find("Art/bobbleNode").transform.GetChild(1).gameObject);
-        RunToFinishPage(6f);
+        ShootBelowPair(shot, shot.GetComponent<P011Ball>().tag, b => b.GetComponent<P011Ball>().tag);
+        var balls = GameObject.Find("Art/bobbleNode").GetComponentsInChildren<P011Ball>();
+        Assert.Equal(3, balls.Count(b => b.status == P011Ball.BallStatus.DESTROY));
+        Assert.InRange(balls.Count(b => b.status == P011Ball.BallStatus.FALL), 2, 3);
+        StubEngine.RunSeconds(2f);
         Assert.Equal(3, log.FindAll(l => l.Contains("play p011_popOut")).Count);
-        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        Assert.Equal(1, follower.childCount);
+        Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+    }
+
+    // The shot meets the top row's left ball of its colour from the left below (the host moves no bodies).
+    static void ShootBelowPair(GameObject shot, string tag, System.Func<GameObject, string> tagOf)
+    {
+        var target = GameObject.Find("Art/bobbleNode").GetComponentsInChildren<Transform>().Where(t => t.parent.name == "bobbleNode" && t.gameObject != shot && tagOf(t.gameObject) == tag)
+            .OrderByDescending(t => System.Math.Round(t.position.y, 1)).ThenBy(t => t.position.x).First();
+        shot.transform.position = target.position + new Vector3(-0.4f, -0.9f, 0);
+        GameHost.Trigger(shot, target.gameObject);
+    }
+
+    // A first paid play shows the tutorial and takes no shot until it is tapped away; then an aim low to the right
+    // draws its path to the right wall and back.
+    [Fact]
+    public void P011FirstPaidPlayStartsAfterTheTutorialTapAndAnAngledAimBouncesOffAWall()
+    {
+        Start(PageNumber.P011_1, true);
+        StubEngine.RunSeconds(3f);
+        GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
+        TouchAt(new Vector3(0, 4, 0));
+        StubEngine.RunSeconds(0.5f);
+        Assert.Equal(P011Ball.BallStatus.NOT_SHOOT, shot.GetComponent<P011Ball>().status);
+        GameHost.Exec("tap Art/tutorial");
+        StubEngine.RunSeconds(1f);
+        Assert.Null(GameObject.Find("Art/tutorial"));
+        var data = new UnityEngine.EventSystems.PointerEventData(null) { position = Camera.main.WorldToScreenPoint(new Vector3(5, 1.5f, 0)), pressEventCamera = Camera.main };
+        GameObject.Find("touchEventArea").GetComponent<TouchEventTrigger>().OnPointerDown(data);
+        var xs = new List<float>();
+        foreach (Transform dot in GameObject.Find("Art/dots").transform) xs.Add(dot.position.x);
+        Assert.InRange(xs.Max(), 5f, 5.5f);
+        Assert.True(xs[xs.Count - 1] < 4f);
+        TouchAt(new Vector3(0, 4, 0));
+        StubEngine.RunSeconds(0.5f);
+        Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
     }
 
     // While the finger aims, each move redraws the dotted path with the pool's recycled dots; an aim too low
@@ -103,19 +157,20 @@ public class P009Tests
         Assert.All(pool.GetComponentsInChildren<SpriteRenderer>(true), d => Assert.Equal(d.name == "dot", d.gameObject.activeSelf));
     }
 
+    // A match hits the boss, and the next round's ball comes while balls are left.
     [Fact]
-    public void P012MatchHitsTheBossAndClearingTheGridBeatsHim()
+    public void P012MatchHitsTheBossAndTheNextRoundBegins()
     {
         var log = Start(PageNumber.P012, true);
         StubEngine.RunSeconds(2f);
         GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
         TouchAt(new Vector3(0, 4, 0));
         Assert.Equal(P012Ball.BallStatus.SHOOT, shot.GetComponent<P012Ball>().status);
-        GameHost.Trigger(shot, GameObject.Find("Art/bobbleNode").transform.GetChild(1).gameObject);
+        ShootBelowPair(shot, shot.GetComponent<P012Ball>().tag, b => b.GetComponent<P012Ball>().tag);
         Assert.Contains(log, l => l.Contains("boss@hit"));
-        RunToFinishPage(4f);
-        Assert.Contains(log, l => l.Contains("play p012_bossDefeat"));
-        Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        StubEngine.RunSeconds(1f);
+        Assert.Equal(1, GameObject.Find("Art/ballFollower").transform.childCount);
+        Assert.DoesNotContain(log, l => l.Contains("play p012_bossDefeat"));
     }
 
     [Fact]
@@ -123,9 +178,9 @@ public class P009Tests
     {
         var log = Start(PageNumber.P012, true);
         StubEngine.RunSeconds(2f);
-        GameObject red = GameObject.Find("Art/bobbleNode").transform.GetChild(0).gameObject;
-        GameHost.Exec("trigger Art/lines/left Art/bobbleNode/red(Clone)");
-        Assert.Equal(P012Ball.BallStatus.FALL, red.GetComponent<P012Ball>().status);
+        GameObject ball = GameObject.Find("Art/bobbleNode").transform.GetChild(0).gameObject;
+        GameHost.Trigger(GameObject.Find("Art/lines/left"), ball);
+        Assert.Equal(P012Ball.BallStatus.FALL, ball.GetComponent<P012Ball>().status);
         Assert.Contains(log, l => l.Contains("line@leftLineCrush"));
         StubEngine.RunSeconds(2f);
         Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
@@ -169,6 +224,48 @@ public class P009Tests
         GameHost.Trigger(candy, block);
         Assert.Equal("Domove", block.name);
         StubEngine.RunSeconds(4.1f);
+        Assert.Equal(speed, run.runSpeed, 4);
+    }
+
+    // Played before and paid, the run plays song 1: its blocks and speed-up reach the hit circle on the song's beats,
+    // and the run ends as the 13 s song does.
+    [Fact]
+    public void P009RunPlaysItsSongsBlocksToTheEnd()
+    {
+        var log = Start(PageNumber.P009, true, true);
+        for (int i = 0; i < 200 && !log.Exists(l => l.Contains("play p009_song1")); i++) StubEngine.Step();
+        float start = Time.time;
+        Transform items = GameObject.Find("Art/ItemsLayer").transform, circle = GameObject.Find("Art/candy/hintcircle").transform;
+        var beats = new List<string>();
+        while (GameObject.Find("UI Root/FinishEffect") == null && Time.time < start + 20)
+        {
+            var before = new Dictionary<Transform, float>();
+            foreach (Transform t in items) before[t] = t.position.x;
+            StubEngine.Step();
+            foreach (var kv in before)
+                if (kv.Value > circle.position.x && kv.Key.position.x <= circle.position.x) beats.Add(kv.Key.name[0] + (Time.time - start).ToString("0.0"));
+        }
+        Assert.Equal(new[] { "b3.0", "b5.0", "b6.5", "s8.0", "b10.0", "b11.5" }, beats);
+        Assert.Equal(13f, Time.time - start, 0.1f);
+    }
+
+    // A block let by unstruck hurts the candy when the next one comes: she counts the hit, is dizzy and slows down
+    // for two seconds.
+    [Fact]
+    public void P009BlockPassedByUnstruckDizziesTheCandy()
+    {
+        var log = Start(PageNumber.P009, true, true);
+        StubEngine.RunSeconds(6f);
+        var run = GameObject.Find("PBase").GetComponent<P009Run>();
+        int hits = Singleton<GameManager>.Instance.P009HitTime;
+        float speed = run.runSpeed;
+        GameHost.Trigger(GameObject.Find("Art/candy"), GameObject.Find("Art/ItemsLayer").transform.GetChild(0).gameObject);
+        StubEngine.RunSeconds(1.5f);
+        GameHost.Trigger(GameObject.Find("Art/candy"), GameObject.Find("Art/ItemsLayer").transform.GetChild(1).gameObject);
+        Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
+        Assert.Contains(log, l => l.Contains("candy aniDizzy"));
+        Assert.Equal(speed - 0.035f, run.runSpeed, 4);
+        StubEngine.RunSeconds(2.1f);
         Assert.Equal(speed, run.runSpeed, 4);
     }
 

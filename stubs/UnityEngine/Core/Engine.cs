@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop (not the real library): StubEngine frame driver, lifecycle by reflection, coroutines, Invoke, Destroy queue.
+// Stand-in for the Unity player loop (not the real library): StubEngine frame driver, FixedUpdate at fixed steps, lifecycle by reflection, coroutines, Invoke, Destroy queue.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         public static float FrameStep = 1f / 30;
         public static Action<string> SceneBuilder;
+        public static Func<string, bool> SceneInBuild; // a scene not in the build is refused with an error line
         public static Dictionary<string, Func<Object>> Prefabs = new Dictionary<string, Func<Object>>();
         public static SystemLanguage Language = SystemLanguage.English;
         public static int ScreenWidth = 1334, ScreenHeight = 750;
@@ -51,7 +52,7 @@ namespace UnityEngine
                     mb.started = true;
                     if (Core.Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
                 }
-            Core.CallAll("FixedUpdate");
+            while (Time.NextFixedStep()) Core.CallAll("FixedUpdate");
             Core.CallAll("Update");
             Core.RunCoroutines(false);
             Core.RunInvokes();

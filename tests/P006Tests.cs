@@ -58,15 +58,26 @@ public class P006Tests
         Assert.Contains(log, l => l.Contains("CheckIsFinishTimelineFinish Finish"));
     }
 
-    static string P008RightBoy(List<string> log) =>
-        "Art/boy" + (int.Parse(log.FindLast(l => l.Contains("theRightBoyNo:")).Split(':').Last()) + 1);
+    // The scan layer's looping clip sounds its scan while the board shows.
+    [Fact]
+    public void P007TheBoardScansWithItsSound()
+    {
+        var log = FromHome(PageNumber.P007);
+        StubEngine.RunSeconds(5f);
+        Assert.Contains("[audio] play p007_scan", log);
+    }
+
+    // The one boy whose face (eye, hair, mouth, nose) is the face on the board.
+    static string P008RightBoy() => new[] { "Art/boy1", "Art/boy2", "Art/boy3" }.Single(boy =>
+        new[] { "eye", "hair", "mouth", "nose" }.All(slot => GameObject.Find(boy).GetComponent<NpcBase>().mSlotFiles[slot]
+            .EndsWith("/" + GameObject.Find("UI Root/face/" + slot).GetComponent<UISprite>().spriteName)));
 
     [Fact]
     public void P008TappingTheRememberedBoyFiveTimesFinishesAndAWrongBoyCostsNoItem()
     {
         var log = FromHome(PageNumber.P008);
         StubEngine.RunSeconds(2f);
-        string right = P008RightBoy(log);
+        string right = P008RightBoy();
         GameHost.Exec("tap " + (right == "Art/boy1" ? "Art/boy2" : "Art/boy1"));
         StubEngine.RunSeconds(12f);
         Assert.Contains(log, l => l.Contains("false boy"));
@@ -74,7 +85,7 @@ public class P006Tests
         Assert.False(GameObject.Find("UI Root/item1").transform.Find("correct").gameObject.activeSelf);
         for (int i = 1; i <= 5; i++)
         {
-            GameHost.Exec("tap " + P008RightBoy(log));
+            GameHost.Exec("tap " + P008RightBoy());
             StubEngine.RunSeconds(12f);
             Assert.True(GameObject.Find("UI Root/item" + i + "/correct").activeSelf);
         }
@@ -96,7 +107,7 @@ public class P006Tests
         Assert.False(bubble.gameObject.activeSelf);
         StubEngine.RunSeconds(3.1f);
         Assert.True(bubble.gameObject.activeSelf);
-        GameHost.Exec("tap " + P008RightBoy(log));
+        GameHost.Exec("tap " + P008RightBoy());
         Assert.False(bubble.gameObject.activeSelf);
         Assert.Equal(Vector3.zero, bubble.eulerAngles);
         StubEngine.RunSeconds(4f);
@@ -121,7 +132,10 @@ public class P006Tests
     {
         var log = FromHome(PageNumber.P006);
         StubEngine.RunSeconds(12f);
-        Assert.Contains(log, l => l.StartsWith("[sdk] IsInAppPurchased(\"lb20180518sccleanpack2\""));
+        Assert.True(GameObject.Find("UI Root/SceneLockPanel(Clone)").activeInHierarchy);
+        int stores = Object.FindObjectsOfType<Store>().Length;
+        GameHost.Exec("tap UI Root/SceneLockPanel(Clone)/lock");
+        Assert.Equal(stores + 1, Object.FindObjectsOfType<Store>().Length);
         Assert.True(GameObject.Find("PBase").GetComponent<P006>().IsGameLock());
         Assert.True(GameObject.Find("UI Root/bar").activeSelf);
         Assert.Contains(log, l => l.StartsWith("[log] PathConfig:"));

@@ -20,8 +20,11 @@ UI Root/dragOutItemLayer
 UI Root/FindItemBoard/findItem : UISprite
 -UI Root/FindItemBoard/correct
 UI Root/FindItemBoard/correctsmall_UI : ParticleSystem
+UI Root/FindItemBoard/scanLayer : Animator P007ScanLayer
 -UI Root/StartEffect
 UI Root/hand : UISprite FingerMoveTip
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Art : PlayableDirector
 Art/Camera : Camera
 PBase : P007Find");
@@ -30,6 +33,9 @@ PBase : P007Find");
         Clips.On(GameObject.Find("UI Root").transform.Find("FindItemBoard").gameObject, "FindItemBoard@In",
             ("FindItemBoard@In", 0f, "StartChange"), ("FindItemBoard@In", 1f, "ChangeFinish"),
             ("FindItemBoard@ChangeAni", 0f, "StartChange"), ("FindItemBoard@ChangeAni", 1f, "ChangeFinish"));
+        // The scan layer's looping clip calls for its sound as the light sweeps the board.
+        Clips.Loop(GameObject.Find("UI Root").transform.Find("FindItemBoard/scanLayer").gameObject, "scanLayer@Scan",
+            ("scanLayer@Scan", 0.5f, "PlayScanSound"));
     }
 
     static void P008Find2()
@@ -56,6 +62,8 @@ UI Root/dragOutItemLayer
 UI Root/BossInEffect : BossEffect
 UI Root/BossInEffect/boss : UISprite
 UI Root/bubble : UISprite BubbleTip
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 -UI Root/SuccessEffect
 Art : PlayableDirector{playOnAwake=false}
 Art/Camera : Camera
@@ -65,8 +73,8 @@ Art/candy : SkeletonAnimation
 Art/candy/headPos" + boys + @"
 PBase : P008Find");
         Timeline("Art", "P008Intro");
-        // The intro timeline's last signal, and the "remember" bubbles' out clip.
-        GameObject.Find("Art").AddComponent<TimelineEnd>().message = "IntroTimelineFinish";
+        // The intro timeline's last signals (the boys put on their faces, then the search starts), and the "remember" bubbles' out clip.
+        GameObject.Find("Art").AddComponent<TimelineEnd>().messages = new[] { "ChangeBoyFace", "IntroTimelineFinish" };
         foreach (var r in GameObject.Find("Art").GetComponentsInChildren<P008Remember>(true))
             Clips.On(r.gameObject, null, ("remember@Out", 1f, "OnOutFinish"));
     }
@@ -81,6 +89,8 @@ UI Root/bar/bar : UITexture
 UI Root/bar/healthdown : ParticleSystem
 -UI Root/bossIn : UISprite
 -UI Root/success : UISprite
+UI Root/NextBtn : UIPanel
+UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Art
 Art/Camera : Camera
 candyPosition
@@ -147,12 +157,20 @@ PBase : TestNpc");
 public class Clips : StateMachineBehaviour
 {
     string mEntry;
+    bool mLoop;
+    readonly List<Sequence> mLooping = new List<Sequence>();
     readonly List<(string state, float time, string message)> mEvents = new List<(string, float, string)>();
 
-    public static void On(GameObject go, string entry, params (string state, float time, string message)[] events)
+    public static void On(GameObject go, string entry, params (string state, float time, string message)[] events) => Add(go, entry, false, events);
+
+    // As On, for looping clips: a state plays round every 1 s and sends its events again each time, until it is left.
+    public static void Loop(GameObject go, string entry, params (string state, float time, string message)[] events) => Add(go, entry, true, events);
+
+    static void Add(GameObject go, string entry, bool loop, (string state, float time, string message)[] events)
     {
         var clips = CreateInstance<Clips>();
         clips.mEntry = entry;
+        clips.mLoop = loop;
         clips.mEvents.AddRange(events);
         go.GetComponent<Animator>().AddBehaviour(clips);
         go.AddComponent<ClipsEntry>().clips = clips;
@@ -166,11 +184,20 @@ public class Clips : StateMachineBehaviour
         {
             if (!stateInfo.IsName(e.state)) continue;
             string message = e.message;
-            DOTween.Sequence().AppendInterval(e.time).AppendCallback(() =>
+            Sequence s = DOTween.Sequence().AppendInterval(e.time);
+            s.AppendCallback(() =>
             {
-                if (animator) animator.gameObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+                if (mLoop && !(animator && animator.gameObject.activeInHierarchy)) s.Kill();
+                else if (animator) animator.gameObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);
             });
+            if (mLoop) mLooping.Add(s.AppendInterval(1f - e.time).SetLoops(-1));
         }
+    }
+
+    public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        foreach (var s in mLooping) s.Kill();
+        mLooping.Clear();
     }
 }
 
@@ -180,13 +207,13 @@ public class ClipsEntry : MonoBehaviour
     void OnEnable() { if (clips) clips.Enter(GetComponent<Animator>()); }
 }
 
-// A timeline's closing signal: sends the message to the page when the director has played to its end.
+// A timeline's closing signals: send their messages, in turn, to the page when the director has played to its end.
 public class TimelineEnd : MonoBehaviour
 {
-    public string message;
+    public string[] messages;
 
     void Awake()
     {
-        GetComponent<PlayableDirector>().stopped += d => GameObject.Find("PBase").SendMessage(message);
+        GetComponent<PlayableDirector>().stopped += d => { foreach (var m in messages) GameObject.Find("PBase").SendMessage(m); };
     }
 }

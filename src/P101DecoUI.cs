@@ -37,7 +37,7 @@ public class P101DecoUI : MonoBehaviour {
 		CandyUtils.FindGameObject(gameObject, "mask").AddComponent<NGUIEventDelegate>().OnSingleClick += OnMaskClick;
 		
 		//装饰玩偶
-		CandyUtils.FindGameObject(gameObject, "btn_house").AddComponent<NGUIEventDelegate>().OnSingleClick += OnDecoBtnClick;
+		CandyUtils.FindGameObject(gameObject, "btn_house").AddComponent<NGUIEventDelegate>().OnSingleClick += OnHouseClick;
 		
 		SetHeartNum();
 	}
@@ -50,6 +50,13 @@ public class P101DecoUI : MonoBehaviour {
 		pbase.GotoScene(Singleton<GameManager>.Instance.GetSceneName(PageNumber.P013), "Loading2");
 	}
 	
+	void OnHouseClick(NGUIEventDelegate sender)
+	{
+		if (!WJUtils.CanClick("house", 0.5f)) return;
+		Common.PlaySoundEffect("Common:click_normal");
+		pbase.GotoScene(Singleton<GameManager>.Instance.GetSceneName(PageNumber.P031), "Loading2");
+	}
+
 	void OnNewspaperClick(NGUIEventDelegate sender)
 	{
 		if (!WJUtils.CanClick("newspaper", 0.5f)) return;

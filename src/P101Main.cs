@@ -5,7 +5,7 @@ using UnityEngine;
 // A full heart bar raises the house level when the page comes back.
 public class P101Main : PBase
 {
-    // The games the phone hands out, in turn.
+    // The games the phone hands out, in turn (a game left unfinished comes first).
     private static readonly PageNumber[] sBattleGames =
     {
         PageNumber.P001, PageNumber.P002, PageNumber.P006, PageNumber.P007, PageNumber.P008,
@@ -84,10 +84,15 @@ public class P101Main : PBase
     {
         if (!WJUtils.CanClick("phone", 1f)) return;
         Common.PlaySoundEffect("P101:p101_phoneAnswer");
-        int index = PlayerPrefs.GetInt("P101BattleIndex", 0) % sBattleGames.Length;
-        PlayerPrefs.SetInt("P101BattleIndex", index + 1);
+        PageNumber game = Singleton<GameManager>.Instance.CurrentGameNumber;
+        if (game == PageNumber.None)
+        {
+            int index = PlayerPrefs.GetInt("P101BattleIndex", 0) % sBattleGames.Length;
+            PlayerPrefs.SetInt("P101BattleIndex", index + 1);
+            game = sBattleGames[index];
+        }
         SetSceneTouchEnable(false);
-        Singleton<GameManager>.Instance.SetGameInfo(sBattleGames[index], GameType.Battle);
+        Singleton<GameManager>.Instance.SetGameInfo(game, GameType.Battle);
         Singleton<GameManager>.Instance.PlayOrFinishGame();
     }
 }

@@ -44,7 +44,31 @@ public class P101Tests
         Assert.Equal(PageNumber.P101, Singleton<GameManager>.Instance.PrevPageNumber);
     }
 
-    // The intro's camera track names each shot by its camera, and the brain follows the room, then the phone.
+    // A game left by home is the one the phone offers again.
+    [Fact]
+    public void AfterLeavingAGameByHomeThePhoneOffersItAgain()
+    {
+        StartTests.Start("P101_Main");
+        PlayerPrefs.SetInt("P101BattleIndex", 1);
+        StartTests.Run("wait 3", "tap Art/phone", "wait 5");
+        Assert.Equal("P002Fly2", SceneManager.GetActiveScene().name);
+        StartTests.Run("tap UI Root/GameMenu/home", "wait 4");
+        Assert.Equal("P101_Main", SceneManager.GetActiveScene().name);
+        StartTests.Run("tap Art/phone", "wait 5");
+        Assert.Equal("P002Fly2", SceneManager.GetActiveScene().name);
+    }
+
+    // The decorations' doll button goes to the costume page.
+    [Fact]
+    public void TheDollButtonLoadsTheCostumePage()
+    {
+        StartTests.Start("P101_Main");
+        StartTests.Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_house", "wait 4");
+        Assert.Equal("P031Costume", SceneManager.GetActiveScene().name);
+    }
+
+    // The intro's camera track names each shot by its camera, and the brain follows the room, then the phone, as the
+    // shots' CinemachineShotPlayable behaviours name them.
     [Fact]
     public void TheIntroCutsceneShowsTheRoomThenThePhone()
     {

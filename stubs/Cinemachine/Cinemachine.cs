@@ -1,4 +1,7 @@
 // Stand-in for Cinemachine (not the real package): virtual cameras, a brain that takes the shot a timeline picks, and the shot clip and mixer.
+using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Playables;
 
@@ -47,17 +50,17 @@ namespace Cinemachine.Timeline
     {
         public ExposedReference<CinemachineVirtualCameraBase> VirtualCamera;
 
+        // The shot's behaviour is the game's CinemachineShotPlayable (src/), found by name: the stand-ins are built before the scripts.
+        internal static readonly Type ShotPlayable = AppDomain.CurrentDomain.GetAssemblies()
+            .Select(a => a.GetType("Cinemachine.Timeline.CinemachineShotPlayable")).First(t => t != null);
+        internal static readonly FieldInfo ShotCamera = ShotPlayable.GetField("VirtualCamera");
+
         public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
         {
-            var p = ScriptPlayable<ShotBehaviour>.Create(graph);
-            p.GetBehaviour().cam = VirtualCamera.Resolve(graph.GetResolver());
-            return p;
+            var b = (PlayableBehaviour)Activator.CreateInstance(ShotPlayable);
+            ShotCamera.SetValue(b, VirtualCamera.Resolve(graph.GetResolver()));
+            return Playable.Init(new Playable(), graph, b, 0);
         }
-    }
-
-    internal sealed class ShotBehaviour : PlayableBehaviour
-    {
-        public CinemachineVirtualCameraBase cam;
     }
 
     // Gives the bound brain the camera of the heaviest active shot (the later one on a tie).
@@ -74,7 +77,8 @@ namespace Cinemachine.Timeline
             for (int i = 0; i < playable.GetInputCount(); i++)
             {
                 float w = playable.GetInputWeight(i);
-                if (w > 0 && w >= best && playable.GetInput(i)?.behaviour is ShotBehaviour s && s.cam != null) { best = w; cam = s.cam; }
+                if (w > 0 && w >= best && playable.GetInput(i)?.behaviour is PlayableBehaviour s && s.GetType() == CinemachineShot.ShotPlayable
+                    && CinemachineShot.ShotCamera.GetValue(s) is CinemachineVirtualCameraBase c) { best = w; cam = c; }
             }
             brain.SetOverride(cam);
         }

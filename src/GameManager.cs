@@ -98,7 +98,7 @@ public class GameManager : Singleton<GameManager>
         mGameInfo.currentPageNumber = page;
         mGameInfo.gameType = type;
         mGameInfo.gameStatus = GameStatus.Play;
-        CurrentGameNumber = page;
+        if (type != GameType.Training) CurrentGameNumber = page; // cleared on P021, which a training game does not reach
     }
 
     // Starts the chosen game, or after it finished goes where its type ends.

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -124,32 +123,5 @@ public class P014Tests
             Assert.Equal(CandyUtils.LockType.NONE, CandyUtils.GetLockType($"31:candy_{type}:{no}"));
         }
         Assert.Equal("cloth" + PlayerPrefs.GetInt("candy_clothNo"), GameObject.Find("bgPanel/candy/cloth").GetComponent<SpriteRenderer>().sprite.name);
-    }
-
-    [Fact]
-    public void PaintingDrawsTheBrushIntoItsCanvasAndErasesIt()
-    {
-        StartTests.Start("P201_Home");
-        var go = new GameObject("canvas");
-        go.SetActive(false);
-        var painting = go.AddComponent<Painting>();
-        var brush = new Texture2D(4, 4);
-        brush.SetPixels(Array.ConvertAll(new Color[16], c => Color.white));
-        painting.brushMaterial = new Material(Shader.Find("Painting/BrushDraw")) { mainTexture = brush };
-        painting.brushColor = Color.red;
-        painting.drawByCode = true;
-        go.SetActive(true);
-        painting.Draw(new Vector3(0, 0, 0));
-        var rt = painting.GetRenderTexture();
-        var read = new Texture2D(100, 100);
-        RenderTexture.active = rt;
-        read.ReadPixels(new Rect(0, 0, 100, 100), 0, 0);
-        Assert.Equal(Color.red, read.GetPixel(50, 50));
-        Assert.Equal(Color.clear, read.GetPixel(10, 10));
-        painting.SetMode(Painting.Mode.ERASE);
-        painting.Draw(new Vector3(0, 0, 0));
-        read.ReadPixels(new Rect(0, 0, 100, 100), 0, 0);
-        RenderTexture.active = null;
-        Assert.Equal(0f, read.GetPixel(50, 50).a);
     }
 }

@@ -1,6 +1,5 @@
 // Scene files of the paper and photo pages (P014, P015), the finish page P021 (loaded additively) and the costume page P031:
 // the objects and serialized fields the scripts look up, with blank art.
-using System;
 using UnityEngine;
 
 public static partial class Scenes
@@ -137,8 +136,7 @@ FinishUiRoot/LevelUILayer/levelboard/num : UILabel
 FinishUiRoot/LevelUILayer/levelboard/star : UISprite
 FinishUiRoot/LevelUILayer/levelboard/P911_levelup : ParticleSystem");
         // The clips' animation events: the level board's AniIn/AniOut call back when they end.
-        var levelUI = GameObject.Find("FinishUiRoot/LevelUILayer").GetComponent<Animator>();
-        levelUI.AddBehaviour(AnimationEvents.Make(("AniIn", "AniInFinish"), ("AniOut", "AniOutFinish")));
+        Clips.On(GameObject.Find("FinishUiRoot/LevelUILayer"), null, ("AniIn", 1f, "AniInFinish"), ("AniOut", 1f, "AniOutFinish"));
         // The page's own clip comes in first and ends by sliding the game's Next in.
         Clips.On(GameObject.Find("FinishUiRoot"), "UI Root@FinishIn", ("UI Root@FinishIn", 1f, "OnAniInFinish"));
     }
@@ -173,35 +171,6 @@ PBase : P031Costume");
     }
 }
 
-// An animator controller's clip events: when a named state has played its length (1 s), the method is sent to the animator's object.
-public class AnimationEvents : StateMachineBehaviour
-{
-    (string state, string method)[] mEvents;
-
-    public static AnimationEvents Make(params (string, string)[] events)
-    {
-        var b = CreateInstance<AnimationEvents>();
-        b.mEvents = events;
-        return b;
-    }
-
-    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-    {
-        foreach (var (state, method) in mEvents)
-        {
-            if (!stateInfo.IsName(state)) continue;
-            float left = stateInfo.length;
-            Action<float> tick = null;
-            tick = dt =>
-            {
-                if ((left -= dt) > 0f) return;
-                StubEngine.Ticked -= tick;
-                if (animator) animator.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-            };
-            StubEngine.Ticked += tick;
-        }
-    }
-}
 
 // The costume frame's controller: the "reopen" trigger plays its clip, whose end event goes on to the page's script.
 public class FrameReopen : MonoBehaviour

@@ -1,5 +1,5 @@
 // Scene files of the main page P101 (the room, its decoration layer and a camera cutscene) and the training page P102,
-// with blank art; ClipEvent plays the part of an animation clip's event.
+// with blank art; Clips (P006.cs) plays the part of the animation clips' events.
 using Cinemachine;
 using Cinemachine.Timeline;
 using UnityEngine;
@@ -45,7 +45,8 @@ Art/newspaperPic : UISprite
 Art/vcam_room : CinemachineVirtualCamera
 Art/vcam_phone : CinemachineVirtualCamera
 PBase : P101Main");
-        GameObject.Find("UI Root").transform.Find("DecoUILayer").gameObject.AddComponent<ClipEvent>().Set("DecoUILayerOut", "OnDecoOutFinish");
+        var deco = GameObject.Find("UI Root").transform.Find("DecoUILayer").gameObject;
+        Clips.On(deco, null, ("DecoUILayerOut", 1f, "OnDecoOutFinish"));
         // The intro cutscene: the room, then the phone.
         var director = GameObject.Find("Art").GetComponent<PlayableDirector>();
         var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
@@ -91,24 +92,3 @@ PBase : P102MainTraining";
     }
 }
 
-// An animation clip's event: when the animator has played the state through (a stand-in state lasts 1 s), the message goes to the object.
-public class ClipEvent : MonoBehaviour
-{
-    string mState, mMessage;
-    bool mSent;
-
-    public void Set(string state, string message)
-    {
-        mState = state;
-        mMessage = message;
-    }
-
-    void Update()
-    {
-        var info = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-        if (!info.IsName(mState)) { mSent = false; return; }
-        if (mSent || info.normalizedTime < 1) return;
-        mSent = true;
-        SendMessage(mMessage);
-    }
-}

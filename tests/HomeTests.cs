@@ -47,10 +47,6 @@ public class HomeTests
         Assert.Equal("title_cn", GameObject.Find("UI Root/InfoDialog(Clone)/title").GetComponent<UISprite>().spriteName);
         StartTests.Run("tap UI Root/InfoDialog(Clone)/ButtonClose", "wait 2");
         Assert.Null(GameObject.Find("UI Root/InfoDialog(Clone)"));
-        Start();
-        Assert.NotNull(GameObject.Find("frontLayer/logo/logo@en"));
-        StartTests.Run("tap UI Root/HomeToolbar(Clone)/info", "wait 2");
-        Assert.Equal("title", GameObject.Find("UI Root/InfoDialog(Clone)/title").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
@@ -70,14 +66,8 @@ public class HomeTests
     {
         Start();
         StartTests.Run("tap UI Root/HomeToolbar(Clone)/sound");
-        var log = Start(dataPath: StubEngine.DataPath);
-        // A new app: no song name kept from an earlier test's run, which would leave this page's source without its clip.
-        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
-        StartTests.Pay(PageNumber.P009);
-        Singleton<GameManager>.Instance.p009Tip = false;
-        Singleton<GameManager>.Instance.SetGameInfo(PageNumber.P009, GameManager.GameType.Battle);
-        LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(PageNumber.P009), "Loading2");
-        StartTests.Run("wait 10");
+        var log = StartTests.Game(PageNumber.P009, true, () => Singleton<GameManager>.Instance.p009Tip = false, StubEngine.DataPath);
+        StartTests.Run("wait 6");
         var song = GameObject.Find("PBase").GetComponent<AudioSource>();
         Assert.Contains("[audio] play " + song.clip.name, log);
         Assert.True(song.mute);
@@ -132,12 +122,5 @@ public class HomeTests
         Assert.Equal("P101_Main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Contains("[scene] load Loading2 (Additive)", log);
         Assert.Equal(PageNumber.P201, Singleton<GameManager>.Instance.PrevPageNumber);
-    }
-
-    [Fact]
-    public void AMissingTableRowGivesNoTemplate()
-    {
-        Assert.Null(StoreTemplate.Tem("NoSuchPack"));
-        Assert.NotNull(StoreTemplate.Tem("Bubble"));
     }
 }

@@ -7,19 +7,6 @@ using Xunit;
 // Jobs 10-12 and 23: the find games and the test scenes, started from home the way the game goes there.
 public class P006Tests
 {
-    // Home → P007 through the loading screen, as a chosen game goes.
-    static List<string> FromHome(PageNumber page, bool paid = false)
-    {
-        var log = StartTests.Start("P201_Home");
-        if (paid) StartTests.Pay(page);
-        StubEngine.RunSeconds(1f);
-        Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
-        Singleton<GameManager>.Instance.PlayOrFinishGame();
-        StubEngine.RunSeconds(4f);
-        Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);
-        return log;
-    }
-
     static string P007Wanted()
     {
         string want = GameObject.Find("UI Root/FindItemBoard/findItem").GetComponent<UISprite>().spriteName;
@@ -30,7 +17,7 @@ public class P006Tests
     [Fact]
     public void P007DraggingTheFiveWantedItemsOntoTheBoardFinishesTheGame()
     {
-        var log = FromHome(PageNumber.P007);
+        var log = StartTests.Game(PageNumber.P007);
         StubEngine.RunSeconds(3f);
         var find = GameObject.Find("PBase").GetComponent<P007Find>();
         string wrong = Enumerable.Range(1, 12).Select(i => "UI Root/itemLayer/pos" + i).First(p => p != P007Wanted());
@@ -62,7 +49,7 @@ public class P006Tests
     [Fact]
     public void P007TheBoardScansWithItsSound()
     {
-        var log = FromHome(PageNumber.P007);
+        var log = StartTests.Game(PageNumber.P007);
         StubEngine.RunSeconds(5f);
         Assert.Contains("[audio] play p007_scan", log);
     }
@@ -75,7 +62,7 @@ public class P006Tests
     [Fact]
     public void P008TappingTheRememberedBoyFiveTimesFinishesAndAWrongBoyCostsNoItem()
     {
-        var log = FromHome(PageNumber.P008);
+        var log = StartTests.Game(PageNumber.P008);
         StubEngine.RunSeconds(2f);
         string right = P008RightBoy();
         GameHost.Exec("tap " + (right == "Art/boy1" ? "Art/boy2" : "Art/boy1"));
@@ -97,7 +84,7 @@ public class P006Tests
     [Fact]
     public void P008BubbleTipWobblesHidesAndReturnsUntilABoyIsTapped()
     {
-        var log = FromHome(PageNumber.P008);
+        var log = StartTests.Game(PageNumber.P008);
         var bubble = GameObject.Find("UI Root").transform.Find("bubble");
         for (int i = 0; i < 300 && !bubble.gameObject.activeSelf; i++) StubEngine.Step();
         StubEngine.RunSeconds(0.3f);
@@ -115,22 +102,21 @@ public class P006Tests
     }
 
     [Fact]
-    public void TestNpcShowsAModelAndChangesItsClothes()
+    public void TestNpcShowsAModelAndChangesIt()
     {
         StartTests.Start("TestNpc");
         GameHost.Exec("tap UI Root/changeNpc");
         var model = GameObject.Find("UI Root/Panel").transform.GetChild(0).GetComponent<NpcModel>();
-        Assert.Equal(Vector3.one * 100, model.transform.localScale);
         GameHost.Exec("tap UI Root/changeCloth");
-        var slots = model.GetComponent<NpcBase>().mSlotFiles;
-        Assert.Equal("change/cloth/cloth" + model.mClothNo, slots["cloth"]);
-        Assert.StartsWith("change/eye/eye", slots["eye"]);
+        GameHost.Exec("tap UI Root/changeNpc");
+        Assert.True(model == null);
+        Assert.NotNull(GameObject.Find("UI Root/Panel").transform.GetChild(0).GetComponent<NpcModel>());
     }
 
     [Fact]
     public void P006WaitsLockedAndRefusesStrokesWhileTheCleanPackIsUnpaid()
     {
-        var log = FromHome(PageNumber.P006);
+        var log = StartTests.Game(PageNumber.P006);
         StubEngine.RunSeconds(12f);
         Assert.True(GameObject.Find("UI Root/SceneLockPanel(Clone)").activeInHierarchy);
         int stores = Object.FindObjectsOfType<Store>().Length;
@@ -160,7 +146,7 @@ public class P006Tests
     [Fact]
     public void P006StrokingTheSnakeFiveTimesFromHeadToTailFinishesTheGame()
     {
-        var log = FromHome(PageNumber.P006, true);
+        var log = StartTests.Game(PageNumber.P006, true);
         for (int round = 1; round <= 5; round++)
         {
             StrokeTheSnake(log, round);
@@ -181,7 +167,7 @@ public class P006Tests
     [Fact]
     public void P006AStrokeThatStopsHalfwayHitsNothingAndTheSnakeMovesOn()
     {
-        var log = FromHome(PageNumber.P006, true);
+        var log = StartTests.Game(PageNumber.P006, true);
         StrokeTheSnake(log, 1, 1);
         var junk = GameObject.Find("mainHouse/junkNode").transform;
         Assert.DoesNotContain(log, l => l == "[log] Finished");

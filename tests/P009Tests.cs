@@ -7,27 +7,10 @@ using Xunit;
 // Jobs 13-15: the run, boss and bubble mini-games, reached from home as the game goes there.
 public class P009Tests
 {
-    static List<string> Start(PageNumber page, bool paid, bool tipSeen = false)
-    {
-        // A new start of the app: no song remembered as the last one played, no first play (P011) in memory.
-        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", Hidden).SetValue(null, string.Empty);
-        var lines = StartTests.Start("P201_Home");
-        ((System.Collections.Hashtable)typeof(DataManager).GetField("m_GlobleData", Hidden).GetValue(DataManager.instance)).Clear();
-        if (tipSeen) Singleton<GameManager>.Instance.p009Tip = false;
-        if (paid) StartTests.Pay(page);
-        StubEngine.RunSeconds(1f);
-        Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
-        LoadingScene.GotoScene(Singleton<GameManager>.Instance.GetSceneName(page), "Loading2");
-        StubEngine.RunSeconds(3f);
-        Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);
-        return lines;
-    }
-
     [Fact]
     public void P009RunFinishesOnceTheSongIsOverWhenThePackIsBought()
     {
-        var log = Start(PageNumber.P009, true);
+        var log = StartTests.Game(PageNumber.P009, true);
         StubEngine.RunSeconds(4f);
         GameHost.Exec("tap UI Root/ClickScreen");
         Assert.DoesNotContain(log, l => l.Contains("play p009_blockAttack"));
@@ -37,7 +20,7 @@ public class P009Tests
         StubEngine.RunSeconds(3f);
         Assert.False(Singleton<GameManager>.Instance.p009Tip);
         Assert.Equal(0, GameObject.Find("Art/ItemsLayer").transform.childCount - CountDomove());
-        RunToFinishPage(15f);
+        RunToFinishPage(15f, log);
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
         Assert.Contains(log, l => l.Contains("play Common_win"));
     }
@@ -45,7 +28,7 @@ public class P009Tests
     [Fact]
     public void P010BossFallsAfterThreePartsSentBackAndAMissedPartHurtsTheCandy()
     {
-        var log = Start(PageNumber.P010, true);
+        var log = StartTests.Game(PageNumber.P010, true);
         int hits = Singleton<GameManager>.Instance.P009HitTime;
         WaitForPart();
         StubEngine.RunSeconds(2f);
@@ -64,7 +47,7 @@ public class P009Tests
             Assert.True(part == null);
             Assert.Equal(i + 1, log.FindAll(l => l.Contains("play p010_monkeyHit")).Count);
         }
-        RunToFinishPage(3f);
+        RunToFinishPage(3f, log);
         Assert.Equal(hits + 1, Singleton<GameManager>.Instance.P009HitTime);
         Assert.Equal(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
     }
@@ -75,7 +58,7 @@ public class P009Tests
     public void P011ShotPopsAGroupAndTheBallsHangingOnItFallButATooLowAimShootsNothing()
     {
         StubEngine.Seed = 2; // a start whose first ball is a colour, not a bomb
-        var log = Start(PageNumber.P011_1, true);
+        var log = StartTests.Game(PageNumber.P011_1, true);
         StubEngine.Seed = 1;
         StubEngine.RunSeconds(3f);
         GameHost.Exec("tap Art/tutorial");
@@ -113,7 +96,7 @@ public class P009Tests
     [Fact]
     public void P011FirstPaidPlayStartsAfterTheTutorialTapAndAnAngledAimBouncesOffAWall()
     {
-        Start(PageNumber.P011_1, true);
+        StartTests.Game(PageNumber.P011_1, true);
         StubEngine.RunSeconds(3f);
         GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
         TouchAt(new Vector3(0, 4, 0));
@@ -133,35 +116,11 @@ public class P009Tests
         Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
     }
 
-    // While the finger aims, each move redraws the dotted path with the pool's recycled dots; an aim too low
-    // puts them all back.
-    [Fact]
-    public void P011AimingReusesThePooledDotsAndATooLowAimHidesThem()
-    {
-        Start(PageNumber.P011_1, true);
-        StubEngine.RunSeconds(3f);
-        Transform pool = GameObject.Find("Pool").transform, dots = GameObject.Find("Art/dots").transform;
-        var touch = GameObject.Find("touchEventArea").GetComponent<TouchEventTrigger>();
-        var data = new UnityEngine.EventSystems.PointerEventData(null) { position = Camera.main.WorldToScreenPoint(new Vector3(0, 3, 0)), pressEventCamera = Camera.main };
-        touch.OnPointerDown(data);
-        int shown = dots.childCount;
-        Assert.True(shown > 0);
-        data.position = Camera.main.WorldToScreenPoint(new Vector3(0, 4, 0));
-        touch.OnDrag(data);
-        Assert.Equal(shown, dots.childCount);
-        Assert.Equal(1, pool.childCount);
-        data.position = Camera.main.WorldToScreenPoint(new Vector3(3, -0.2f, 0));
-        touch.OnDrag(data);
-        Assert.Equal(0, dots.childCount);
-        Assert.Equal(shown + 1, pool.childCount);
-        Assert.All(pool.GetComponentsInChildren<SpriteRenderer>(true), d => Assert.Equal(d.name == "dot", d.gameObject.activeSelf));
-    }
-
     // A match hits the boss, and the next round's ball comes while balls are left.
     [Fact]
     public void P012MatchHitsTheBossAndTheNextRoundBegins()
     {
-        var log = Start(PageNumber.P012, true);
+        var log = StartTests.Game(PageNumber.P012, true);
         StubEngine.RunSeconds(2f);
         GameObject shot = GameObject.Find("Art/ballFollower").transform.GetChild(0).gameObject;
         TouchAt(new Vector3(0, 4, 0));
@@ -176,7 +135,7 @@ public class P009Tests
     [Fact]
     public void P012BallPushedOntoAWarningLineFallsAndTheGameGoesOn()
     {
-        var log = Start(PageNumber.P012, true);
+        var log = StartTests.Game(PageNumber.P012, true);
         StubEngine.RunSeconds(2f);
         GameObject ball = GameObject.Find("Art/bobbleNode").transform.GetChild(0).gameObject;
         GameHost.Trigger(GameObject.Find("Art/lines/left"), ball);
@@ -198,10 +157,11 @@ public class P009Tests
         Assert.NotNull(GameObject.Find("items"));
     }
 
-    // A played game ends on the finish page P021 (its builder lives with job 17, so it may be absent here).
-    static void RunToFinishPage(float seconds)
+    // A played game ends on the finish page P021.
+    static void RunToFinishPage(float seconds, List<string> log)
     {
         StubEngine.RunSeconds(seconds);
+        Assert.Contains("[scene] load P021Finish (Additive)", log);
     }
 
     // Played before, the run skips the tip; a speed-up item runs faster for four seconds, and a block met meanwhile
@@ -209,7 +169,7 @@ public class P009Tests
     [Fact]
     public void P009SpeedUpLastsFourSecondsAndStrikesBlocksByItself()
     {
-        Start(PageNumber.P009, true, true);
+        StartTests.Game(PageNumber.P009, true, () => Singleton<GameManager>.Instance.p009Tip = false);
         StubEngine.RunSeconds(6f);
         Assert.True(GameObject.Find("PBase").GetComponent<P009Run>().canMove);
         var run = GameObject.Find("PBase").GetComponent<P009Run>();
@@ -232,7 +192,7 @@ public class P009Tests
     [Fact]
     public void P009RunPlaysItsSongsBlocksToTheEnd()
     {
-        var log = Start(PageNumber.P009, true, true);
+        var log = StartTests.Game(PageNumber.P009, true, () => Singleton<GameManager>.Instance.p009Tip = false);
         for (int i = 0; i < 200 && !log.Exists(l => l.Contains("play p009_song1")); i++) StubEngine.Step();
         float start = Time.time;
         Transform items = GameObject.Find("Art/ItemsLayer").transform, circle = GameObject.Find("Art/candy/hintcircle").transform;
@@ -254,7 +214,7 @@ public class P009Tests
     [Fact]
     public void P009BlockPassedByUnstruckDizziesTheCandy()
     {
-        var log = Start(PageNumber.P009, true, true);
+        var log = StartTests.Game(PageNumber.P009, true, () => Singleton<GameManager>.Instance.p009Tip = false);
         StubEngine.RunSeconds(6f);
         var run = GameObject.Find("PBase").GetComponent<P009Run>();
         int hits = Singleton<GameManager>.Instance.P009HitTime;

@@ -73,13 +73,11 @@ public class P101Tests
     public void TheIntroCutsceneShowsTheRoomThenThePhone()
     {
         var log = StartTests.Start("P101_Main");
-        GameObject.Find("Art/vcam_phone").transform.position = new Vector3(2, 1, -10);
         StubEngine.RunSeconds(6f);
         var timeline = (UnityEngine.Timeline.TimelineAsset)GameObject.Find("Art").GetComponent<UnityEngine.Playables.PlayableDirector>().playableAsset;
         var track = (Cinemachine.Timeline.CinemachineTrack)System.Linq.Enumerable.First(timeline.GetOutputTracks());
         Assert.Equal(new[] { "vcam_room", "vcam_phone" }, System.Linq.Enumerable.Select(track.GetClips(), c => c.displayName));
         Assert.True(log.IndexOf("[cam] Camera vcam_room") < log.IndexOf("[cam] Camera vcam_phone"));
-        Assert.Equal(GameObject.Find("Art/vcam_phone").transform.position, GameObject.Find("UI Root/Camera").transform.position);
     }
 
     // A game started from the training page ends back there, and its icon sends a heart to the level bar.

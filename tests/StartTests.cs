@@ -15,11 +15,28 @@ public class StartTests
         StubEngine.Language = language;
         StubEngine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
         StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        // A new start of the app: no game manager left over from an earlier test.
-        typeof(Singleton<GameManager>).GetField("sInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        // A new start of the app: no game manager, loading or remembered song left over from an earlier test.
+        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(Singleton<GameManager>).GetField("sInstance", Hidden).SetValue(null, null);
+        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", Hidden).SetValue(null, string.Empty);
+        LoadingScene.IsLoading = false;
         before?.Invoke();
         GameHost.Boot(scene);
         return lines;
+    }
+
+    // Home → the game through the loading screen, as a chosen game goes; "paid" buys its pack (test code only).
+    internal static List<string> Game(PageNumber page, bool paid = false, System.Action before = null, string dataPath = null)
+    {
+        var log = Start("P201_Home", dataPath, before: before);
+        DataManager.instance.ClearGlobleData(); // no game data in memory from an earlier test (P011's first play)
+        if (paid) Pay(page);
+        StubEngine.RunSeconds(1f);
+        Singleton<GameManager>.Instance.SetGameInfo(page, GameManager.GameType.Battle);
+        Singleton<GameManager>.Instance.PlayOrFinishGame();
+        StubEngine.RunSeconds(4f);
+        Assert.Equal(Singleton<GameManager>.Instance.GetSceneName(page), SceneManager.GetActiveScene().name);
+        return log;
     }
 
     // The test plays the paying store: the page's pack is bought (test code only).

@@ -26,42 +26,31 @@ namespace UnityEngine
         public override string ToString() => text;
     }
 
-    public class RuntimeAnimatorController : Object { }
-
     public struct AnimatorStateInfo
     {
         internal string stateName;
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         public float speed { get; internal set; }
-        public bool loop { get; internal set; }
-        public int shortNameHash => Animator.StringToHash(stateName ?? "");
-        public int fullPathHash => Animator.StringToHash("Base Layer." + stateName);
         public bool IsName(string name) => stateName != null && (name == stateName || name == "Base Layer." + stateName);
     }
 
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     // No state graph here: Play(state) switches the current state (logged); parameters are stored; a state lasts 1 s.
     public class Animator : Behaviour
     {
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public bool applyRootMotion;
         readonly Dictionary<string, object> parms = new Dictionary<string, object>();
         readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         string state;
         float spd = 1f, acc, t0;
 
-        public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name) h = h * 31 + c; return h; } }
-
         // Stand-in member for the host: behaviours that the controller's states would hold.
         public void AddBehaviour(StateMachineBehaviour b) => behaviours.Add(b);
-        public T GetBehaviour<T>() where T : StateMachineBehaviour => (T)behaviours.Find(b => b is T);
 
         public float speed
         {
@@ -87,26 +76,14 @@ namespace UnityEngine
         public void SetBool(string n, bool v) => parms[n] = v;
         public bool GetBool(string n) => parms.TryGetValue(n, out var v) && v is bool b && b;
         public void SetInteger(string n, int v) => parms[n] = v;
-        public int GetInteger(string n) => parms.TryGetValue(n, out var v) && v is int i ? i : 0;
-        public void SetFloat(string n, float v) => parms[n] = v;
-        public float GetFloat(string n) => parms.TryGetValue(n, out var v) && v is float f ? f : 0f;
     }
 
     // Plays for duration (+ startLifetime while particles fade out) unless looping.
     public class ParticleSystem : Component
     {
-        public struct MainModule
-        {
-            internal ParticleSystem ps;
-            public float duration { get => ps.duration; set => ps.duration = value; }
-            public bool loop { get => ps.loop; set => ps.loop = value; }
-            public float startLifetime { get => ps.startLifetime; set => ps.startLifetime = value; }
-            public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
-        }
         public float duration = 1f, startLifetime = 1f;
         public bool loop, playOnAwake = true;
         float start = float.NegativeInfinity, stopAt = float.NegativeInfinity;
-        public MainModule main => new MainModule { ps = this };
         bool Emitting => start > stopAt && (loop || Time.time - start < duration);
         public bool isPlaying => Emitting || IsAlive(false);
         public bool isStopped => !isPlaying;
@@ -127,7 +104,6 @@ namespace UnityEngine
             if (Emitting) stopAt = Time.time;
             if (withChildren) foreach (var c in GetComponentsInChildren<ParticleSystem>()) if (c != this) c.Stop(false);
         }
-        public void Clear(bool withChildren = true) { start = stopAt = float.NegativeInfinity; }
     }
 
     public class AudioClip : Object
@@ -140,7 +116,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, spatialBlend;
+        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
         public bool loop, mute, playOnAwake = true;
         public AudioRolloffMode rolloffMode;
         float start, pos; // start: when play began (shifted back by the resume position); pos: position while not playing
@@ -159,7 +135,6 @@ namespace UnityEngine
             playing = true; start = Time.time + delay - at / Mathf.Max(0.01f, Mathf.Abs(pitch));
             StubEngine.Print("[audio] play " + (clip ? clip.name : "<none>") + (delay > 0 ? " after " + delay + "s" : ""));
         }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) => StubEngine.Print("[audio] play " + (c ? c.name : "<none>"));
         public void Stop() { playing = false; pos = 0; }
         public void Pause() { if (playing) { pos = time; playing = false; } }
         public void UnPause() => Play();

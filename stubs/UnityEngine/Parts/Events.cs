@@ -20,30 +20,17 @@ namespace UnityEngine.EventSystems
     public class PhysicsRaycaster : Behaviour { public Camera eventCamera => GetComponent<Camera>(); }
     public class Physics2DRaycaster : PhysicsRaycaster { }
 
-    public struct RaycastResult
-    {
-        public GameObject gameObject;
-        public Vector3 worldPosition;
-        public float distance;
-    }
-
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject;
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public int pointerId, clickCount;
-        public Vector2 position, delta, pressPosition;
-        public InputButton button;
-        public bool dragging, eligibleForClick;
-        public GameObject pointerPress, pointerDrag, pointerEnter;
-        public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
-        public Camera pressEventCamera, enterEventCamera;
+        public int pointerId;
+        public Vector2 position, delta;
+        public Camera pressEventCamera;
     }
 
     public interface IEventSystemHandler { }
@@ -51,8 +38,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI

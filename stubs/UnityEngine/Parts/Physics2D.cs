@@ -13,19 +13,11 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal Vector2 World(Vector2 local) => transform.TransformPoint(local + offset);
         internal Vector2 Local(Vector2 world) => (Vector2)transform.InverseTransformPoint(world) - offset;
         public virtual bool OverlapPoint(Vector2 point) => false;
-        public virtual Bounds bounds => new Bounds(World(Vector2.zero), Vector3.zero);
         // Corners of the shape in world space (circle: polygon of 32 sides).
         internal virtual Vector2[] Outline() => new Vector2[0];
-        protected Bounds BoundsOf(Vector2[] pts)
-        {
-            var b = new Bounds(pts.Length > 0 ? pts[0] : World(Vector2.zero), Vector3.zero);
-            foreach (var p in pts) b.Encapsulate(p);
-            return b;
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -37,7 +29,6 @@ namespace UnityEngine
             Vector2 h = size / 2;
             return new[] { World(new Vector2(-h.x, -h.y)), World(new Vector2(h.x, -h.y)), World(new Vector2(h.x, h.y)), World(new Vector2(-h.x, h.y)) };
         }
-        public override Bounds bounds => BoundsOf(Outline());
     }
 
     public class CircleCollider2D : Collider2D
@@ -51,7 +42,6 @@ namespace UnityEngine
             for (int i = 0; i < 32; i++) { float a = i * Mathf.PI * 2 / 32; pts[i] = c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * r; }
             return pts;
         }
-        public override Bounds bounds { get { float r = WorldRadius; return new Bounds(World(Vector2.zero), new Vector3(2 * r, 2 * r)); } }
     }
 
     public class PolygonCollider2D : Collider2D
@@ -66,19 +56,14 @@ namespace UnityEngine
             return inside;
         }
         internal override Vector2[] Outline() => Array.ConvertAll(points, World);
-        public override Bounds bounds => BoundsOf(Outline());
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
     public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity, gravityScale = 1f, mass = 1f, drag, angularDrag = 0.05f;
-        public bool simulated = true, freezeRotation;
-        public RigidbodyType2D bodyType;
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        public float gravityScale = 1f, mass = 1f;
         public Vector2 position { get => transform.position; set => transform.position = value; }
         // A force acts over one fixed step; an impulse at once.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
@@ -87,7 +72,7 @@ namespace UnityEngine
 
     public struct ContactPoint2D
     {
-        public Vector2 point, normal;
+        public Vector2 point;
         public Collider2D collider, otherCollider;
     }
 
@@ -96,10 +81,7 @@ namespace UnityEngine
     {
         public Collider2D collider, otherCollider;
         public ContactPoint2D[] contacts = new ContactPoint2D[0];
-        public Vector2 relativeVelocity;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
         public GameObject gameObject => collider ? collider.gameObject : null;
-        public Transform transform => collider ? collider.transform : null;
     }
 
     public struct RaycastHit2D
@@ -107,9 +89,6 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point, normal, centroid;
         public float distance, fraction;
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
-        public static implicit operator bool(RaycastHit2D h) => h.collider;
     }
 
     public static class Physics2D

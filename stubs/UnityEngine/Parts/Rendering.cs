@@ -7,14 +7,12 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public bool orthographic = true;
-        public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-        public int cullingMask = -1;
+        public float orthographicSize = 5f, fieldOfView = 60f;
         public Color backgroundColor = Color.black;
         public Rect rect = new Rect(0, 0, 1, 1);
         public RenderTexture targetTexture;
         float? aspectSet;
         public float aspect { get => aspectSet ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); set => aspectSet = value; }
-        public void ResetAspect() => aspectSet = null;
         public int pixelWidth => (int)(rect.width * (targetTexture ? targetTexture.width : Screen.width));
         public int pixelHeight => (int)(rect.height * (targetTexture ? targetTexture.height : Screen.height));
 
@@ -29,7 +27,6 @@ namespace UnityEngine
         }
         public static Camera[] allCameras =>
             Array.FindAll(Object.FindObjectsOfType<Camera>(), c => c.enabled);
-        public static int allCamerasCount => allCameras.Length;
 
         // half extents of the view at distance z along the camera's forward
         Vector2 Half(float z)
@@ -61,21 +58,16 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public string sortingLayerName = "Default";
-        public int sortingOrder, sortingLayerID;
+        public int sortingOrder;
         Material mat;
         public Material material { get => mat ??= new Material((Shader)null); set => mat = value; }
-        public Material sharedMaterial { get => mat; set => mat = value; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
     public class MeshRenderer : Renderer { }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
-        public SpriteDrawMode drawMode;
         public Vector2 size = Vector2.one;
     }
 
@@ -83,7 +75,6 @@ namespace UnityEngine
     {
         Mesh m;
         public Mesh mesh { get => m ??= new Mesh(); set => m = value; }
-        public Mesh sharedMesh { get => m; set => m = value; }
     }
     public class Mesh : Object
     {
@@ -99,16 +90,12 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
-        public Bounds bounds => new Bounds(new Vector3((rect.width / 2 - pivot.x) / pixelsPerUnit, (rect.height / 2 - pivot.y) / pixelsPerUnit),
-            new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
             new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture ? texture.name : "" };
     }
 
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
@@ -116,8 +103,6 @@ namespace UnityEngine
         internal int w, h;
         public virtual int width { get => w; set => Resize(value, h); }
         public virtual int height { get => h; set => Resize(w, value); }
-        public FilterMode filterMode = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode;
         internal void Resize(int width, int height, Color? fill = null)
         {
             w = Math.Max(1, width); h = Math.Max(1, height);
@@ -156,14 +141,8 @@ namespace UnityEngine
             if (colors.Length != px.Length) throw new ArgumentException("Array size must be at least width*height");
             Array.Copy(colors, px, px.Length);
         }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
         public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
         public bool Resize(int width, int height) { base.Resize(width, height); return true; }
-        public bool Resize(int width, int height, TextureFormat fmt, bool hasMipMap) { format = fmt; return Resize(width, height); }
         // Copies from RenderTexture.active (or the screen, which is never drawn here: transparent black).
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
         {
@@ -189,9 +168,6 @@ namespace UnityEngine
         public RenderTextureFormat format;
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default)
         { Resize(width, height); this.depth = depth; this.format = format; }
-        public bool Create() => true;
-        public void Release() { }
-        public bool IsCreated() => true;
     }
 
     public class Shader : Object
@@ -207,15 +183,12 @@ namespace UnityEngine
         public int renderQueue = 2000;
         Material() { }
         public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : ""; }
-        public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; name = source.name; props = new Dictionary<string, object>(source.props); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetTexture(string n, Texture t) => props[n] = t;
         public Texture GetTexture(string n) => props.TryGetValue(n, out var v) ? v as Texture : null;
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
-        public void SetFloat(string n, float f) => props[n] = f;
-        public float GetFloat(string n) => props.TryGetValue(n, out var v) && v is float f ? f : 0f;
         public bool SetPass(int pass) { GL.material = this; return true; }
     }
 
@@ -223,7 +196,7 @@ namespace UnityEngine
     // _MainTex times _Color; a shader whose name holds "Erase" lowers alpha instead of blending over.
     public static class GL
     {
-        public const int TRIANGLES = 4, QUADS = 7, LINES = 1;
+        public const int QUADS = 7;
         internal static Material material;
         static readonly List<(Vector3 p, Vector2 uv)> verts = new List<(Vector3, Vector2)>();
         static Vector2 uv;
@@ -283,8 +256,7 @@ namespace UnityEngine.Rendering
 {
     public class SortingGroup : Behaviour
     {
-        public string sortingLayerName = "Default";
-        public int sortingOrder, sortingLayerID;
+        public int sortingOrder;
     }
 }
 
@@ -295,6 +267,5 @@ namespace UnityEngine.U2D
     {
         // Raised by the player when a late-bound atlas is needed; nothing renders here, so only the host may raise it.
         public static event Action<string, Action<SpriteAtlas>> atlasRequested;
-        public static void RequestAtlas(string tag, Action<SpriteAtlas> callback) => atlasRequested?.Invoke(tag, callback);
     }
 }

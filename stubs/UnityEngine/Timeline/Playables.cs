@@ -111,7 +111,6 @@ namespace UnityEngine.Playables
     public class ScriptPlayable<T> : Playable where T : PlayableBehaviour, new()
     {
         public static ScriptPlayable<T> Create(PlayableGraph graph, int inputCount = 0) => Init(new ScriptPlayable<T>(), graph, new T(), inputCount);
-        public T GetBehaviour() => (T)behaviour;
     }
 
     public class PlayableDirector : Behaviour, IExposedPropertyTable
@@ -149,8 +148,6 @@ namespace UnityEngine.Playables
             state = PlayState.Playing;
             StubEngine.Print("[timeline] " + name + " play " + asset.name);
         }
-
-        public void Pause() => state = PlayState.Paused;
 
         public void Stop()
         {

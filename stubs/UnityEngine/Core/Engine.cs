@@ -99,8 +99,6 @@ namespace UnityEngine
         static int nextHandle;
         public readonly int handle = ++nextHandle;
         public string name;
-        public int buildIndex = -1;
-        public bool loaded;
         public readonly List<Transform> roots = new List<Transform>();
     }
 
@@ -110,7 +108,7 @@ namespace UnityEngine
     {
         internal static readonly List<Action<float>> persistentTickers = new List<Action<float>>();
         internal static readonly List<SceneData> scenes = new List<SceneData>();
-        internal static readonly SceneData Ddol = new SceneData { name = "DontDestroyOnLoad", loaded = true };
+        internal static readonly SceneData Ddol = new SceneData { name = "DontDestroyOnLoad" };
         internal static SceneData active, building;
         internal static int deferring, assetDepth;
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -136,7 +134,7 @@ namespace UnityEngine
         {
             if (assetDepth > 0) return null;
             if (building != null) return building;
-            if (active == null) { active = new SceneData { name = "Untitled", loaded = true }; scenes.Add(active); }
+            if (active == null) { active = new SceneData { name = "Untitled" }; scenes.Add(active); }
             return active;
         }
         internal static IEnumerable<SceneData> AllScenes() { foreach (var s in scenes.ToArray()) yield return s; yield return Ddol; }
@@ -386,7 +384,7 @@ namespace UnityEngine
                 var op = pendingOps[0];
                 if (!op.allowSceneActivation) { op.progress = 0.9f; return; }
                 pendingOps.RemoveAt(0);
-                if (op.unload) Unload(op.scene); else Load(op.sceneName, op.mode);
+                Load(op.sceneName, op.mode);
                 op.Finish();
             }
         }
@@ -395,18 +393,15 @@ namespace UnityEngine
             if (!scenes.Contains(s)) return;
             StubEngine.Print("[scene] unload " + s.name);
             foreach (var r in s.roots.ToArray()) DestroyNow(r.gameObject, true);
-            s.loaded = false;
             scenes.Remove(s);
             if (active == s) active = scenes.Count > 0 ? scenes[0] : null;
             SceneManager.RaiseUnloaded(new Scene(s));
         }
-        static readonly Dictionary<string, int> buildIndexes = new Dictionary<string, int>();
         static void Load(string name, LoadSceneMode mode)
         {
             StubEngine.Print("[scene] load " + name + " (" + mode + ")");
             if (mode == LoadSceneMode.Single) foreach (var s in scenes.ToArray()) Unload(s);
-            if (!buildIndexes.TryGetValue(name, out int bi)) buildIndexes[name] = bi = buildIndexes.Count;
-            var sd = new SceneData { name = name, buildIndex = bi };
+            var sd = new SceneData { name = name };
             scenes.Add(sd);
             if (mode == LoadSceneMode.Single || active == null) active = sd;
             var prev = building;
@@ -415,7 +410,6 @@ namespace UnityEngine
             catch { if (--deferring == 0) pendingAwake.Clear(); building = prev; throw; }
             deferring--; building = prev;
             if (deferring == 0) FlushPendingAwake();
-            sd.loaded = true;
             SceneManager.RaiseLoaded(new Scene(sd), mode);
         }
     }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool destroyed;
         string _name = "";
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
@@ -31,14 +30,10 @@ namespace UnityEngine
             Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default, default);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Cloner.Instantiate(original, null, false, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Cloner.Instantiate(original, parent, false, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
         public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (obj) Core.QueueDestroy(obj, t); }
@@ -52,7 +47,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) { foreach (var o in Core.FindAll(type)) return o; return null; }
         public static T[] FindObjectsOfType<T>() where T : Object => Core.FindAll(typeof(T)).ConvertAll(o => (T)o).ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Core.FindAll(type).ToArray();
     }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
@@ -77,10 +71,8 @@ namespace UnityEngine
             foreach (var t in components) AddComponent(t);
         }
         public GameObject gameObject => this;
-        public Scene scene => new Scene(sceneData);
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
         public void SetActive(bool value)
         {
             if (selfActive == value) return;
@@ -105,19 +97,10 @@ namespace UnityEngine
         internal static bool Fits(Component c, Type t) => !c.destroyed && t.IsInstanceOfType(c);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) { foreach (var c in comps) if (Fits(c, type)) return c; return null; }
-        public Component GetComponent(string type) { foreach (var c in comps) if (!c.destroyed && c.GetType().Name == type) return c; return null; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => Collect<T>(false, true, false).ToArray();
-        public Component[] GetComponents(Type type) => Collect<Component>(false, true, false).FindAll(type.IsInstanceOfType).ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) { var l = Collect<T>(true, includeInactive, true); return l.Count > 0 ? l[0] : default; }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) =>
-            Collect<Component>(true, includeInactive, false).Find(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect<T>(true, includeInactive, false).ToArray();
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(Collect<T>(true, includeInactive, false)); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            Collect<Component>(true, includeInactive, false).FindAll(type.IsInstanceOfType).ToArray();
         public T GetComponentInParent<T>() { var l = ParentComps<T>(true); return l.Count > 0 ? l[0] : default; }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => ParentComps<T>(includeInactive).ToArray();
 
         List<T> Collect<T>(bool children, bool includeInactive, bool firstOnly)
         {
@@ -141,28 +124,11 @@ namespace UnityEngine
         }
 
         public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
             if (!Core.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string method, object value) => BroadcastMessage(method, value, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-        public void BroadcastMessage(string method, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            void Walk(GameObject g) { any |= Core.Send(g, method, value); foreach (var ch in g.transform.children.ToArray()) Walk(ch.gameObject); }
-            Walk(this);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-        }
-        public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (var t = transform; t != null; t = t.parentT) any |= Core.Send(t.gameObject, method, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + method + " has no receiver!");
         }
 
         public static GameObject Find(string name)
@@ -178,14 +144,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var g in Core.AllLive()) if (g.activeInHierarchy && g.tag == tag) return g;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Core.AllLive().FindAll(g => g.activeInHierarchy && g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -197,27 +155,10 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => go.GetComponentsInChildren(includeInactive, result);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
         public void SendMessage(string method) => go.SendMessage(method);
-        public void SendMessage(string method, object value) => go.SendMessage(method, value);
         public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, options);
-        public void SendMessage(string method, object value, SendMessageOptions options) => go.SendMessage(method, value, options);
-        public void BroadcastMessage(string method) => go.BroadcastMessage(method);
-        public void BroadcastMessage(string method, object value) => go.BroadcastMessage(method, value);
-        public void BroadcastMessage(string method, object value, SendMessageOptions options) => go.BroadcastMessage(method, value, options);
-        public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            go.SendMessageUpwards(method, value, options);
     }
 
     public class Behaviour : Component
@@ -251,17 +192,11 @@ namespace UnityEngine
             var args = m.GetParameters().Length == 1 ? new[] { value } : null;
             return Core.StartCo(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines.ToArray()) if (c.routine == routine) Core.StopCo(c); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) Core.StopCo(routine); }
-        public void StopCoroutine(string methodName) { foreach (var c in coroutines.ToArray()) if (c.method == methodName) Core.StopCo(c); }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) Core.StopCo(c); }
 
         public void Invoke(string methodName, float time) => Core.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Core.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Core.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Core.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking() => Core.invokes.Exists(i => i.owner == this);
-        public bool IsInvoking(string methodName) => Core.invokes.Exists(i => i.owner == this && i.method == methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -270,7 +205,5 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-        public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
     }
 }

@@ -41,31 +41,16 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random(1);
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        public static float value => (float)rng.NextDouble();
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static Vector2 insideUnitCircle
-        {
-            get { float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
-        }
     }
 
     public static class Debug
     {
         static string S(object o) => o?.ToString() ?? "Null";
         public static void Log(object message) => StubEngine.Print("[log] " + S(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => StubEngine.Print("[warn] " + S(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => StubEngine.Print("[error] " + S(message));
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception e) => LogError(e);
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-        public static bool isDebugBuild => true;
     }
 
     public static class PlayerPrefs
@@ -106,10 +91,7 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s) : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) =>
             Get(key, 'f') is string s ? float.Parse(s, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save()
         {
             string f = StubEngine.PrefsFile;
@@ -193,7 +175,6 @@ namespace UnityEngine
             return cache[key] = o;
         }
         public static T[] LoadAll<T>(string path) where T : Object => Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o);
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static Object[] LoadAll(string path, Type type)
         {
             path = path.Replace('\\', '/').Trim('/');
@@ -217,10 +198,6 @@ namespace UnityEngine
             return res.ToArray();
         }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object asset)
-        {
-            foreach (var kv in new List<KeyValuePair<string, Object>>(cache)) if (ReferenceEquals(kv.Value, asset)) cache.Remove(kv.Key);
-        }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
@@ -237,25 +214,13 @@ namespace UnityEngine
         public static string persistentDataPath { get { Directory.CreateDirectory(StubEngine.DataPath); return StubEngine.DataPath; } }
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => false;
         public static SystemLanguage systemLanguage => StubEngine.Language;
-        public static int targetFrameRate { get; set; } = -1;
-        public static string version => "1.0";
-        public static string identifier => "";
-        public static void OpenURL(string url) => StubEngine.Print("[app] open url " + url);
-        public static void Quit()
-        {
-            StubEngine.Print("[app] quit");
-            foreach (var mb in Core.Live()) Core.Call(mb, "OnApplicationQuit");
-        }
     }
 
     public static class Screen
     {
         public static int width => StubEngine.ScreenWidth;
         public static int height => StubEngine.ScreenHeight;
-        public static float dpi => 0f;
-        public static Rect safeArea => new Rect(0, 0, width, height);
     }
 
     public static class Input
@@ -264,35 +229,17 @@ namespace UnityEngine
         internal static void EndFrame() => wasDown = StubEngine.PointerDown;
         public static Vector3 mousePosition => StubEngine.PointerPosition;
         public static bool GetMouseButton(int button) => button == 0 && StubEngine.PointerDown;
-        public static bool GetMouseButtonDown(int button) => button == 0 && StubEngine.PointerDown && !wasDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && !StubEngine.PointerDown && wasDown;
-        public static int touchCount => StubEngine.PointerDown ? 1 : 0;
     }
 
     public struct LayerMask
     {
         static readonly string[] builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(builtin, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < builtin.Length ? builtin[layer] : "";
-        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 }

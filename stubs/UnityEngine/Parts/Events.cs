@@ -17,7 +17,7 @@ namespace UnityEngine.EventSystems
     }
     public class BaseInputModule : Behaviour { }
     public class StandaloneInputModule : BaseInputModule { }
-    public class PhysicsRaycaster : Behaviour { public Camera eventCamera => GetComponent<Camera>(); }
+    public class PhysicsRaycaster : Behaviour { }
     public class Physics2DRaycaster : PhysicsRaycaster { }
 
     public class BaseEventData

@@ -184,71 +184,24 @@ namespace UnityEngine
         Material() { }
         public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : ""; }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetTexture(string n, Texture t) => props[n] = t;
         public Texture GetTexture(string n) => props.TryGetValue(n, out var v) ? v as Texture : null;
         public void SetColor(string n, Color c) => props[n] = c;
-        public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
-        public bool SetPass(int pass) { GL.material = this; return true; }
+        public bool SetPass(int pass) => true;
     }
 
-    // Immediate-mode drawing into RenderTexture.active: quads are filled axis-aligned with the pass material's
-    // _MainTex times _Color; a shader whose name holds "Erase" lowers alpha instead of blending over.
+    // Immediate-mode drawing: nothing renders here, so these calls do nothing.
     public static class GL
     {
         public const int QUADS = 7;
-        internal static Material material;
-        static readonly List<(Vector3 p, Vector2 uv)> verts = new List<(Vector3, Vector2)>();
-        static Vector2 uv;
-        static int mode;
         public static void PushMatrix() { }
         public static void PopMatrix() { }
         public static void LoadOrtho() { }
-        public static void Begin(int m) { mode = m; verts.Clear(); }
-        public static void TexCoord2(float x, float y) => uv = new Vector2(x, y);
-        public static void Vertex3(float x, float y, float z) => verts.Add((new Vector3(x, y, z), uv));
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor)
-        {
-            if (clearColor && RenderTexture.active) Array.Fill(RenderTexture.active.px, backgroundColor);
-        }
-        public static void End()
-        {
-            var rt = RenderTexture.active;
-            if (mode == QUADS && rt && material != null)
-                for (int q = 0; q + 3 < verts.Count; q += 4) Quad(rt, verts.GetRange(q, 4));
-            verts.Clear();
-        }
-        static void Quad(RenderTexture rt, List<(Vector3 p, Vector2 uv)> v)
-        {
-            Vector2 lo = new Vector2(float.MaxValue, float.MaxValue), hi = -lo, uvLo = Vector2.zero, uvHi = Vector2.one;
-            foreach (var (p, t) in v)
-            {
-                if (p.x <= lo.x) { lo.x = p.x; uvLo.x = t.x; }
-                if (p.y <= lo.y) { lo.y = p.y; uvLo.y = t.y; }
-                if (p.x >= hi.x) { hi.x = p.x; uvHi.x = t.x; }
-                if (p.y >= hi.y) { hi.y = p.y; uvHi.y = t.y; }
-            }
-            var tex = material.mainTexture;
-            var tint = material.color;
-            bool erase = material.shader && material.shader.name.Contains("Erase");
-            int x0 = Math.Max(0, Mathf.CeilToInt(lo.x * rt.w - 0.5f)), x1 = Math.Min(rt.w - 1, Mathf.FloorToInt(hi.x * rt.w - 0.5f));
-            int y0 = Math.Max(0, Mathf.CeilToInt(lo.y * rt.h - 0.5f)), y1 = Math.Min(rt.h - 1, Mathf.FloorToInt(hi.y * rt.h - 0.5f));
-            for (int y = y0; y <= y1; y++)
-                for (int x = x0; x <= x1; x++)
-                {
-                    float u = Mathf.Lerp(uvLo.x, uvHi.x, Mathf.InverseLerp(lo.x, hi.x, (x + 0.5f) / rt.w));
-                    float t = Mathf.Lerp(uvLo.y, uvHi.y, Mathf.InverseLerp(lo.y, hi.y, (y + 0.5f) / rt.h));
-                    var src = (tex ? tex.Sample(u, t) : Color.white) * tint;
-                    ref var dst = ref rt.px[y * rt.w + x];
-                    if (erase) dst.a *= 1 - src.a;
-                    else
-                    {
-                        float a = src.a + dst.a * (1 - src.a);
-                        dst = a <= 0 ? Color.clear : new Color((src.r * src.a + dst.r * dst.a * (1 - src.a)) / a,
-                            (src.g * src.a + dst.g * dst.a * (1 - src.a)) / a, (src.b * src.a + dst.b * dst.a * (1 - src.a)) / a, a);
-                    }
-                }
-        }
+        public static void Begin(int m) { }
+        public static void TexCoord2(float x, float y) { }
+        public static void Vertex3(float x, float y, float z) { }
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
+        public static void End() { }
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime (not the real library): named animations on tracks, timed by SpineDurations, with Start/Complete/End events on stand-in time.
+// Stand-in for the Spine runtime (not the real library): named animations on tracks, each lasting 1 s, with Start/Complete/End events on stand-in time.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -6,13 +6,6 @@ using UnityEngine;
 
 namespace Spine
 {
-    // Stand-in only: seconds per animation name, filled by the host; unknown names last 1 s.
-    public static class SpineDurations
-    {
-        public static readonly Dictionary<string, float> Durations = new Dictionary<string, float>();
-        public static float Get(string name) => name != null && Durations.TryGetValue(name, out var d) ? d : 1f;
-    }
-
     public class Animation
     {
         public Animation(string name, float duration) { Name = name; Duration = duration; }
@@ -113,7 +106,7 @@ namespace Spine
         }
 
         TrackEntry NewEntry(int track, string name, bool loop) =>
-            new TrackEntry { Animation = new Animation(name, SpineDurations.Get(name)), TrackIndex = track, Loop = loop };
+            new TrackEntry { Animation = new Animation(name, 1f), TrackIndex = track, Loop = loop };
 
         void SetCurrent(int i, TrackEntry e)
         {

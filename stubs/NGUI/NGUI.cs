@@ -47,7 +47,6 @@ public class UIBasicSprite : UIWidget
 
 public class UISpriteData
 {
-    public string name;
     public int x, y, width, height;
     public int paddingLeft, paddingRight, paddingTop, paddingBottom;
 }
@@ -59,7 +58,7 @@ public class UIAtlas : MonoBehaviour
     public UISpriteData GetSprite(string spriteName)
     {
         if (string.IsNullOrEmpty(spriteName)) return null;
-        if (!sprites.TryGetValue(spriteName, out var d)) sprites[spriteName] = d = new UISpriteData { name = spriteName, width = 100, height = 100 };
+        if (!sprites.TryGetValue(spriteName, out var d)) sprites[spriteName] = d = new UISpriteData { width = 100, height = 100 };
         return d;
     }
 }

@@ -19,10 +19,8 @@ namespace Spine
         internal Skeleton(Component owner) { this.owner = owner; }
         public bool FlipX;
         public float A = 1;
-        public string SkinName { get; private set; }
         public void SetSkin(string skinName)
         {
-            SkinName = skinName;
             StubEngine.Print("[spine] " + owner.name + " skin " + skinName);
         }
     }
@@ -30,7 +28,6 @@ namespace Spine
     public class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
         public bool Loop { get; set; }
         public float Delay { get; set; }
         public float TrackTime { get; set; }
@@ -106,7 +103,7 @@ namespace Spine
         }
 
         TrackEntry NewEntry(int track, string name, bool loop) =>
-            new TrackEntry { Animation = new Animation(name, 1f), TrackIndex = track, Loop = loop };
+            new TrackEntry { Animation = new Animation(name, 1f), Loop = loop };
 
         void SetCurrent(int i, TrackEntry e)
         {

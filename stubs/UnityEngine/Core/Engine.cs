@@ -247,7 +247,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines and invokes
-        internal static Coroutine StartCo(MonoBehaviour mb, IEnumerator routine, string method)
+        internal static Coroutine StartCo(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!mb.go.activeInHierarchy || mb.destroyed)
@@ -255,7 +255,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, routine = routine, method = method };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             mb.coroutines.Add(co); coroutines.Add(co);
             Advance(co);

@@ -183,14 +183,14 @@ namespace UnityEngine
         internal bool awoken, started, onEnabled, pendingAwake;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Core.StartCo(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Core.StartCo(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Core.FindMethod(GetType(), methodName);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             var args = m.GetParameters().Length == 1 ? new[] { value } : null;
-            return Core.StartCo(this, (IEnumerator)m.Invoke(this, args), methodName);
+            return Core.StartCo(this, (IEnumerator)m.Invoke(this, args));
         }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) Core.StopCo(c); }
 

@@ -31,7 +31,6 @@ namespace UnityEngine
         internal string stateName;
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-        public float speed { get; internal set; }
         public bool IsName(string name) => stateName != null && (name == stateName || name == "Base Layer." + stateName);
     }
 
@@ -68,7 +67,7 @@ namespace UnityEngine
             StubEngine.Print("[anim] " + name + " " + state);
             foreach (var b in behaviours.ToArray()) b.OnStateEnter(this, Info(), 0);
         }
-        AnimatorStateInfo Info() => new AnimatorStateInfo { stateName = state, length = 1f, speed = spd, normalizedTime = acc + (Time.time - t0) * spd };
+        AnimatorStateInfo Info() => new AnimatorStateInfo { stateName = state, length = 1f, normalizedTime = acc + (Time.time - t0) * spd };
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info();
 
         public void SetTrigger(string n) { parms[n] = true; StubEngine.Print("[anim] " + name + " trigger " + n); }

@@ -87,8 +87,8 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point, normal, centroid;
-        public float distance, fraction;
+        public Vector2 point;
+        public float distance;
     }
 
     public static class Physics2D
@@ -104,11 +104,11 @@ namespace UnityEngine
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (c.OverlapPoint(origin))
                 {
-                    hits.Add(new RaycastHit2D { collider = c, point = origin, normal = -dir, centroid = origin });
+                    hits.Add(new RaycastHit2D { collider = c, point = origin });
                     continue;
                 }
                 var pts = c.Outline();
-                float best = float.PositiveInfinity; Vector2 n = Vector2.zero;
+                float best = float.PositiveInfinity;
                 for (int i = 0; i < pts.Length; i++)
                 {
                     Vector2 a = pts[i], e = pts[(i + 1) % pts.Length] - a;
@@ -116,12 +116,11 @@ namespace UnityEngine
                     if (Mathf.Abs(den) < 1e-9f) continue;
                     Vector2 ao = a - origin;
                     float t = (ao.x * e.y - ao.y * e.x) / den, s = (ao.x * dir.y - ao.y * dir.x) / den;
-                    if (t >= 0 && s >= 0 && s <= 1 && t < best) { best = t; n = new Vector2(e.y, -e.x).normalized; }
+                    if (t >= 0 && s >= 0 && s <= 1 && t < best) best = t;
                 }
                 if (best > distance || float.IsPositiveInfinity(best)) continue;
-                if (Vector2.Dot(n, dir) > 0) n = -n;
                 var p = origin + dir * best;
-                hits.Add(new RaycastHit2D { collider = c, point = p, centroid = p, normal = n, distance = best, fraction = float.IsInfinity(distance) ? 0 : best / distance });
+                hits.Add(new RaycastHit2D { collider = c, point = p, distance = best });
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
             return hits.ToArray();

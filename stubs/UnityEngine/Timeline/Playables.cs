@@ -33,11 +33,7 @@ namespace UnityEngine.Playables
     public enum PlayState { Paused, Playing }
     public enum DirectorWrapMode { Hold, Loop, None }
 
-    public struct FrameData
-    {
-        public float deltaTime;
-        public float weight;
-    }
+    public struct FrameData { }
 
     public abstract class PlayableBehaviour
     {
@@ -178,9 +174,9 @@ namespace UnityEngine.Playables
         }
 
         // Each clip input has weight 1 while the time is inside the clip; behaviours get Play/Pause on the edges.
-        void Evaluate(double t, float dt)
+        void Evaluate(double t)
         {
-            var fd = new FrameData { deltaTime = dt, weight = 1 };
+            var fd = new FrameData();
             foreach (var (mixer, binding) in outputs)
             {
                 for (int i = 0; i < mixer.GetInputCount(); i++)
@@ -207,9 +203,9 @@ namespace UnityEngine.Playables
             {
                 if (extrapolationMode == DirectorWrapMode.Loop && d > 0) time %= d;
                 else if (extrapolationMode == DirectorWrapMode.Hold) time = d;
-                else { Evaluate(d, dt); Stop(); return; }
+                else { Evaluate(d); Stop(); return; }
             }
-            Evaluate(time, dt);
+            Evaluate(time);
             time += dt;
         }
 

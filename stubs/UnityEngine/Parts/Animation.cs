@@ -81,7 +81,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float duration = 1f, startLifetime = 1f;
-        public bool loop, playOnAwake = true;
+        public bool loop;
         float start = float.NegativeInfinity, stopAt = float.NegativeInfinity;
         bool Emitting => start > stopAt && (loop || Time.time - start < duration);
         public bool isPlaying => Emitting || IsAlive(false);

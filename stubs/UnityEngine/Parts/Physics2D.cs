@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
     }
 
     public class Collider2D : Behaviour
@@ -64,7 +64,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1f, mass = 1f;
-        public Vector2 position { get => transform.position; set => transform.position = value; }
         // A force acts over one fixed step; an impulse at once.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
             velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);

@@ -68,7 +68,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public Vector2 size = Vector2.one;
     }
 
     public class MeshFilter : Component

@@ -2,8 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {

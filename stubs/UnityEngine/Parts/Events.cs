@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.UI (not the real library): delegates, pointer event data and handler interfaces; the host calls the handlers.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {

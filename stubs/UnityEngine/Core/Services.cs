@@ -141,7 +141,6 @@ namespace UnityEngine
                 var bytes = File.ReadAllBytes(f);
                 var t = (Object)Activator.CreateInstance(TextAssetType, true);
                 SetMember(t, "text", Encoding.UTF8.GetString(bytes));
-                SetMember(t, "bytes", bytes);
                 return t;
             }
             return null;

@@ -20,9 +20,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; private set; } = "";
-        public byte[] bytes { get; private set; } = new byte[0];
         TextAsset() { }
-        public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
         public override string ToString() => text;
     }
 

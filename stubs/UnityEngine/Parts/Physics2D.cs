@@ -6,26 +6,18 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal Vector2 World(Vector2 local) => transform.TransformPoint(local + offset);
         internal Vector2 Local(Vector2 world) => (Vector2)transform.InverseTransformPoint(world) - offset;
         public virtual bool OverlapPoint(Vector2 point) => false;
-        public virtual Bounds bounds => new Bounds(World(Vector2.zero), Vector3.zero);
         // Corners of the shape in world space (circle: polygon of 32 sides).
         internal virtual Vector2[] Outline() => new Vector2[0];
-        protected Bounds BoundsOf(Vector2[] pts)
-        {
-            var b = new Bounds(pts.Length > 0 ? pts[0] : World(Vector2.zero), Vector3.zero);
-            foreach (var p in pts) b.Encapsulate(p);
-            return b;
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -37,7 +29,6 @@ namespace UnityEngine
             Vector2 h = size / 2;
             return new[] { World(new Vector2(-h.x, -h.y)), World(new Vector2(h.x, -h.y)), World(new Vector2(h.x, h.y)), World(new Vector2(-h.x, h.y)) };
         }
-        public override Bounds bounds => BoundsOf(Outline());
     }
 
     public class CircleCollider2D : Collider2D
@@ -51,7 +42,6 @@ namespace UnityEngine
             for (int i = 0; i < 32; i++) { float a = i * Mathf.PI * 2 / 32; pts[i] = c + new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * r; }
             return pts;
         }
-        public override Bounds bounds { get { float r = WorldRadius; return new Bounds(World(Vector2.zero), new Vector3(2 * r, 2 * r)); } }
     }
 
     public class PolygonCollider2D : Collider2D
@@ -66,20 +56,14 @@ namespace UnityEngine
             return inside;
         }
         internal override Vector2[] Outline() => Array.ConvertAll(points, World);
-        public override Bounds bounds => BoundsOf(Outline());
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
     public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity, gravityScale = 1f, mass = 1f, drag, angularDrag = 0.05f;
-        public bool simulated = true, freezeRotation;
-        public RigidbodyType2D bodyType;
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = value; }
+        public float gravityScale = 1f, mass = 1f;
         // A force acts over one fixed step; an impulse at once.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
             velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
@@ -87,7 +71,7 @@ namespace UnityEngine
 
     public struct ContactPoint2D
     {
-        public Vector2 point, normal;
+        public Vector2 point;
         public Collider2D collider, otherCollider;
     }
 
@@ -96,20 +80,14 @@ namespace UnityEngine
     {
         public Collider2D collider, otherCollider;
         public ContactPoint2D[] contacts = new ContactPoint2D[0];
-        public Vector2 relativeVelocity;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
         public GameObject gameObject => collider ? collider.gameObject : null;
-        public Transform transform => collider ? collider.transform : null;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point, normal, centroid;
-        public float distance, fraction;
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : null;
-        public static implicit operator bool(RaycastHit2D h) => h.collider;
+        public Vector2 point;
+        public float distance;
     }
 
     public static class Physics2D
@@ -125,11 +103,11 @@ namespace UnityEngine
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (c.OverlapPoint(origin))
                 {
-                    hits.Add(new RaycastHit2D { collider = c, point = origin, normal = -dir, centroid = origin });
+                    hits.Add(new RaycastHit2D { collider = c, point = origin });
                     continue;
                 }
                 var pts = c.Outline();
-                float best = float.PositiveInfinity; Vector2 n = Vector2.zero;
+                float best = float.PositiveInfinity;
                 for (int i = 0; i < pts.Length; i++)
                 {
                     Vector2 a = pts[i], e = pts[(i + 1) % pts.Length] - a;
@@ -137,12 +115,11 @@ namespace UnityEngine
                     if (Mathf.Abs(den) < 1e-9f) continue;
                     Vector2 ao = a - origin;
                     float t = (ao.x * e.y - ao.y * e.x) / den, s = (ao.x * dir.y - ao.y * dir.x) / den;
-                    if (t >= 0 && s >= 0 && s <= 1 && t < best) { best = t; n = new Vector2(e.y, -e.x).normalized; }
+                    if (t >= 0 && s >= 0 && s <= 1 && t < best) best = t;
                 }
                 if (best > distance || float.IsPositiveInfinity(best)) continue;
-                if (Vector2.Dot(n, dir) > 0) n = -n;
                 var p = origin + dir * best;
-                hits.Add(new RaycastHit2D { collider = c, point = p, centroid = p, normal = n, distance = best, fraction = float.IsInfinity(distance) ? 0 : best / distance });
+                hits.Add(new RaycastHit2D { collider = c, point = p, distance = best });
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
             return hits.ToArray();

@@ -33,11 +33,7 @@ namespace UnityEngine.Playables
     public enum PlayState { Paused, Playing }
     public enum DirectorWrapMode { Hold, Loop, None }
 
-    public struct FrameData
-    {
-        public float deltaTime;
-        public float weight;
-    }
+    public struct FrameData { }
 
     public abstract class PlayableBehaviour
     {
@@ -111,7 +107,6 @@ namespace UnityEngine.Playables
     public class ScriptPlayable<T> : Playable where T : PlayableBehaviour, new()
     {
         public static ScriptPlayable<T> Create(PlayableGraph graph, int inputCount = 0) => Init(new ScriptPlayable<T>(), graph, new T(), inputCount);
-        public T GetBehaviour() => (T)behaviour;
     }
 
     public class PlayableDirector : Behaviour, IExposedPropertyTable
@@ -150,8 +145,6 @@ namespace UnityEngine.Playables
             StubEngine.Print("[timeline] " + name + " play " + asset.name);
         }
 
-        public void Pause() => state = PlayState.Paused;
-
         public void Stop()
         {
             bool was = graph != null;
@@ -181,9 +174,9 @@ namespace UnityEngine.Playables
         }
 
         // Each clip input has weight 1 while the time is inside the clip; behaviours get Play/Pause on the edges.
-        void Evaluate(double t, float dt)
+        void Evaluate(double t)
         {
-            var fd = new FrameData { deltaTime = dt, weight = 1 };
+            var fd = new FrameData();
             foreach (var (mixer, binding) in outputs)
             {
                 for (int i = 0; i < mixer.GetInputCount(); i++)
@@ -210,9 +203,9 @@ namespace UnityEngine.Playables
             {
                 if (extrapolationMode == DirectorWrapMode.Loop && d > 0) time %= d;
                 else if (extrapolationMode == DirectorWrapMode.Hold) time = d;
-                else { Evaluate(d, dt); Stop(); return; }
+                else { Evaluate(d); Stop(); return; }
             }
-            Evaluate(time, dt);
+            Evaluate(time);
             time += dt;
         }
 

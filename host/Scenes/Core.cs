@@ -61,11 +61,12 @@ HomeToolbar/sound : UISprite BoxCollider2D
 HomeToolbar/Anchor : UIAnchor{side=BottomRight}");
     }
 
-    // A director's timeline with named, empty tracks of one second.
-    static void Timeline(string director, params string[] tracks)
+    // A director's timeline with named, empty tracks (it ends at once unless a scene gives them clips).
+    static TimelineAsset Timeline(string director, params string[] tracks)
     {
         var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
         foreach (var name in tracks) timeline.CreateTrack<TrackAsset>(null, name);
         GameObject.Find(director).GetComponent<PlayableDirector>().playableAsset = timeline;
+        return timeline;
     }
 }

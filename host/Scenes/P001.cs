@@ -1,7 +1,6 @@
 // Scene files of the fly mini-games P001Fly1 and P002Fly2 (with its finish page P002Finish): the objects
 // and serialized fields the scripts look up, the P001 levels, and blank art.
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.Timeline;
 
 public static partial class Scenes
@@ -94,9 +93,8 @@ UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
 Art : PlayableDirector
 PBase : P002Finish");
-        Timeline("Art", "intro", "candy");
         // The intro plays for 3 s: each track holds one clip of that length (the page's Next skips it).
-        foreach (var track in ((TimelineAsset)GameObject.Find("Art").GetComponent<PlayableDirector>().playableAsset).GetOutputTracks())
+        foreach (var track in Timeline("Art", "intro", "candy").GetOutputTracks())
             track.CreateClip<TrackAsset>().duration = 3;
     }
 }

@@ -46,7 +46,7 @@ public abstract class PBase : MonoBehaviour
     protected virtual void SuperAwake()
     {
         GameManager gm = Singleton<GameManager>.Instance;
-        if (gm.GetGameInfo() == null && !IsMenuPage())
+        if (gm.GetGameInfo() == null && !IsMenuPage() && GetPageNum() != PageNumber.P031) // the doll page is no game
         {
             gm.SetGameInfo(GetPageNum(), GameType.Battle);
         }

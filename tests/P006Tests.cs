@@ -129,6 +129,8 @@ public class P006Tests
         Assert.DoesNotContain(log, l => l == "[log] Finished");
         Assert.Empty(JalroTec.GetChildrenByName(GameObject.Find("mainHouse/junkNode").transform, "line"));
         Assert.NotEqual(GameManager.GameStatus.Finish, Singleton<GameManager>.Instance.GetGameInfo().gameStatus);
+        StartTests.Run("tap UI Root/GameMenu/home", "wait 4");
+        Assert.Equal("P101_Main", SceneManager.GetActiveScene().name);
     }
 
     // Waits until the snake has crawled to its next place (the page asks for the stroke), then strokes it head to tail.

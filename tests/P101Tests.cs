@@ -34,11 +34,14 @@ public class P101Tests
         Assert.Equal(1, P101DecoBoard.GetDecoLevel("phone"));
     }
 
+    // The doll page on the way is no game: the phone still gives the first of its list.
     [Fact]
     public void ThePhoneStartsTheNextGameThroughTheLoading()
     {
         var log = StartTests.Start("P101_Main");
-        StartTests.Run("wait 3", "tap Art/phone", "wait 5");
+        StartTests.Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_house", "wait 4");
+        Assert.Equal("P031Costume", SceneManager.GetActiveScene().name);
+        StartTests.Run("tap UI Root/NextBtn/Next", "wait 6", "tap Art/phone", "wait 5");
         Assert.Equal("P001Fly1", SceneManager.GetActiveScene().name);
         Assert.Contains("[scene] load Loading2 (Additive)", log);
         Assert.Equal(PageNumber.P101, Singleton<GameManager>.Instance.PrevPageNumber);
@@ -49,22 +52,13 @@ public class P101Tests
     public void AfterLeavingAGameByHomeThePhoneOffersItAgain()
     {
         StartTests.Start("P101_Main");
-        PlayerPrefs.SetInt("P101BattleIndex", 1);
+        PlayerPrefs.SetInt("P101BattleIndex", 3);
         StartTests.Run("wait 3", "tap Art/phone", "wait 5");
-        Assert.Equal("P002Fly2", SceneManager.GetActiveScene().name);
+        Assert.Equal("P007Find1", SceneManager.GetActiveScene().name);
         StartTests.Run("tap UI Root/GameMenu/home", "wait 4");
         Assert.Equal("P101_Main", SceneManager.GetActiveScene().name);
         StartTests.Run("tap Art/phone", "wait 5");
-        Assert.Equal("P002Fly2", SceneManager.GetActiveScene().name);
-    }
-
-    // The decorations' doll button goes to the costume page.
-    [Fact]
-    public void TheDollButtonLoadsTheCostumePage()
-    {
-        StartTests.Start("P101_Main");
-        StartTests.Run("wait 3", "tap UI Root/MainUI/btn_deco", "wait 2", "tap UI Root/DecoUILayer/btn_house", "wait 4");
-        Assert.Equal("P031Costume", SceneManager.GetActiveScene().name);
+        Assert.Equal("P007Find1", SceneManager.GetActiveScene().name);
     }
 
     // The intro's camera track names each shot by its camera, and the brain follows the room, then the phone, as the

@@ -25,6 +25,7 @@ UI Root/FindItemBoard/scanLayer : Animator P007ScanLayer
 UI Root/hand : UISprite FingerMoveTip
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 Art : PlayableDirector
 Art/Camera : Camera
 PBase : P007Find");
@@ -64,6 +65,7 @@ UI Root/BossInEffect/boss : UISprite
 UI Root/bubble : UISprite BubbleTip
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 -UI Root/SuccessEffect
 Art : PlayableDirector{playOnAwake=false}
 Art/Camera : Camera
@@ -91,6 +93,7 @@ UI Root/bar/healthdown : ParticleSystem
 -UI Root/success : UISprite
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 Art
 Art/Camera : Camera
 candyPosition

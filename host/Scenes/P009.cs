@@ -14,6 +14,7 @@ UI Root/LoadingWhite : UISprite{color=1,1,1,0}
 UI Root/ClickScreen : UISprite BoxCollider2D
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 -UI Root/hand : UISprite
 -UI Root/FinishEffect : UISprite
 -UI Root/Slider : UISprite
@@ -68,6 +69,7 @@ UI Root/Camera : Camera UICamera
 UI Root/ClickScreen : UISprite BoxCollider2D
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 Art/number1 : SpriteRenderer
 Art/number2 : SpriteRenderer
 Art/comboPar/comboObj : SpriteRenderer
@@ -101,6 +103,7 @@ UI Root/Camera : Camera UICamera
 UI Root/tutorial/@gamep011:hint : UILabel
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 -UI Root/start : UISprite
 -UI Root/finish : UISprite
 Main Camera : Camera{orthographic=true}
@@ -132,6 +135,7 @@ UI Root : UIRoot
 UI Root/Camera : Camera UICamera
 UI Root/NextBtn : UIPanel
 UI Root/NextBtn/Next : UISprite UIButton BoxCollider2D
+UI Root/GameMenu/home : UISprite UIButton BoxCollider2D
 Main Camera : Camera{orthographic=true}
 Art/boss : Animator
 Art/shootPoint : Transform

@@ -97,7 +97,7 @@ public static class GameHost
             StubEngine.Step();
             return;
         }
-        var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, pressEventCamera = Camera.main };
+        var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, pressEventCamera = Camera.main, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
         UICamera.Tap(go);
         foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);

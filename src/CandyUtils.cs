@@ -68,7 +68,6 @@ public class CandyUtils : MonoBehaviour
         }
         else
         {
-            ps = WJUtils.InstantiatePrefab(name).GetComponent<ParticleSystem>();
             ps = AutoDestructParticleSystem.Generate(name, Vector3.zero);
         }
 
@@ -428,7 +427,7 @@ public class CandyUtils : MonoBehaviour
 
         bf.Serialize(memoryStream, obj);
 
-        File.WriteAllBytes(filePathName, memoryStream.GetBuffer());
+        File.WriteAllBytes(filePathName, memoryStream.ToArray());
     }
 
     static public object LoadObject(string objName)
@@ -472,7 +471,7 @@ public class CandyUtils : MonoBehaviour
         {
             if (spriteNameNormal.EndsWith("_cn"))
             {
-                return spriteNameNormal.Replace("_cn", string.Empty);
+                return spriteNameNormal.Substring(0, spriteNameNormal.Length - "_cn".Length);
             }
             return spriteNameNormal;
         }

@@ -52,8 +52,8 @@ public class HfNGUITools
         UISpriteData uspriteData = sprite.GetAtlasSprite();
         Vector3 point = sprite.transform.InverseTransformPoint(worldPoint);
 
-        int widthRatio = sprite.width / uspriteData.width;
-        int heightRatio = sprite.height / uspriteData.height;
+        float widthRatio = (float)sprite.width / (uspriteData.width + uspriteData.paddingLeft + uspriteData.paddingRight);
+        float heightRatio = (float)sprite.height / (uspriteData.height + uspriteData.paddingTop + uspriteData.paddingBottom);
 
         if (point.x >= corners[0].x + uspriteData.paddingLeft * widthRatio &&
            point.x <= corners[2].x - uspriteData.paddingRight * widthRatio &&

@@ -204,7 +204,7 @@ public class JalroTec
         decimal result = 0;
         if (str != null && str != string.Empty)
         {
-            string newStr = System.Text.RegularExpressions.Regex.Replace(str, @"[^\d.\d]", "");
+            string newStr = System.Text.RegularExpressions.Regex.Replace(str, @"[^\d.\d-]", "");
             if (System.Text.RegularExpressions.Regex.IsMatch(newStr, @"^[+-]?\d*[.]?\d*$"))
             {
                 decimal.TryParse(newStr, out result);
@@ -218,10 +218,10 @@ public class JalroTec
         int result = 0;
         if (str != null && str != string.Empty)
         {
-            string newStr = System.Text.RegularExpressions.Regex.Replace(str, @"[^\d.\d]", "");
+            string newStr = System.Text.RegularExpressions.Regex.Replace(str, @"[^\d.\d-]", "");
             if (System.Text.RegularExpressions.Regex.IsMatch(newStr, @"^[+-]?\d*[.]?\d*$"))
             {
-                int.TryParse(newStr, out result);
+                int.TryParse(newStr.Split('.')[0], out result);
             }
         }
         return result;
@@ -301,14 +301,14 @@ public class JalroTec
                 continue;
             }
 
-            int pieceCount = (int)((distance - moveDistance) / spacing);
+            int pieceCount = Mathf.FloorToInt((distance - moveDistance) / spacing);
             for (int pieceIndex = 0; pieceIndex <= pieceCount; pieceIndex++)
             {
                 float ratio = (moveDistance + spacing * pieceIndex) / distance;
                 effectPath.Add(Vector3.Lerp(from, to, ratio));
             }
             //下一个线段的移动距离
-            moveDistance = spacing - (distance - moveDistance) % spacing;
+            moveDistance = spacing - Mathf.Repeat(distance - moveDistance, spacing);
         }
         return effectPath;
     }

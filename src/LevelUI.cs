@@ -131,7 +131,7 @@ public class LevelUI : DirtyObject {
 			heartSp.transform.localScale = Vector3.zero;								//初始大小
 
 			Sequence seq = DOTween.Sequence ();
-			seq.AppendInterval (i * 0.1f);
+			seq.AppendInterval (startDelay + i * 0.1f);
 			seq.Append (heartSp.transform.DOScale (Vector3.one, 0.1f));				//大小
 			seq.AppendCallback(()=>																//特效開始
 			{
@@ -148,7 +148,7 @@ public class LevelUI : DirtyObject {
 				int tempLevelUpNum = Singleton<GameManager> .Instance.GetLevelUpNum() + 1;			//在現有等級增加的數量+1
 				Singleton<GameManager> .Instance.SetLevelUpNum (tempLevelUpNum);
 
-				DOTween.ToAlpha(()=>heartSp.color, x=>heartSp.color = x, 0, 0.1f);
+				DOTween.ToAlpha(()=>heartSp.color, x=>heartSp.color = x, 0, 0.1f).OnComplete(()=>Destroy(heartSp.gameObject));
 				particle.Stop();
 				Dirty();
 				Common.PlaySoundEffect ("Common:heartfly");
@@ -182,7 +182,7 @@ public class LevelUI : DirtyObject {
 			heartSp.transform.localScale = Vector3.zero;								//初始大小
 
 			Sequence seq = DOTween.Sequence ();
-			seq.AppendInterval (i * 0.1f);
+			seq.AppendInterval (startDelay + i * 0.1f);
 			seq.Append (heartSp.transform.DOScale (Vector3.one, 0.1f));				//大小
 			seq.AppendCallback(()=>																//特效開始
 			{
@@ -193,7 +193,7 @@ public class LevelUI : DirtyObject {
 			{
 				int heartNumY = Singleton<GameManager>.Instance.GetHeartNum() + 1;					//愛心數量+1
 				Singleton<GameManager>.Instance.SetHeartNum (heartNumY);							//設愛心數量
-				DOTween.ToAlpha(()=>heartSp.color, x=>heartSp.color = x, 0, 0.1f);
+				DOTween.ToAlpha(()=>heartSp.color, x=>heartSp.color = x, 0, 0.1f).OnComplete(()=>Destroy(heartSp.gameObject));
 				particle.Stop();
 				Dirty();
 				Common.PlaySoundEffect ("Common:heartfly");

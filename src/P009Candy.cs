@@ -234,12 +234,12 @@ public class P009Candy : MonoBehaviour {
     void MissAni()
     {
         mComboPar.gameObject.SetActive(false);
-        DoComboEffect();
         if (!doSpeedUp)
         {
             missNum++;
             comboNum = 0;
         }
+        DoComboEffect();
     }
 
     //被撞击
@@ -387,7 +387,7 @@ public class P009Candy : MonoBehaviour {
                 mCandyAnimator.speed = 0;
                 Sequence handSeq = DOTween.Sequence();
                 handSeq.Append(tipHand.transform.DORotate(new Vector3(0, 0, 15), 0.3f))
-                    .Append(tipHand.transform.DORotate(new Vector3(0, 0, 0), 0.3f)).SetLoops(-1);
+                    .Append(tipHand.transform.DORotate(new Vector3(0, 0, 0), 0.3f)).SetLoops(-1).SetTarget(tipHand.transform);
             }
             //尽量保证可以完美打击
             if (attackTrans != null)

@@ -106,9 +106,9 @@ public class P010Candy : MonoBehaviour {
     void MissAni()
     {
         mComboPar.gameObject.SetActive(false);
-        DoComboEffect();
         mMissNum++;
         mComboNum = 0;
+        DoComboEffect();
         if (mMissNum == 3)
         {
             Common.PlaySoundEffect("Candy:p010_vo02");

@@ -72,10 +72,10 @@ public class P015Makepaper : PBase {
         yield return new WaitForSeconds(2f);
         HideAds();
         paper.gameObject.SetActive(true);
+        Snapshot = CandyUtils.FindGameObject("UI Root","Snapshot");
         ShowNextBtn();
         yield return new WaitForSeconds(0.5f);
         Common.PlaySoundEffect("P014:p014_readpaper");
-        Snapshot = CandyUtils.FindGameObject("UI Root","Snapshot");
         
     }
 

@@ -136,10 +136,10 @@ public class P031Costume : PBase
         if (Common.IsPurchased("Items"))
         {
             mCandy.GetComponent<CandyModel>().BeginBatchChangeCloth();
-            mCandy.GetComponent<CandyModel>().ChangeCloth("cloth", Random.Range(1, 9));
-            mCandy.GetComponent<CandyModel>().ChangeCloth("hat", Random.Range(1, 9));
-            mCandy.GetComponent<CandyModel>().ChangeCloth("head", Random.Range(1, 9));
-            mCandy.GetComponent<CandyModel>().ChangeCloth("item", Random.Range(1, 9));
+            mCandy.GetComponent<CandyModel>().ChangeCloth("cloth", Random.Range(1, 10));
+            mCandy.GetComponent<CandyModel>().ChangeCloth("hat", Random.Range(1, 10));
+            mCandy.GetComponent<CandyModel>().ChangeCloth("head", Random.Range(1, 10));
+            mCandy.GetComponent<CandyModel>().ChangeCloth("item", Random.Range(1, 10));
             mCandy.GetComponent<CandyModel>().EndBatchChangeCloth();
         }
         else

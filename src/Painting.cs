@@ -167,6 +167,7 @@ public class Painting : MonoBehaviour {
             canvasHeight = clearTexture.height;
         }
 
+        if (renderTexture != null) Destroy(renderTexture);
         renderTexture = new RenderTexture(canvasWidth, canvasHeight, 24, RenderTextureFormat.ARGB32);
 
         var mr = GetComponent<MeshRenderer>();
@@ -255,6 +256,8 @@ public class Painting : MonoBehaviour {
 
     public void SetCanvasSize(int width, int height)
     {
+        canvasWidth = width;
+        canvasHeight = height;
         var mf = GetComponent<MeshFilter>();
 
         if (mf == null)
@@ -331,6 +334,7 @@ public class Painting : MonoBehaviour {
         GL.PopMatrix();
 
         RenderTexture.active = oldRT;
+        Destroy(mat);
     }
 
     public void SetMode(Mode newMode)

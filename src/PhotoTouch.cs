@@ -121,7 +121,7 @@ public class PhotoTouch : MonoBehaviour {
         mTrashSprite.spriteName = "trash1";
         float distance = 0.5f;
         float vdistance = 10f;
-        _minIndex = 10;
+        _minIndex = -1;
         for (int i = 0; i < mEnterTransform.Count; i++) {
             vdistance = Vector3.Distance(mEnterTransform[i].position, transform.position);
             if (vdistance < distance) {
@@ -129,7 +129,7 @@ public class PhotoTouch : MonoBehaviour {
                 _minIndex = i;
             }
         }
-        if (_minIndex != 10) {
+        if (_minIndex != -1) {
             if (mEnterTransform[_minIndex].name.Equals("trash")) {
                 Destroy(this.gameObject);
                 CandyUtils.RemoveTextureToPersistent(transform.name);

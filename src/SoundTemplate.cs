@@ -774,7 +774,7 @@ public class SoundTemplate
             // This list names the row's own key, the six characters' happy rows and
             // "Candy:p009_vo03". "Candy:p009_vo03" names "Candy:tone" in return, so the two rows
             // point at each other.
-            data.MutexSoundID = "Candy:tone,Candy:win,Vampire:happy,Wolf:happy,Boy:happy,Primitive:happy,Zombie:happy,Dragon:happy,Alien:happy,Candy:p009_vo03";
+            data.MutexSoundID = "Candy:tone,Candy:candy_win,Vampire:happy,Wolf:happy,Boy:happy,Primitive:happy,Zombie:happy,Dragon:happy,Alien:happy,Candy:p009_vo03";
             data.MutexAndStopSoundID = "";
             data.Volume = 1f;
             msData.Add(data.key, data);
@@ -843,7 +843,7 @@ public class SoundTemplate
         data.Delay = 0f;
             data.IsLoop = false;
             data.MutexSoundID = "Vampire:help,Boy:help,Primitive:help,Zombie:help,Dragon:help,Alien:help,Candy:p101_daily1,Candy:p101_daily2,Candy:p101_vo01,Candy:p101_vo02,Candy:p101_vo03,Candy:p101_vo04";
-            data.MutexAndStopSoundID = "Candy_candy_openning2";
+            data.MutexAndStopSoundID = "Candy:candy_openning2";
             data.Volume = 1f;
             msData.Add(data.key, data);
             data = new SoundTemplate();
@@ -881,7 +881,7 @@ public class SoundTemplate
         data.Delay = 0f;
             data.IsLoop = false;
             data.MutexSoundID = "Candy:p202_vo02,Candy:p202_vo01";
-            data.MutexAndStopSoundID = "Candy:candy_start,Candy:p005_vo03,Candy:p011_vo02,Candy:p013_vo01,Candy:p013_vo02,Candy:p013_vo03,Candy:p013_vo04,Candy:p006_vo02,Candy:p011_vo02,Candy_p006_vo03";
+            data.MutexAndStopSoundID = "Candy:candy_start,Candy:p005_vo03,Candy:p011_vo01,Candy:p013_vo01,Candy:p013_vo02,Candy:p013_vo03,Candy:p013_vo04,Candy:p006_vo02,Candy:p011_vo02,Candy:p006_vo03";
             data.Volume = 1f;
             msData.Add(data.key, data);
             data = new SoundTemplate();
@@ -1185,7 +1185,7 @@ public class SoundTemplate
         data.Delay = 0f;
             data.IsLoop = false;
             data.MutexSoundID = "";
-            data.MutexAndStopSoundID = "Candy_p202_vo01:Candy_p202_vo02";
+            data.MutexAndStopSoundID = "Candy:p202_vo01,Candy:p202_vo02";
             data.Volume = 1f;
             msData.Add(data.key, data);
             data = new SoundTemplate();

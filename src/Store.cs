@@ -259,7 +259,7 @@ public class Store : PopupBoxBase
 			{
 				offset = 0.1f;
 			}
-			else if (mMiniStoreKey == "Noads")
+			else if (mMiniStoreKey == StoreKey[StoreType.NoAds])
 			{
 				offset = 0.4f;
 			}

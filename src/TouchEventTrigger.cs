@@ -149,6 +149,15 @@ public class TouchEventTrigger : MonoBehaviour, IPointerDownHandler, IDragHandle
             {
                 onTouchEnded(gameObject, m_TouchEventDataDic[pointerEventData.pointerId]);
             }
+
+            // released off this object: no click follows to end the touch
+            GameObject releasedOn = pointerEventData.pointerCurrentRaycast.gameObject;
+            if (releasedOn == null || !releasedOn.transform.IsChildOf(transform))
+            {
+                m_TouchEventDataDic.Remove(pointerEventData.pointerId);
+                m_BreakMovedAndEndedDic.Remove(pointerEventData.pointerId);
+                m_CurrentPointerId = -99999;
+            }
         }
     }
     #endregion

@@ -15,6 +15,7 @@ public class ZWBackgroundMusic : MonoBehaviour
             instance = this;
         }
         g_BackgroundMusic = GetComponent<AudioSource>();
+        s_lastPlayingBgMusicName = string.Empty;
     }
 
     public void FindClip(string key)

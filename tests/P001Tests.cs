@@ -143,7 +143,8 @@ public class P001Tests
         Assert.True(GameObject.Find("Art/Game").GetComponent<NGUIEventDelegate>().enabled);
     }
 
-    // The house level bar (LevelUI over LevelTemplate): a flown heart counts toward the level; a full bar plays the level-up effect.
+    // The house level bar (LevelUI over LevelTemplate): a flown heart counts toward the level; a full bar plays the level-up effect;
+    // a heart given a delay flies after it.
     [Fact]
     public void LevelUIFillsTheBarFromTheLevelTableAndShowsTheLevelUpWhenFull()
     {
@@ -159,11 +160,14 @@ LevelUILayer/P911_levelup : ParticleSystem
 LevelUILayer : Animator LevelUI").GetComponent<LevelUI>();
         var bar = GameObject.Find("LevelUILayer/levelboard/progress").GetComponent<UISprite>();
         Assert.Equal(0.75f, bar.fillAmount, 3);   // 3 of the 4 hearts from level 1 to 2
-        ui.AddHeart(Vector3.zero, 1);
-        StubEngine.RunSeconds(1.5f);
+        float t = ui.AddHeart(Vector3.zero, 1);
+        Assert.Equal(2 * t, ui.AddHeart(Vector3.zero, 1, t), 3);
+        StubEngine.RunSeconds(t + 0.2f);
         Assert.Equal(4, GameManager.Instance.GetLevelUpNum());
         Assert.Equal("8", GameObject.Find("LevelUILayer/levelboard/num").GetComponent<UILabel>().text);
         Assert.Equal(1f, bar.fillAmount, 3);
         Assert.True(GameObject.Find("LevelUILayer/P911_levelup").GetComponent<ParticleSystem>().isPlaying);
+        StubEngine.RunSeconds(t);
+        Assert.Equal("9", GameObject.Find("LevelUILayer/levelboard/num").GetComponent<UILabel>().text);
     }
 }

@@ -36,9 +36,8 @@ public class P009Tests
         // Each part sent back leaves its flight to the candy (it outlasts it) and breaks on the boss, hurting him once.
         for (int i = 0; i < 3; i++)
         {
-            WaitForPart();
-            GameObject part = GameObject.Find("items");
-            GameHost.Exec("trigger Art/candy items");
+            GameObject part = WaitForPart();
+            GameHost.Trigger(GameObject.Find("Art/candy"), part);
             GameHost.Exec("tap UI Root/ClickScreen");
             Assert.False(part.GetComponent<CircleCollider2D>().isTrigger);
             StubEngine.RunSeconds(1.5f);
@@ -116,6 +115,14 @@ public class P009Tests
         Assert.Equal(P011Ball.BallStatus.SHOOT, shot.GetComponent<P011Ball>().status);
     }
 
+    // The aim's dots keep their spacing along the whole path, across a piece shorter than the spacing.
+    [Fact]
+    public void P011AimDotsKeepTheirSpacingAcrossAShortPiece()
+    {
+        var path = new List<Vector3> { Vector3.zero, new Vector3(1.2f, 0, 0), new Vector3(1.4f, 0, 0), new Vector3(3, 0, 0) };
+        Assert.Equal(new[] { 0, 0.5, 1, 1.5, 2, 2.5, 3 }, JalroTec.LerpPath(path, 0.5f).Select(p => System.Math.Round(p.x, 3)));
+    }
+
     // A match hits the boss, and the next round's ball comes while balls are left.
     [Fact]
     public void P012MatchHitsTheBossAndTheNextRoundBegins()
@@ -151,10 +158,29 @@ public class P009Tests
         GameHost.Tap(GameObject.Find("touchEventArea"));
     }
 
-    static void WaitForPart()
+    // The next part flying at the candy (its collider still a trigger: not sent back).
+    static GameObject WaitForPart()
     {
-        for (int i = 0; i < 200 && GameObject.Find("items") == null; i++) StubEngine.Step();
-        Assert.NotNull(GameObject.Find("items"));
+        for (int i = 0; i < 200; i++, StubEngine.Step())
+            foreach (var c in Object.FindObjectsOfType<CircleCollider2D>())
+                if (c.name == "items" && c.isTrigger) return c.gameObject;
+        throw new Xunit.Sdk.XunitException("no part thrown");
+    }
+
+    // Six parts sent back in a row light the combo's effect; a part let through then hurts the candy and puts it out.
+    [Fact]
+    public void P010PartLetThroughAfterASixComboPutsTheComboEffectOut()
+    {
+        var log = StartTests.Game(PageNumber.P010, true);
+        for (int i = 0; i < 6; i++)
+        {
+            GameHost.Trigger(GameObject.Find("Art/candy"), WaitForPart());
+            GameHost.Exec("tap UI Root/ClickScreen");
+        }
+        Assert.Contains("[anim] effect1 effect1@In", log);
+        WaitForPart();
+        StubEngine.RunSeconds(2f);
+        Assert.Contains("[anim] effect1 effect1@Out", log);
     }
 
     // A played game ends on the finish page P021.

@@ -35,6 +35,15 @@ public class P014Tests
         Assert.Equal(1, PlayerPrefs.GetInt("firstFinishGame"));
     }
 
+    // Next tapped as soon as it shows finishes the page too.
+    [Fact]
+    public void P015NextTappedAsSoonAsItShowsFinishes()
+    {
+        var log = StartTests.Start("P015Makepaper");
+        StartTests.Run("wait 5.1", "tap UI Root/NextBtn/Next", "wait 2");
+        Assert.Contains("[scene] load P021Finish (Additive)", log);
+    }
+
     [Fact]
     public void P014PutsADroppedPhotoOnThePaperScaledAndSendsAMissBack()
     {

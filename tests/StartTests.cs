@@ -15,10 +15,9 @@ public class StartTests
         StubEngine.Language = language;
         StubEngine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
         StubEngine.PrefsFile = System.IO.Path.Combine(StubEngine.DataPath, "playerprefs.txt");
-        // A new start of the app: no game manager, loading or remembered song left over from an earlier test.
+        // A new start of the app: no game manager or loading left over from an earlier test.
         const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         typeof(Singleton<GameManager>).GetField("sInstance", Hidden).SetValue(null, null);
-        typeof(ZWBackgroundMusic).GetField("s_lastPlayingBgMusicName", Hidden).SetValue(null, string.Empty);
         LoadingScene.IsLoading = false;
         before?.Invoke();
         GameHost.Boot(scene);

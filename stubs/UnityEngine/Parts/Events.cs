@@ -29,7 +29,9 @@ namespace UnityEngine.EventSystems
         public int pointerId;
         public Vector2 position, delta;
         public Camera pressEventCamera;
+        public RaycastResult pointerCurrentRaycast;
     }
+    public struct RaycastResult { public GameObject gameObject; }
 
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }

@@ -834,9 +834,9 @@ public class P006 : PBase
 
         Fill fillObj = (Fill)DataManagerShortcuts.GetUserData(go.transform.parent, "FillObject");
 
-        fillObj.FillGrid(go, Callback1);
+        fillObj.FillGrid(go, OnGridFilled);
 
-        fillObj.BackFlowGrid(go, Callback2);
+        fillObj.BackFlowGrid(go, OnGridBackFlowed);
 
         if (!fillObj.IsActive(go))
         {
@@ -883,9 +883,9 @@ public class P006 : PBase
                 GameObject colliderObj = (GameObject)gridInfo.userData;
                 if (colliderObj.GetComponent<BoxCollider2D>().OverlapPoint(data.worldPosition))
                 {
-                    fillObj.FillGrid(colliderObj, Callback1);
+                    fillObj.FillGrid(colliderObj, OnGridFilled);
 
-                    fillObj.BackFlowGrid(colliderObj, Callback2);
+                    fillObj.BackFlowGrid(colliderObj, OnGridBackFlowed);
 
                     List<Transform> lines = JalroTec.GetChildrenByNameRecursively(go.transform.parent, "line");
                     if (fillObj.filledGridUserDataList.Count != lines.Count + 1)
@@ -919,7 +919,7 @@ public class P006 : PBase
 
     }
 
-    private void Callback1(Fill fill, object active, object lastActive)
+    private void OnGridFilled(Fill fill, object active, object lastActive)
     {
         GameObject activeObj = (GameObject)active;
 
@@ -934,7 +934,7 @@ public class P006 : PBase
         Common.PlaySoundEffect("P006:p006_link");
     }
 
-    private void Callback2(Fill fill, object active, List<object> list)
+    private void OnGridBackFlowed(Fill fill, object active, List<object> list)
     {
         GameObject activeObj = (GameObject)active;
         int index = fill.GetGridInfoIndex(active);

@@ -118,7 +118,7 @@ public class P006 : PBase
 
         m_CandyLastPosition = m_CandyPosition.transform.position;
 
-        m_ReduceOneTime = 1.0f / (float)m_HitCount;
+        m_ReduceOneTime = 1.0f / m_HitCount;
     }
 
     /************************************Data***********************************/

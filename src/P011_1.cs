@@ -112,26 +112,26 @@ public class P011_1 : PBase
                 List<string> cfg = new List<string>();
                 for (int i = config.config.row.Count - 1; i >= 0; --i)
                 {
-                    foreach (var bOne in config.config.row[i].ballList)
+                    foreach (var ballType in config.config.row[i].ballList)
                     {
                         string t = string.Empty;
-                        if (bOne == BallConfig.BallType.NONE)
+                        if (ballType == BallConfig.BallType.NONE)
                         {
                             t = string.Empty;
                         }
-                        else if (bOne == BallConfig.BallType.GREEN)
+                        else if (ballType == BallConfig.BallType.GREEN)
                         {
                             t = "green";
                         }
-                        else if (bOne == BallConfig.BallType.RED)
+                        else if (ballType == BallConfig.BallType.RED)
                         {
                             t = "red";
                         }
-                        else if (bOne == BallConfig.BallType.YELLOW)
+                        else if (ballType == BallConfig.BallType.YELLOW)
                         {
                             t = "yellow";
                         }
-                        else if (bOne == BallConfig.BallType.PURPLE)
+                        else if (ballType == BallConfig.BallType.PURPLE)
                         {
                             t = "purple";
                         }
@@ -208,12 +208,12 @@ public class P011_1 : PBase
         }
         
         //add top line ball
-        int i1 = UnityEngine.Random.Range(0, m_Config.Count);
+        int configIndex = UnityEngine.Random.Range(0, m_Config.Count);
         if (isDebug)
         {
-            i1 = m_DebugConfigNum;
+            configIndex = m_DebugConfigNum;
         }
-        var tags = m_Config[i1];
+        var tags = m_Config[configIndex];
         for (int i = 0; i < tags.Count + (2 * m_RowWidth - 1); ++i)
         {
             GameObject goBubble = null;
@@ -237,16 +237,16 @@ public class P011_1 : PBase
                 m_PB.AddOneStaticBallInfo(info);
             }
 
-            var info2 = m_PB.ballInfosList[m_PB.ballInfosList.Count - 1];
+            var lastInfo = m_PB.ballInfosList[m_PB.ballInfosList.Count - 1];
             if (goBubble != null)
             {
-                if (info2.isWiderRow)
+                if (lastInfo.isWiderRow)
                 {
-                    goBubble.transform.localPosition = new Vector3(info2.columnIndex * m_Spacing, info2.rowIndex * m_Spacing * 0.5f / Mathf.Tan(Mathf.PI / 6f), 0);
+                    goBubble.transform.localPosition = new Vector3(lastInfo.columnIndex * m_Spacing, lastInfo.rowIndex * m_Spacing * 0.5f / Mathf.Tan(Mathf.PI / 6f), 0);
                 }
                 else
                 {
-                    goBubble.transform.localPosition = new Vector3(info2.columnIndex * m_Spacing + m_Spacing * 0.5f, info2.rowIndex * m_Spacing * 0.5f / Mathf.Tan(Mathf.PI / 6f), 0);
+                    goBubble.transform.localPosition = new Vector3(lastInfo.columnIndex * m_Spacing + m_Spacing * 0.5f, lastInfo.rowIndex * m_Spacing * 0.5f / Mathf.Tan(Mathf.PI / 6f), 0);
                 }
             }
         }
@@ -261,7 +261,7 @@ public class P011_1 : PBase
     {
         if (insertedTag == "bomb")
         {
-            List<GameObject> liGo = new List<GameObject>();
+            List<GameObject> bombedBalls = new List<GameObject>();
             foreach (var o in matchedList)
             {
                 GameObject go = (GameObject)o;
@@ -275,7 +275,7 @@ public class P011_1 : PBase
                 }
                 else
                 {
-                    liGo.Add(go);
+                    bombedBalls.Add(go);
                 }
                 var p011Ball = go.GetComponent<P011Ball>();
                 p011Ball.status = P011Ball.BallStatus.DESTROY;
@@ -284,7 +284,7 @@ public class P011_1 : PBase
             Sequence sequence = DOTween.Sequence();
             sequence.AppendInterval(2f / 12f);
             sequence.AppendCallback(() => {
-                foreach (var go in liGo)
+                foreach (var go in bombedBalls)
                 {
                     Destroy(go);
                 }
@@ -473,8 +473,8 @@ public class P011_1 : PBase
         float angle = Vector3.Angle(aim, Vector3.right) * Mathf.Sign(aim.y);
         if (angle < 10 || angle > 170)
         {
-            var c1 = JalroTec.GetChildren(m_DotsNode.transform);
-            foreach (var childTrs in c1)
+            var dots = JalroTec.GetChildren(m_DotsNode.transform);
+            foreach (var childTrs in dots)
             {
                 m_Pool.RecycleGameObject(0, childTrs.gameObject);
             }
@@ -486,8 +486,8 @@ public class P011_1 : PBase
         List<Vector3> vertexPath = new List<Vector3>();
         CalculateRayPath(m_ShootPoint.transform.position, shootDir, ref vertexPath);
 
-        var c2 = JalroTec.GetChildren(m_DotsNode.transform);
-        foreach (var childTrs in c2)
+        var children = JalroTec.GetChildren(m_DotsNode.transform);
+        foreach (var childTrs in children)
         {
             m_Pool.RecycleGameObject(0, childTrs.gameObject);
         }
@@ -513,8 +513,8 @@ public class P011_1 : PBase
 
     void OnTouchEnded(GameObject go, TouchEventData data)
     {
-        var c1 = JalroTec.GetChildren(m_DotsNode.transform);
-        foreach (var childTrs in c1)
+        var children = JalroTec.GetChildren(m_DotsNode.transform);
+        foreach (var childTrs in children)
         {
             m_Pool.RecycleGameObject(0, childTrs.gameObject);
         }
@@ -843,7 +843,7 @@ public class P011_1 : PBase
     void BallsCollisionAnimation(int insertedIndex, Vector3 insertedPos)
     {
         List<int> ringIndex = new List<int>();
-        List<GameObject> ret = new List<GameObject>();
+        List<GameObject> nearBalls = new List<GameObject>();
         m_PB.GetBallInfoIndexListInTheRing(insertedIndex, 2, ref ringIndex);
         foreach (var index in ringIndex)
         {
@@ -854,12 +854,12 @@ public class P011_1 : PBase
                 P011Ball ball = go.GetComponent<P011Ball>();
                 if (ball.status == P011Ball.BallStatus.INSERT)
                 {
-                    ret.Add(go);
+                    nearBalls.Add(go);
                 }
             }
         }
 
-        foreach (var blowBall in ret)
+        foreach (var blowBall in nearBalls)
         {
             Vector3 dir = blowBall.transform.position - insertedPos;
             Vector3 finalDir = dir.normalized;

@@ -968,8 +968,7 @@ public class P011_1 : PBase
 
     void ShowHint()
     {
-        UnityEngine.GameObject tutorialGO = m_Tutorial;
-        tutorialGO.SetActive(true);
+        m_Tutorial.SetActive(true);
 
         GameObject.Find("touchEventArea").GetComponent<Collider2D>().enabled = false;
         Common.PlaySoundEffect("Candy:p011_vo01");
@@ -986,7 +985,7 @@ public class P011_1 : PBase
         sequence.AppendInterval(7f / 12f);
         sequence.AppendCallback(() => {
             m_Tutorial.SetActive(false);
-            GameObject.Find("touchEventArea").GetComponent<Collider2D>().enabled = true;;
+            GameObject.Find("touchEventArea").GetComponent<Collider2D>().enabled = true;
         });
     }
 }

@@ -37,9 +37,9 @@ public class P012 : PBase
             List<string> cfg = new List<string>();
             for (int i = config.config.row.Count - 1; i >= 0; --i)
             {
-                foreach (var bOne in config.config.row[i].ballList)
+                foreach (var ballType in config.config.row[i].ballList)
                 {
-                    cfg.Add(bOne == BallConfig.BallType.NONE ? string.Empty : bOne.ToString().ToLower());
+                    cfg.Add(ballType == BallConfig.BallType.NONE ? string.Empty : ballType.ToString().ToLower());
                 }
             }
             m_Config.Add(cfg);

@@ -61,10 +61,10 @@ public class P012Ball : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision)
     {
         //碰到球
-        P012Ball pb = collision.GetComponent<P012Ball>();
-        if (pb != null)
+        P012Ball otherBall = collision.GetComponent<P012Ball>();
+        if (otherBall != null)
         {
-            if (pb.status == BallStatus.INSERT && status == BallStatus.SHOOT)
+            if (otherBall.status == BallStatus.INSERT && status == BallStatus.SHOOT)
             {
                 p012.InsertDynamicBall(gameObject, collision.gameObject);
             }

@@ -84,8 +84,7 @@ public class P012Ball : MonoBehaviour
                     rb.gravityScale = 3;
                     rb.AddForce(new Vector2(Random.Range(-25,26), Random.Range(-50, 51)));
                 }
-                var warningLines = p012.m_WarningLinesNode;
-                Animator warningLinesAni = warningLines.GetComponent<Animator>();
+                Animator warningLinesAni = p012.m_WarningLinesNode.GetComponent<Animator>();
                 if (collision.gameObject.name == "left")
                 {
                     warningLinesAni.Play("line@leftLineCrush", 0, 0);
@@ -119,8 +118,7 @@ public class P012Ball : MonoBehaviour
                     rb.gravityScale = 3;
                     rb.AddForce(new Vector2(Random.Range(-25,26), Random.Range(-50, 51)));
                 }
-                var warningLines = p012.m_WarningLinesNode;
-                Animator warningLinesAni = warningLines.GetComponent<Animator>();
+                Animator warningLinesAni = p012.m_WarningLinesNode.GetComponent<Animator>();
                 if (collision.gameObject.name == "left")
                 {
                     warningLinesAni.Play("line@leftLineCrush", 0, 0);

@@ -124,7 +124,7 @@ public class PuzzleBobble
 
     List<BallInfo> GetWillFallBallsInfoList()
     {
-        var willFallBallInfoIndexList = new List<BallInfo>();
+        var willFallBallInfoList = new List<BallInfo>();
 
         List<int> topBallInfoIndexList = new List<int>();
 
@@ -147,11 +147,11 @@ public class PuzzleBobble
         {
             if (!notFallBallsInfoIndexList.Contains(i) && !string.IsNullOrEmpty(m_BallInfosList[i].tag))
             {
-                willFallBallInfoIndexList.Add(m_BallInfosList[i]);
+                willFallBallInfoList.Add(m_BallInfosList[i]);
             }
         }
 
-        return willFallBallInfoIndexList;
+        return willFallBallInfoList;
     }
 
     void GetNotFallBallsIndexList(int topBallIndex, ref List<int> matchedIndexList)

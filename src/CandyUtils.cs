@@ -49,7 +49,7 @@ public class CandyUtils : MonoBehaviour
         if(origin == Vector3.zero)
         {    
             float widthRate = UnityEngine.Screen.width / 1363.0F;
-            float heightRate = (float)UnityEngine.Screen.height / 768.0F;    
+            float heightRate = UnityEngine.Screen.height / 768.0F;    
 
             widthRate = heightRate = Mathf.Max(widthRate, heightRate);
             origin = new Vector3((1363.0F - UnityEngine.Screen.width / widthRate) / 2.0F, (768.0F - UnityEngine.Screen.height / heightRate) / 2.0F, 0) / 100.0F;

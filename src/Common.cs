@@ -159,8 +159,7 @@ public class Common
 
 	public static Vector2 GetAdsRealSizeNgui ()
 	{
-		Vector2 p = WJUtils.Pixel2Ngui (GetAdsRealSize ());
-		return p;
+		return WJUtils.Pixel2Ngui (GetAdsRealSize ());
 	}
 	
 	public static bool IsAdsRemoved ()

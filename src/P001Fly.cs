@@ -111,11 +111,11 @@ public class P001Fly : PBase
 			{
 				// 放置障碍
 				string item = learningLevel.level[i];
-				GameObject isGo = CandyUtils.FindGameObject(obstacleRootGo, item);
-				float boxWidth = isGo.GetComponent<BoxCollider2D>().size.x - isGo.GetComponent<BoxCollider2D>().offset.x;
-				GameObject obsIsGo = NGUITools.AddChild(mLevelLayer, isGo);
-				obsIsGo.transform.position = new Vector3(boxWidth / 2f + roadPosx, isGo.transform.position.y, 0);
-				roadPosx = obsIsGo.transform.position.x + boxWidth / 2f;
+				GameObject templateGo = CandyUtils.FindGameObject(obstacleRootGo, item);
+				float boxWidth = templateGo.GetComponent<BoxCollider2D>().size.x - templateGo.GetComponent<BoxCollider2D>().offset.x;
+				GameObject obstacleGo = NGUITools.AddChild(mLevelLayer, templateGo);
+				obstacleGo.transform.position = new Vector3(boxWidth / 2f + roadPosx, templateGo.transform.position.y, 0);
+				roadPosx = obstacleGo.transform.position.x + boxWidth / 2f;
 			}
 			learningRoadLength = roadPosx;
 		}
@@ -124,11 +124,11 @@ public class P001Fly : PBase
         for (int i = 0; i < levelNames.Count; i++)
 		{
 			string item = levelNames[i];
-            GameObject isGo = CandyUtils.FindGameObject(obstacleRootGo, item);
-			float boxWidth = isGo.GetComponent<BoxCollider2D>().size.x - isGo.GetComponent<BoxCollider2D>().offset.x;
-			GameObject obsIsGo = NGUITools.AddChild(mLevelLayer, isGo);
-			obsIsGo.transform.position = new Vector3(boxWidth / 2f + roadPosx, isGo.transform.position.y, 0);
-			roadPosx = obsIsGo.transform.position.x + boxWidth / 2f;
+            GameObject templateGo = CandyUtils.FindGameObject(obstacleRootGo, item);
+			float boxWidth = templateGo.GetComponent<BoxCollider2D>().size.x - templateGo.GetComponent<BoxCollider2D>().offset.x;
+			GameObject obstacleGo = NGUITools.AddChild(mLevelLayer, templateGo);
+			obstacleGo.transform.position = new Vector3(boxWidth / 2f + roadPosx, templateGo.transform.position.y, 0);
+			roadPosx = obstacleGo.transform.position.x + boxWidth / 2f;
 		}
 		roadLength = roadPosx;
 

@@ -116,7 +116,7 @@ public class P021Finish : MonoBehaviour
         pbaseScript.SetSceneTouchEnable(false);//禁止点击  
 
         string clickName = clickBtnGo.name;
-        GameObject newClipPanel = (GameObject)Instantiate(mClipPanel);
+        GameObject newClipPanel = Instantiate(mClipPanel);
         newClipPanel.transform.parent = mClipPanel.transform.parent;
         newClipPanel.transform.position = mClipPanel.transform.position;
         newClipPanel.transform.localScale = mClipPanel.transform.localScale;

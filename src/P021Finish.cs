@@ -214,10 +214,10 @@ public class P021Finish : MonoBehaviour
         WJUtils.HideAds();
 
         int soundid = Common.PlaySoundEffect("P021:p021_finishin");
-        WJSound2D.PlayingEffectInfo ingo = WJSound2D.FindEffect(soundid);
-        if (ingo != null)
+        WJSound2D.PlayingEffectInfo effectInfo = WJSound2D.FindEffect(soundid);
+        if (effectInfo != null)
         {
-            float length = ingo.Source.clip.length;
+            float length = effectInfo.Source.clip.length;
             Common.PlaySoundEffect("P021:p021_" + heartNum + "heart", length);
         }
 

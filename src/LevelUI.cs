@@ -140,8 +140,8 @@ public class LevelUI : DirtyObject {
 			seq.Join (heartSp.transform.DOJump (targetPos, Random.Range (-0.5f, 0.5f), 1, 0.8f));	//飛到icon位置
 			seq.AppendCallback(()=>																	//飛到icon位置後執行
 			{
-				int heartNumY = Singleton<GameManager>.Instance.GetHeartNum() + 1;					//愛心數量+1
-				Singleton<GameManager>.Instance.SetHeartNum (heartNumY);							
+				int newHeartNum = Singleton<GameManager>.Instance.GetHeartNum() + 1;					//愛心數量+1
+				Singleton<GameManager>.Instance.SetHeartNum (newHeartNum);							
 
 
 
@@ -191,8 +191,8 @@ public class LevelUI : DirtyObject {
 			seq.Join (heartSp.transform.DOJump (targetPos, Random.Range (-0.5f, 0.5f), 1, 0.8f));	//飛到icon位置
 			seq.AppendCallback(()=>																	//飛到icon位置後執行
 			{
-				int heartNumY = Singleton<GameManager>.Instance.GetHeartNum() + 1;					//愛心數量+1
-				Singleton<GameManager>.Instance.SetHeartNum (heartNumY);							//設愛心數量
+				int newHeartNum = Singleton<GameManager>.Instance.GetHeartNum() + 1;					//愛心數量+1
+				Singleton<GameManager>.Instance.SetHeartNum (newHeartNum);							//設愛心數量
 				DOTween.ToAlpha(()=>heartSp.color, x=>heartSp.color = x, 0, 0.1f).OnComplete(()=>Destroy(heartSp.gameObject));
 				particle.Stop();
 				Dirty();

@@ -49,9 +49,9 @@ public class P007Item : MonoBehaviour {
         Vector3 viewPos = uiCamera.WorldToViewportPoint(startPos);
 
         //原物体转为世界坐标
-        Vector3 startPos2 = this.mCamera.ViewportToWorldPoint(viewPos);
-        startPos2.z = this.gameObject.transform.position.z;
-        this.gameObject.transform.position = startPos2;
+        Vector3 startWorldPos = this.mCamera.ViewportToWorldPoint(viewPos);
+        startWorldPos.z = this.gameObject.transform.position.z;
+        this.gameObject.transform.position = startWorldPos;
     }
 
     void EventDelegate_OnSingleClick(NGUIEventDelegate sender) {

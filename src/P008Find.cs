@@ -497,30 +497,30 @@ public class P008Find : PBase
 
         // eye
         UISprite eyeSprit = CandyUtils.FindGameObject(faceLayer, "eye").GetComponent<UISprite>();
-        int value1 = 0;
-        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Eye, out value1);
-        eyeSprit.spriteName = "eye" + value1;
+        int eyeNo = 0;
+        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Eye, out eyeNo);
+        eyeSprit.spriteName = "eye" + eyeNo;
         Debug.Log("eye:" + eyeSprit.spriteName);
 
         // hair
         UISprite hairSprit = CandyUtils.FindGameObject(faceLayer, "hair").GetComponent<UISprite>();
-        int value2 = 0;
-        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Hair, out value2);
-        hairSprit.spriteName = "hair" + value2;
+        int hairNo = 0;
+        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Hair, out hairNo);
+        hairSprit.spriteName = "hair" + hairNo;
         Debug.Log("hair:" + hairSprit.spriteName);
 
         // mouth
         UISprite mouthSprit = CandyUtils.FindGameObject(faceLayer, "mouth").GetComponent<UISprite>();
-        int value3 = 0;
-        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Mouth, out value3);
-        mouthSprit.spriteName = "mouth" + value3;
+        int mouthNo = 0;
+        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Mouth, out mouthNo);
+        mouthSprit.spriteName = "mouth" + mouthNo;
         Debug.Log("mouth:" + mouthSprit.spriteName);
         
         // nose
         UISprite noseSprit = CandyUtils.FindGameObject(faceLayer, "nose").GetComponent<UISprite>();
-        int value4 = 0;
-        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Nose, out value4);
-        noseSprit.spriteName = "nose" + value4;
+        int noseNo = 0;
+        mBoyList[theRightBoyNo].mFaceData.TryGetValue(P008Boy.FaceSlotName.Nose, out noseNo);
+        noseSprit.spriteName = "nose" + noseNo;
         Debug.Log("nose:" + noseSprit.spriteName);
     }
 

@@ -72,8 +72,8 @@ public class P008Find : PBase
     {
         base.OnFinishLoading();
 
-        GameObject Art = GameObject.Find("Art");
-        playable = Art.GetComponent<PlayableDirector>();
+        GameObject art = GameObject.Find("Art");
+        playable = art.GetComponent<PlayableDirector>();
         playable.Play();
 
 

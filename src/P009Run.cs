@@ -238,20 +238,20 @@ public class P009Run : PBase
         if (mCanShowItems == false)
             return;
         StartCoroutine(WaitForShowItem());
-        GameObject b;
-        int _showItemsNum = showItemsNum - 1;
-        if (mSpeedUpIndex.Count != 0 && _showItemsNum == mSpeedUpIndex[m_speedUpIndex])
+        GameObject item;
+        int itemIndex = showItemsNum - 1;
+        if (mSpeedUpIndex.Count != 0 && itemIndex == mSpeedUpIndex[m_speedUpIndex])
         {
-            b = GameObject.Instantiate(moveItem[0]) as GameObject;
+            item = GameObject.Instantiate(moveItem[0]);
             if(m_speedUpIndex<mSpeedUpIndex.Count-1)
                 m_speedUpIndex++;
         }
         else
         {
-            b = GameObject.Instantiate(moveItem[Random.Range(1, moveItem.Length)]) as GameObject;
+            item = GameObject.Instantiate(moveItem[Random.Range(1, moveItem.Length)]);
         }
-        b.transform.position = startPos1;
-        b.transform.SetParent(itemsLayer.transform, true);
+        item.transform.position = startPos1;
+        item.transform.SetParent(itemsLayer.transform, true);
     }
 
     IEnumerator WaitForShowItem()

@@ -217,7 +217,7 @@ public class P009Run : PBase
                 }
                 else if (s > 1000)
                 {
-                    string str1 = time[j].ToString().Substring(2, time[j].Length - 3);
+                    string str1 = time[j].Substring(2, time[j].Length - 3);
                     float.TryParse(str1, out s);
                     timeLine.Add(s);
                     mSpeedUpIndex.Add(timeLine.Count-1);

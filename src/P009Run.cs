@@ -353,12 +353,12 @@ public class P009Run : PBase
 
     void Music()
     {
-        AudioSource AS = transform.GetComponent<AudioSource>();
-        AS.loop = false;
-        if (AS.clip)
+        AudioSource audioSource = transform.GetComponent<AudioSource>();
+        audioSource.loop = false;
+        if (audioSource.clip)
         {
-            sliderSpeed = 0.02f / AS.clip.length;
-            mCandyIconSpeed = 10.6f / AS.clip.length;
+            sliderSpeed = 0.02f / audioSource.clip.length;
+            mCandyIconSpeed = 10.6f / audioSource.clip.length;
         }
     }
 

@@ -177,7 +177,7 @@ public class P009Candy : MonoBehaviour {
                 if (!PlayerPrefs.HasKey("CanPlayP009") || p009run.IsGameLock())
                 {
                     comboNum = 0;
-                    p009run.IsGameLocked();
+                    p009run.InvokeGameLock();
                 }
             }
         }

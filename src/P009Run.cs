@@ -132,7 +132,7 @@ public class P009Run : PBase
         click.OnTouchBegin += ClickScreenEvent;
     }
 
-    public void IsGameLocked()
+    public void InvokeGameLock()
     {
         Invoke("GameLock", 0.5f);
     }

@@ -16,9 +16,7 @@ public class P010HurtBoss : MonoBehaviour {
     }
     void OnCollisionEnter2D(Collision2D collision)
     {
-        ContactPoint2D[] contacts = collision.contacts;
-        Vector3 pos = contacts[0].point;
-        m_attackObj.transform.position = pos;
+        m_attackObj.transform.position = collision.contacts[0].point;
         m_attackAni.Play();
         p010Run.HurtMonkey();
         Destroy(collision.gameObject);

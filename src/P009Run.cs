@@ -132,7 +132,7 @@ public class P009Run : PBase
         click.OnTouchBegin += ClickScreenEvent;
     }
 
-    public void IsGameLocked()
+    public void InvokeGameLock()
     {
         Invoke("GameLock", 0.5f);
     }
@@ -217,7 +217,7 @@ public class P009Run : PBase
                 }
                 else if (s > 1000)
                 {
-                    string str1 = time[j].ToString().Substring(2, time[j].Length - 3);
+                    string str1 = time[j].Substring(2, time[j].Length - 3);
                     float.TryParse(str1, out s);
                     timeLine.Add(s);
                     mSpeedUpIndex.Add(timeLine.Count-1);
@@ -238,20 +238,20 @@ public class P009Run : PBase
         if (mCanShowItems == false)
             return;
         StartCoroutine(WaitForShowItem());
-        GameObject b;
-        int _showItemsNum = showItemsNum - 1;
-        if (mSpeedUpIndex.Count != 0 && _showItemsNum == mSpeedUpIndex[m_speedUpIndex])
+        GameObject item;
+        int itemIndex = showItemsNum - 1;
+        if (mSpeedUpIndex.Count != 0 && itemIndex == mSpeedUpIndex[m_speedUpIndex])
         {
-            b = GameObject.Instantiate(moveItem[0]) as GameObject;
+            item = GameObject.Instantiate(moveItem[0]);
             if(m_speedUpIndex<mSpeedUpIndex.Count-1)
                 m_speedUpIndex++;
         }
         else
         {
-            b = GameObject.Instantiate(moveItem[Random.Range(1, moveItem.Length)]) as GameObject;
+            item = GameObject.Instantiate(moveItem[Random.Range(1, moveItem.Length)]);
         }
-        b.transform.position = startPos1;
-        b.transform.SetParent(itemsLayer.transform, true);
+        item.transform.position = startPos1;
+        item.transform.SetParent(itemsLayer.transform, true);
     }
 
     IEnumerator WaitForShowItem()
@@ -353,12 +353,12 @@ public class P009Run : PBase
 
     void Music()
     {
-        AudioSource AS = transform.GetComponent<AudioSource>();
-        AS.loop = false;
-        if (AS.clip)
+        AudioSource audioSource = transform.GetComponent<AudioSource>();
+        audioSource.loop = false;
+        if (audioSource.clip)
         {
-            sliderSpeed = 0.02f / AS.clip.length;
-            mCandyIconSpeed = 10.6f / AS.clip.length;
+            sliderSpeed = 0.02f / audioSource.clip.length;
+            mCandyIconSpeed = 10.6f / audioSource.clip.length;
         }
     }
 

@@ -6,13 +6,13 @@ public class P014PhotoClick : MonoBehaviour {
     
     void Awake() {
         UITexture tTexture=transform.Find("SnapshotBg/SnapshotTexture").GetComponent<UITexture>();
-		float temp = (float)Screen.width / (float)Screen.height;
-        tTexture.width= (int)(tTexture.height * temp);
+		float aspect = (float)Screen.width / (float)Screen.height;
+        tTexture.width= (int)(tTexture.height * aspect);
         UISprite tBg = transform.Find("SnapshotBg").GetComponent<UISprite>();
         tBg.width = tTexture.width+55;
         Transform tClose=transform.Find("SnapshotBg/ButtonClose");
-        float localValue = temp / 1.7777778f;
-        tClose.transform.position = new Vector3(tClose.transform.position.x * localValue,tClose.transform.position.y, tClose.transform.position.z);
+        float aspectScale = aspect / 1.7777778f;
+        tClose.transform.position = new Vector3(tClose.transform.position.x * aspectScale,tClose.transform.position.y, tClose.transform.position.z);
         CandyUtils.AutoSetLabel(transform.Find("ButtonShare/@snapshot:share").gameObject);
         CandyUtils.AutoSetLabel(transform.Find("ButtonEmail/@snapshot:email").gameObject);
         CandyUtils.AutoSetLabel(transform.Find("ButtonPhotos/@snapshot:photos").gameObject);

@@ -85,12 +85,12 @@ public class P031Costume : PBase
         mainMenuBtn = WJUtils.FindGameObjectByNameInAllChildren(GameObject.Find("UI Root"), "GameMenu");
         Vector3[] camInWorld = NGUITools.GetWorldCorners(Camera.main);
 
-        float aa = Camera.main.aspect;
-        float picW = 768 * aa;
-        float bb = (18.14f - picW * 0.01f) / 2;
+        float aspect = Camera.main.aspect;
+        float picW = 768 * aspect;
+        float moveDistance = (18.14f - picW * 0.01f) / 2;
         Vector3 mCandyMove = -new Vector3((camInWorld[3].x - camInWorld[0].x) / 4, 0, 0);
-        bb = Mathf.Min(260 * 0.01f, bb);
-        mCandyMove.x = -bb;
+        moveDistance = Mathf.Min(260 * 0.01f, moveDistance);
+        mCandyMove.x = -moveDistance;
         mCandyMoveOffsetX = mCandyMove.x - mCandy.transform.position.x;
 
         InvokeRepeating("RefreshLock", 0f, 0.1f);

@@ -25,16 +25,16 @@ public class P102MainTraining : PBase
 
         scrollView = CandyUtils.FindGameObject("UI Root","Scroll View").GetComponent<UIScrollView>();
         mTouchMask = CandyUtils.FindGameObject("UI Root","TouchMask").GetComponent<UIWidget>();
-        float v = (float)Screen.width/(float)Screen.height;
-        float t = 2.0f;
+        float aspect = (float)Screen.width/(float)Screen.height;
+        float maxAspect = 2.0f;
         int width = 0;
-        if(v > t)
+        if(aspect > maxAspect)
         {
-            width = (int)(t*768);
+            width = (int)(maxAspect*768);
         }
         else
         {
-            width = (int)(v*768);
+            width = (int)(aspect*768);
         }
         scrollView.GetComponent<UIPanel>().SetRect(0,0, width, 768);
         mTouchMask.width = width;

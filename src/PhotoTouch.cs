@@ -173,34 +173,34 @@ public class PhotoTouch : MonoBehaviour {
         Common.PlaySoundEffect("P014:p014_photoshow");
         Common.PlaySoundEffect("Effect:p005_correctsmall");
         string _removeName = transform.name;
-		int index = 0;
-		int index2 = 0;
-		int index3 = 0;
+		int saveIndex = 0;
+		int saveClickIndex = 0;
+		int startClickIndex = 0;
 		switch(P014Makepaper1.instance.mLastPaperTypeIndex)
 		{
 			case 0:
-		index = mEnterTransform[_minIndex].GetSiblingIndex() + 6;
-				index3 = mStartParent.GetSiblingIndex() + 6;
+		saveIndex = mEnterTransform[_minIndex].GetSiblingIndex() + 6;
+				startClickIndex = mStartParent.GetSiblingIndex() + 6;
 				break;
 			case 1:
-		index = mEnterTransform[_minIndex].GetSiblingIndex() + 11;
-				index3 = mStartParent.GetSiblingIndex() + 11;
+		saveIndex = mEnterTransform[_minIndex].GetSiblingIndex() + 11;
+				startClickIndex = mStartParent.GetSiblingIndex() + 11;
 				break;
 			case 2:
-		index = mEnterTransform[_minIndex].GetSiblingIndex() + 16;
-				index3 = mStartParent.GetSiblingIndex() + 16;
+		saveIndex = mEnterTransform[_minIndex].GetSiblingIndex() + 16;
+				startClickIndex = mStartParent.GetSiblingIndex() + 16;
 				break;
 			}
-		index2 = index + 20;
-				index3 += 20;
-				string _saveName = "PaperTexture" + index;
-				string _saveClickName = "PaperTexture" + index2;
+		saveClickIndex = saveIndex + 20;
+				startClickIndex += 20;
+				string _saveName = "PaperTexture" + saveIndex;
+				string _saveClickName = "PaperTexture" + saveClickIndex;
 				if (transform.name.Equals(g_SaveClickName)) {
 			print("do");
 					CandyUtils.RemoveTextureToPersistent (_saveClickName);
 					CandyUtils.RenameTexturePersistent (g_SaveClickName, _saveClickName);
 				} else {
-			string _otherBclickSaveName = "PaperTexture" + index3;
+			string _otherBclickSaveName = "PaperTexture" + startClickIndex;
 					if (!_otherBclickSaveName.Equals (_saveClickName)) {
 				CandyUtils.RemoveTextureToPersistent (_saveClickName);
 						CandyUtils.RenameTexturePersistent (_otherBclickSaveName, _saveClickName);

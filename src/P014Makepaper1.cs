@@ -80,8 +80,7 @@ public class P014Makepaper1 : PBase
         foreach (UIPanel panel in CurrentPlaces())
         {
             DOTween.Kill(panel);
-            UIPanel p = panel;
-            DOTween.To(() => p.alpha, a => p.alpha = a, 0.5f, 0.4f).SetLoops(-1).SetId(panel);
+            DOTween.To(() => panel.alpha, a => panel.alpha = a, 0.5f, 0.4f).SetLoops(-1).SetId(panel);
         }
     }
 

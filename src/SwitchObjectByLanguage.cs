@@ -52,7 +52,6 @@ public class SwitchObjectByLanguage : MonoBehaviour
 			target = "@en";
 		}
 
-		var go = transform.Find(name + target);
-		return go.gameObject;
+		return transform.Find(name + target).gameObject;
 	}
 }

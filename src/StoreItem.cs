@@ -38,8 +38,8 @@ public class StoreItem : DirtyObject
 				UIAtlas atlasObj = Resources.Load<UIAtlas>("UI/P202Store/Atlas/" + this.gameObject.name.ToLower());
 				for (int i = 1; i <= 4; i++)
 				{
-					UISprite scratch = this.TargetStore.gameObject.FindGameObjectByNameInAllChildren("photo1" + i).GetComponent<UISprite>();
-					scratch.atlas = atlasObj;
+					UISprite photo = this.TargetStore.gameObject.FindGameObjectByNameInAllChildren("photo1" + i).GetComponent<UISprite>();
+					photo.atlas = atlasObj;
 				}
 			}
 			if (TargetStore.mMiniStoreKey != string.Empty &&
@@ -60,8 +60,8 @@ public class StoreItem : DirtyObject
 				UIAtlas atlasObj = Resources.Load<UIAtlas>("UI/P202Store/Atlas/" + this.gameObject.name.ToLower());
 				for (int i = 1; i <= 4; i++)
 				{
-					UISprite scratch = this.TargetStore.gameObject.FindGameObjectByNameInAllChildren("photo1" + i).GetComponent<UISprite>();
-					scratch.atlas = atlasObj;
+					UISprite photo = this.TargetStore.gameObject.FindGameObjectByNameInAllChildren("photo1" + i).GetComponent<UISprite>();
+					photo.atlas = atlasObj;
 				}
 				CandyUtils.AutoSetLabel(this.gameObject);
 			}

@@ -33,8 +33,8 @@ public class ApplicationScene : WJApplication
         if (splash)
         {
             // Anchors are moved into the safe area before base.SuperOnAwake runs.
-            UIAnchor[] anchor = splash.GetComponentsInChildren<UIAnchor>();
-            foreach (UIAnchor uiAnchor in anchor)
+            UIAnchor[] anchors = splash.GetComponentsInChildren<UIAnchor>();
+            foreach (UIAnchor uiAnchor in anchors)
                 HfNGUITools.SetUIAnchorInSafeArea(uiAnchor);
         }
 

@@ -86,8 +86,8 @@ namespace Cinemachine.Utility
             float heading = 0;          // rotation around the local Y (UP) axis
             // The target's horizontal part relative to up; when the target lies along up this is
             // zero and heading stays 0.
-            Vector3 dirHNeg = lookAtDir.ProjectOntoPlane(dir);
-            if (!dirHNeg.AlmostZero())
+            Vector3 targetDirH = lookAtDir.ProjectOntoPlane(dir);
+            if (!targetDirH.AlmostZero())
             {
                 // Flatten onto the plane normal to up.  This gives
                 // the heading.
@@ -101,7 +101,7 @@ namespace Cinemachine.Utility
                     else
                         dirH = Vector3.up.ProjectOntoPlane(dir);
                 }
-                heading = dirH.SignedAngle(dirHNeg, dir);
+                heading = dirH.SignedAngle(targetDirH, dir);
             }
             Quaternion headingRot = Quaternion.AngleAxis(heading, dir);
 

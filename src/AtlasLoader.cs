@@ -16,7 +16,6 @@ public class AtlasLoader : MonoBehaviour
     // Callback for loading atlas.
     private void RequestAtlas(string tag, System.Action<SpriteAtlas> callback)
     {
-        var sa = Resources.Load<SpriteAtlas>(tag);
-        callback(sa);
+        callback(Resources.Load<SpriteAtlas>(tag));
     }
 }

@@ -18,9 +18,9 @@ public class GetFreePanel : PopupBoxBase
 
     public static void Popup(string lockKey)
     {
-        GetFreePanel bindingPanel = Common.InstantiateDump("UI/GetFree/Prefabs/GetFreePanel", GameObject.Find("UI Root"), true).AddComponent<GetFreePanel>();
-        bindingPanel.Template = StoreTemplate.Tem(lockKey);
-        bindingPanel.Show(null, PopupMode.ScaleOutback);
+        GetFreePanel panel = Common.InstantiateDump("UI/GetFree/Prefabs/GetFreePanel", GameObject.Find("UI Root"), true).AddComponent<GetFreePanel>();
+        panel.Template = StoreTemplate.Tem(lockKey);
+        panel.Show(null, PopupMode.ScaleOutback);
     }
 
     void Start()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3-7: home's toolbar and popups, the store and its locks, language, sound and saved state, through the host.
+// Home's toolbar and popups, the store and its locks, language, sound and saved state, through the host.
 public class HomeTests
 {
     static List<string> Start(SystemLanguage language = SystemLanguage.English, string dataPath = null)

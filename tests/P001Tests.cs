@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 8 and 9: the fly games P001 and P002, started and played through the host's script commands.
+// The fly games P001 and P002, started and played through the host's script commands.
 public class P001Tests
 {
     static List<string> Start(string scene, PageNumber page, bool learning = true) => StartTests.Start(scene, before: () =>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 10-12 and 23: the find games and the test scenes, started from home the way the game goes there.
+// The find games and the test scenes, started from home the way the game goes there.
 public class P006Tests
 {
     static string P007Wanted()

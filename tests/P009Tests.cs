@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 13-15: the run, boss and bubble mini-games, reached from home as the game goes there.
+// The run, boss and bubble mini-games, reached from home as the game goes there.
 public class P009Tests
 {
     [Fact]

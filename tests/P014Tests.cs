@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 16-18: the paper and photo pages, the finish page loaded over them and the costume page, through the host's scenes and commands.
+// The paper and photo pages, the finish page loaded over them and the costume page, through the host's scenes and commands.
 public class P014Tests
 {
     static void RunToMain(List<string> log, float seconds)

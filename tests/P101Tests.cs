@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 19 and 22: the main page's decorations (bought with hearts, chosen, saved) and its phone to the next game,
+// The main page's decorations (bought with hearts, chosen, saved) and its phone to the next game,
 // with the intro cutscene on the Cinemachine track, through the host's scenes and commands.
 public class P101Tests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 1 and 2: the start and the scene transitions, through the game's classes as the host joins them.
+// The start and the scene transitions, through the game's classes as the host joins them.
 public class StartTests
 {
     // Starts the game on a scene as the host does, with fresh saved data (or the data of an earlier start).

@@ -84,7 +84,7 @@ public class P006Tests
     [Fact]
     public void P008BubbleTipWobblesHidesAndReturnsUntilABoyIsTapped()
     {
-        var log = StartTests.Game(PageNumber.P008);
+        StartTests.Game(PageNumber.P008);
         var bubble = GameObject.Find("UI Root").transform.Find("bubble");
         for (int i = 0; i < 300 && !bubble.gameObject.activeSelf; i++) StubEngine.Step();
         StubEngine.RunSeconds(0.3f);

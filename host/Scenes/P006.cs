@@ -83,7 +83,7 @@ PBase : P008Find");
 
     static void P006Clean2()
     {
-        GameObject page = Kit.Build(@"
+        Kit.Build(@"
 UI Root : UIRoot
 UI Root/Camera : Camera UICamera
 -UI Root/bar : Animator

@@ -110,17 +110,17 @@ public static class GameHost
     // An EventSystems drag (not NGUI's) starts where the object is seen and crosses the way in ten moves.
     public static void Drag(GameObject go, Vector2 delta)
     {
-        var moves = go.GetComponents<IDragHandler>();
-        if (moves.Length > 0) StubEngine.PointerPosition = Camera.main.WorldToScreenPoint(go.transform.position);
+        var dragHandlers = go.GetComponents<IDragHandler>();
+        if (dragHandlers.Length > 0) StubEngine.PointerPosition = Camera.main.WorldToScreenPoint(go.transform.position);
         var data = new PointerEventData(EventSystem.current) { position = StubEngine.PointerPosition, delta = delta, pressEventCamera = Camera.main };
-        if (moves.Length == 0) UICamera.Drag(go, delta);
+        if (dragHandlers.Length == 0) UICamera.Drag(go, delta);
         foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
-        for (int i = 1; i <= 10 && moves.Length > 0; i++)
+        for (int i = 1; i <= 10 && dragHandlers.Length > 0; i++)
         {
             data.position = (Vector2)StubEngine.PointerPosition + delta * i / 10f;
             data.delta = delta / 10f;
-            foreach (var h in moves) h.OnDrag(data);
+            foreach (var h in dragHandlers) h.OnDrag(data);
         }
         go.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
         StubEngine.PointerPosition += (Vector3)delta;

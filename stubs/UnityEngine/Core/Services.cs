@@ -105,7 +105,7 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        static Type TextAssetType => typeof(Object).Assembly.GetType("UnityEngine.TextAsset");
+        static Type TextAssetType => typeof(TextAsset);
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -126,7 +126,7 @@ namespace UnityEngine
                 Core.assetDepth++;
                 try { o = make(); } finally { Core.assetDepth--; }
             }
-            else if (TextAssetType != null && (type.IsAssignableFrom(TextAssetType) || type == TextAssetType)) o = ReadText(path);
+            else if (type.IsAssignableFrom(TextAssetType) || type == TextAssetType) o = ReadText(path);
             if (o != null) { if (o.name == "") o.name = Path.GetFileName(path); cache[path] = o; }
             return o;
         }
@@ -159,7 +159,7 @@ namespace UnityEngine
         // Missing art: a blank object of the asked type named after the path; missing text: null.
         static Object Placeholder(string path, Type type)
         {
-            if (type.IsAbstract && type != typeof(Object) || TextAssetType != null && type == TextAssetType) return null;
+            if (type.IsAbstract && type != typeof(Object) || type == TextAssetType) return null;
             string key = path + "#" + type.FullName;
             if (cache.TryGetValue(key, out var c) && c) return c;
             Object o;
@@ -180,7 +180,7 @@ namespace UnityEngine
             var keys = new SortedSet<string>(StringComparer.Ordinal);
             foreach (var k in StubEngine.Prefabs.Keys) if (path == "" || k.StartsWith(path + "/")) keys.Add(k);
             string dir = Path.Combine(StubEngine.ResourcesRoot, path);
-            if (TextAssetType != null && type.IsAssignableFrom(TextAssetType) && Directory.Exists(dir))
+            if (type.IsAssignableFrom(TextAssetType) && Directory.Exists(dir))
                 foreach (var f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                     if (!f.EndsWith(".meta"))
                     {

@@ -61,7 +61,7 @@ namespace Spine
         {
             var old = GetCurrent(trackIndex);
             if (old != null) old.Next = null;
-            var e = NewEntry(trackIndex, animationName, loop);
+            var e = NewEntry(animationName, loop);
             SetCurrent(trackIndex, e);
             return e;
         }
@@ -77,7 +77,7 @@ namespace Spine
                 return first;
             }
             while (last.Next != null) last = last.Next;
-            var e = NewEntry(trackIndex, animationName, loop);
+            var e = NewEntry(animationName, loop);
             if (delay <= 0)
             {
                 float d = last.Animation.Duration;
@@ -102,7 +102,7 @@ namespace Spine
             e.Raise(this, 1);
         }
 
-        TrackEntry NewEntry(int track, string name, bool loop) =>
+        TrackEntry NewEntry(string name, bool loop) =>
             new TrackEntry { Animation = new Animation(name, 1f), Loop = loop };
 
         void SetCurrent(int i, TrackEntry e)

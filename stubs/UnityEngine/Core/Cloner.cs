@@ -23,7 +23,7 @@ namespace UnityEngine
             try { root = CloneTree(src, map); }
             finally { Core.assetDepth--; }
             foreach (var kv in new List<KeyValuePair<object, object>>(map))
-                if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, kv.Value, map, true);
+                if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, kv.Value, map);
             root.name = src.name + "(Clone)";
             var scene = parent != null ? parent.gameObject.sceneData : Core.NewObjectScene();
             var rt = root.transform;
@@ -61,7 +61,7 @@ namespace UnityEngine
         }
 
         // Engine-side (stand-in) classes keep all their state; game classes keep what Unity serializes.
-        static void CopyFields(object src, object dst, Dictionary<object, object> map, bool top)
+        static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
             for (var t = src.GetType(); t != null && t != typeof(object); t = t.BaseType)
             {
@@ -73,7 +73,7 @@ namespace UnityEngine
                     if (!engine && (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !Serializable(f.FieldType)))
                         continue;
                     object v = f.GetValue(src);
-                    f.SetValue(dst, Copy(v, map, engine));
+                    f.SetValue(dst, Copy(v, map));
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace UnityEngine
             return t.IsSerializable && !(t.Namespace ?? "").StartsWith("System");
         }
 
-        static object Copy(object v, Dictionary<object, object> map, bool engine)
+        static object Copy(object v, Dictionary<object, object> map)
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
@@ -99,15 +99,15 @@ namespace UnityEngine
             {
                 var na = Array.CreateInstance(t.GetElementType(), a.Length);
                 map[v] = na;
-                for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map, engine), i);
+                for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map), i);
                 return na;
             }
             if (t.IsGenericType && (v is IList || v is IDictionary) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 var nc = Activator.CreateInstance(t);
                 map[v] = nc;
-                if (v is IDictionary d) foreach (DictionaryEntry e in d) ((IDictionary)nc)[Copy(e.Key, map, engine)] = Copy(e.Value, map, engine);
-                else foreach (var e in (IList)v) ((IList)nc).Add(Copy(e, map, engine));
+                if (v is IDictionary d) foreach (DictionaryEntry e in d) ((IDictionary)nc)[Copy(e.Key, map)] = Copy(e.Value, map);
+                else foreach (var e in (IList)v) ((IList)nc).Add(Copy(e, map));
                 return nc;
             }
             bool own = t.Assembly == Engine || !(t.Namespace ?? "").StartsWith("System");
@@ -115,7 +115,7 @@ namespace UnityEngine
             object n = t.IsValueType ? v : t.GetConstructor(F & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
             if (!t.IsValueType) map[v] = n;
-            CopyFields(v, n, map, false);
+            CopyFields(v, n, map);
             return n;
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 10-12 and 23: the find games and the test scenes, started from home the way the game goes there.
+// The find games and the test scenes, started from home the way the game goes there.
 public class P006Tests
 {
     static string P007Wanted()
@@ -84,7 +84,7 @@ public class P006Tests
     [Fact]
     public void P008BubbleTipWobblesHidesAndReturnsUntilABoyIsTapped()
     {
-        var log = StartTests.Game(PageNumber.P008);
+        StartTests.Game(PageNumber.P008);
         var bubble = GameObject.Find("UI Root").transform.Find("bubble");
         for (int i = 0; i < 300 && !bubble.gameObject.activeSelf; i++) StubEngine.Step();
         StubEngine.RunSeconds(0.3f);

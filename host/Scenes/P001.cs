@@ -60,7 +60,6 @@ PBase : P001Fly");
         Kit.Prefab("UI/P001Fly1/Prefabs/ufo", "ufo : SkeletonAnimation");
         Kit.Prefab("UI/P002Fly2/Prefabs/UfoBoss", "UfoBoss : SkeletonAnimation BoxCollider2D P002Ufo");
         Kit.Prefab("UI/P002Fly2/Prefabs/ball", "ball : CircleCollider2D P002Bullet");
-        Kit.Prefab("Particles/heartfly", "heartfly : ParticleSystem");
     }
 
     static void P002Fly2()

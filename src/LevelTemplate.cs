@@ -14,15 +14,15 @@ public class LevelTemplate
 	public static List<LevelTemplate> Lis(params object[] keys)
 	{
 		Dic();
-		string text = string.Empty;
-		foreach (object obj in keys)
+		string prefix = string.Empty;
+		foreach (object part in keys)
 		{
-			text = text + obj + ":";
+			prefix = prefix + part + ":";
 		}
 		List<LevelTemplate> list = new List<LevelTemplate>();
 		foreach (KeyValuePair<string, LevelTemplate> item in LevelTemplate.msData)
 		{
-			if ((item.Key + ":").StartsWith(text))
+			if ((item.Key + ":").StartsWith(prefix))
 			{
 				list.Add(item.Value);
 			}

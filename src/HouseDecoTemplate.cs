@@ -14,15 +14,15 @@ public class HouseDecoTemplate
 	public static List<HouseDecoTemplate> Lis(params object[] keys)
 	{
 		Dic();
-		string text = string.Empty;
-		foreach (object obj in keys)
+		string prefix = string.Empty;
+		foreach (object part in keys)
 		{
-			text = text + obj + ":";
+			prefix = prefix + part + ":";
 		}
 		List<HouseDecoTemplate> list = new List<HouseDecoTemplate>();
 		foreach (KeyValuePair<string, HouseDecoTemplate> item in HouseDecoTemplate.msData)
 		{
-			if ((item.Key + ":").StartsWith(text))
+			if ((item.Key + ":").StartsWith(prefix))
 			{
 				list.Add(item.Value);
 			}

@@ -69,7 +69,7 @@ public class SoundTemplate
             // With the prefix "Candy:", every Candy row passes. A complete key such as ("BGM",
             // "bgm1") gives "BGM:bgm1:", which only that row matches. String.StartsWith(string)
             // compares by the current culture and is case-sensitive.
-            if ((kv.Key.ToString() + ":").StartsWith(key))
+            if ((kv.Key + ":").StartsWith(key))
             {
                 // The shared row itself is added, not a copy. Lis("P001") collects the nine rows
                 // whose first segment is "P001". Lis("P0") collects none, because no key has "P0"

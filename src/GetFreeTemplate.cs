@@ -18,15 +18,15 @@ public class GetFreeTemplate
 	public static List<GetFreeTemplate> Lis(params object[] keys)
 	{
 		Dic();
-		string text = string.Empty;
-		foreach (object obj in keys)
+		string prefix = string.Empty;
+		foreach (object part in keys)
 		{
-			text = text + obj + ":";
+			prefix = prefix + part + ":";
 		}
 		List<GetFreeTemplate> list = new List<GetFreeTemplate>();
 		foreach (KeyValuePair<string, GetFreeTemplate> item in GetFreeTemplate.msData)
 		{
-			if ((item.Key + ":").StartsWith(text))
+			if ((item.Key + ":").StartsWith(prefix))
 			{
 				list.Add(item.Value);
 			}

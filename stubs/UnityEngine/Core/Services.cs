@@ -105,7 +105,6 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        static Type TextAssetType => typeof(TextAsset);
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -126,7 +125,7 @@ namespace UnityEngine
                 Core.assetDepth++;
                 try { o = make(); } finally { Core.assetDepth--; }
             }
-            else if (type.IsAssignableFrom(TextAssetType) || type == TextAssetType) o = ReadText(path);
+            else if (type.IsAssignableFrom(typeof(TextAsset))) o = ReadText(path);
             if (o != null) { if (o.name == "") o.name = Path.GetFileName(path); cache[path] = o; }
             return o;
         }
@@ -139,7 +138,7 @@ namespace UnityEngine
             {
                 if (f.EndsWith(".meta")) continue;
                 var bytes = File.ReadAllBytes(f);
-                var t = (Object)Activator.CreateInstance(TextAssetType, true);
+                var t = (Object)Activator.CreateInstance(typeof(TextAsset), true);
                 SetMember(t, "text", Encoding.UTF8.GetString(bytes));
                 return t;
             }
@@ -159,7 +158,7 @@ namespace UnityEngine
         // Missing art: a blank object of the asked type named after the path; missing text: null.
         static Object Placeholder(string path, Type type)
         {
-            if (type.IsAbstract && type != typeof(Object) || type == TextAssetType) return null;
+            if (type.IsAbstract && type != typeof(Object) || type == typeof(TextAsset)) return null;
             string key = path + "#" + type.FullName;
             if (cache.TryGetValue(key, out var c) && c) return c;
             Object o;
@@ -180,7 +179,7 @@ namespace UnityEngine
             var keys = new SortedSet<string>(StringComparer.Ordinal);
             foreach (var k in StubEngine.Prefabs.Keys) if (path == "" || k.StartsWith(path + "/")) keys.Add(k);
             string dir = Path.Combine(StubEngine.ResourcesRoot, path);
-            if (type.IsAssignableFrom(TextAssetType) && Directory.Exists(dir))
+            if (type.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
                 foreach (var f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                     if (!f.EndsWith(".meta"))
                     {
